@@ -1,0 +1,49 @@
+namespace SchedulingApplet
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using Welririx.UI.Web.Controls;
+	using Welririx.LUM;
+	using Welririx.LUM.Implementation;
+	using Welririx.LUM.EntityState;
+
+	/// <summary>
+	///		Summary description for ScheduleGroupProjectFPVPool.
+	/// </summary>
+	public class ScheduleGroupProjectFPVPool : System.Web.UI.UserControl
+	{
+
+		#region UI Controls
+		/// <summary>
+		/// Field names must match control IDs in the user control markup; a mismatch leaves the
+		/// field null.
+		/// </summary>
+		protected Welririx.UI.Web.Controls.GroupArea GROUPAREA1;
+		protected Welririx.UI.Web.Controls.EditBox ebFromTime;
+		protected Welririx.UI.Web.Controls.EditBox ebToTime;
+		protected Welririx.UI.Web.Controls.Button btnSchedule;
+		protected Welririx.UI.Web.Controls.HTMLComments htmlWorkDesc;
+		/// <summary>
+		/// Grid listing FPV pool schedules; it carries gcDescription in place of the first and last
+		/// name columns the employee pool grid has.
+		/// </summary>
+		protected Welririx.UI.Web.Controls.Grid gFPVPoolSchedules;
+		protected Welririx.UI.Web.Controls.GridColumn gcPDate;
+		protected Welririx.UI.Web.Controls.GridColumn gcPTimeRange;
+		protected Welririx.UI.Web.Controls.GridColumn gcPResource;
+		protected Welririx.UI.Web.Controls.GridColumn gcDescription;
+		protected Welririx.UI.Web.Controls.GridColumn gcPResourceKey;
+		protected Welririx.UI.Web.Controls.GridColumn gcPKey;
+		protected Welririx.UI.Web.Controls.GridColumn gcPSort;
+		#endregion
+
+		/// <summary>
+		/// Protected so ASP.NET auto-wiring can find it by name; it has no body.
+		/// </summary>
+		protected void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using Welririx.UI.Web.Controls;
+using Welririx.ResourcesManager.Common;
+using Welririx.ResourcesManager.Scheduling;
+
+using Welririx.ResourceType.Controller;
+using Welririx.StaffResource.Controller;
+using Welririx.StaffResource.Controls.PageControllers;
+using Welririx.ScheduledTask.business;
+using Welririx.Common;
+ 
+namespace Welririx.ResourcesManager.Scheduling
+{
+/// <summary>
+/// Code-behind for the pool schedule table page. Grid and column fields are bound by control ID, so
+/// their names must match the markup.
+/// </summary>
+public class ScheduleRequestPoolTable : Welririx.UI.Web.Controls.Page
+{
+	protected Welririx.UI.Web.Controls.GroupArea GROUPAREA1;
+	protected Welririx.UI.Web.Controls.DropDownItem ddbGroup;
+	protected Welririx.UI.Web.Controls.DropDownItem ddbEmpPool;
+	protected Welririx.UI.Web.Controls.DropDownItem ddbFeqPool;
+	protected Welririx.UI.Web.Controls.DropDownItem ddbPeqPool;
+	protected Welririx.UI.Web.Controls.DropDownItem ddbVehPool;
+	protected Welririx.UI.Web.Controls.Grid gPoolSchedules;
+	/// <summary>
+	/// The gcGKey, gcGSort and gcPResourceKey columns are declared only so the markup columns can
+	/// be reached from code; renaming one without its markup ID leaves it null.
+	/// </summary>
+	protected Welririx.UI.Web.Controls.GridColumn gcGKey;
+	protected Welririx.UI.Web.Controls.GridColumn gcGSort;
+	protected Welririx.UI.Web.Controls.EditBox ebFromTime;
+	protected Welririx.UI.Web.Controls.EditBox ebToTime;
+	protected Welririx.UI.Web.Controls.HTMLComments htmlWorkDesc;
+	protected Welririx.UI.Web.Controls.GridColumn gcPResourceKey;
+	protected Welririx.UI.Web.Controls.NavigationBar NavigationBar1;
+
+	/// <summary>
+	/// Empty Load handler kept for the designer wiring.
+	/// </summary>
+	private void Page_Load(object sender, System.EventArgs e)
+	{
+		// Put user code to initialize the page here
+	}
+
+	#region Web Form Designer generated code
+	override protected void OnInit(EventArgs e)
+	{
+		//
+		// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+		//
+		InitializeComponent();
+		// Handler wiring happens first; calling base.OnInit before it would still work for Load,
+		// but keeps the designer's expected order.
+		base.OnInit(e);
+	}
+		
+	/// <summary>
+	/// Required method for Designer support - do not modify
+	/// the contents of this method with the code editor.
+	/// </summary>
+	private void InitializeComponent()
+	{    
+		this.Load += new System.EventHandler(this.Page_Load);
+
+	}
+	#endregion
+}
+}
