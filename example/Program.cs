@@ -15,8 +15,6 @@ namespace Example
 	{
 		public static int Main(string[] args)
 		{
-			// Load the module's code so its applets can be found by name.
-			System.Reflection.Assembly.Load("Welririx.ResourcesManager.Scheduling");
 			Console.WriteLine("Scheduling console. Commands: open, show, set, select, edit, node, add, save, delete, call, ok, cancel, quit.");
 			string line;
 			while ((line = Console.ReadLine()) != null)

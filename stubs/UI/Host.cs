@@ -50,8 +50,23 @@ namespace Welririx.UI.Web
 
 		#region Types and components
 
+		private static bool s_ModulesLoaded;
+
+		/// <summary>Loads the program's module assemblies (Welririx.*.dll beside it), as the platform loads its plug-ins.</summary>
+		private static void LoadModules()
+		{
+			if (s_ModulesLoaded) return;
+			s_ModulesLoaded = true;
+			foreach (string file in System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "Welririx.*.dll"))
+			{
+				try { Assembly.LoadFrom(file); }
+				catch (BadImageFormatException) { }
+			}
+		}
+
 		public static Type FindType(string name)
 		{
+			LoadModules();
 			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type t = asm.GetType(name, false);
@@ -73,6 +88,7 @@ namespace Welririx.UI.Web
 		{
 			Type t = FindType(name);
 			if (t != null) return t;
+			LoadModules();
 			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type[] types;
