@@ -127,7 +127,7 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
-		public object this[int index] { get { return Items[index]; } }
+		public EditBox this[int index] { get { return (EditBox)Items[index]; } }
 
 		public object PostedValue { get { return this; } }
 

@@ -56,6 +56,11 @@ namespace Welririx.UI.Web.Controls
 			set { m_EditIndex = value; }
 		}
 
+		public void AddData(DataTable table)
+		{
+			AddData(table, false);
+		}
+
 		public void AddData(DataTable table, bool append)
 		{
 			if (append && m_Table != null && table != null)

@@ -289,7 +289,13 @@ namespace Welririx.UI.Web
 			if (!r.IsSuccess) return r;
 			Page page = new Page { ViewPage = System.IO.Path.GetFileName(controlUrl) };
 			page.Controls.Add(uc);
-			Window w = new Window { Applet = applet, Url = controlUrl, Page = page, Modal = modal };
+			return ShowPage(applet, page, controlUrl, null, modal);
+		}
+
+		/// <summary>Opens a window on a page built in code (the other modules' viewers and popups).</summary>
+		public static Result ShowPage(VisualApplet applet, Page page, string url, string title, bool modal)
+		{
+			Window w = new Window { Applet = applet, Url = url, Page = page, Modal = modal, Title = title };
 			Prepare(applet, page);
 			s_Windows.Add(w);
 			applet.CurrentWindow = w;

@@ -6,7 +6,6 @@ using System.Data;
 
 using System.IO;
 using System.Net.Mail;
-using System.Reflection.Emit;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Caching;
@@ -978,7 +977,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				sGridName = "gFPVPoolSchedules";
 			}
 
-			GridState theGrid = this.GetControlValContaining(sGridName) as GridState;
+			GridState theGrid = this.GetControlValueContaining(sGridName) as GridState;
 
 			string sFromTime = GetControlValueContaining("ebFromTime").ToString();
 			string sToTime = GetControlValueContaining("ebToTime").ToString();

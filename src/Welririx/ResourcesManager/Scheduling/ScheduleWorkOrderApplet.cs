@@ -1102,7 +1102,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 		        strType = "gFPVPoolSchedules";
 		    }
-		    gVDP = GetControlValContaining(strType) as GridState;
+		    gVDP = GetControlValueContaining(strType) as GridState;
 		    string strT1 = ((object)GetControlValueContaining("ebFromTime")).ToString();
 		    string strT2 = ((object)GetControlValueContaining("ebToTime")).ToString();
 		    string[] strTemp1, strTemp2;
