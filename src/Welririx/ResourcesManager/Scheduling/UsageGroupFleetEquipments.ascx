@@ -1,0 +1,7 @@
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="wrx" Namespace="Welririx.UI.Web.Controls" %>
+<wrx:Grid id="gFleetEquipments" runat="server" Bind="UsageGroupFleetEquipments" DataKey="Asset.AssetKey" AddRule="AddFleetEquipment">
+	<wrx:GridColumn id="gcAssetKey" runat="server" Bind="Asset.AssetKey" Text="Key" />
+	<wrx:GridColumn id="gcID" runat="server" Bind="Asset.ID" Text="Asset ID" />
+	<wrx:GridColumn id="gcUnitDesc" runat="server" Bind="Asset.UnitDesc" Text="Description" />
+</wrx:Grid>
