@@ -236,7 +236,10 @@ namespace Welririx.UI.Web.Controls
 
 		public override void Apply(Func<string, System.Web.UI.Control> find)
 		{
-			IValueControl control = find(m_ControlId) as IValueControl;
+			System.Web.UI.Control target = find(m_ControlId);
+			GridColumn column = target as GridColumn;
+			if (column != null) column.SetEditValue(m_Value);
+			IValueControl control = target as IValueControl;
 			if (control != null) control.SetClientValue(m_Value);
 		}
 	}

@@ -18,6 +18,13 @@ namespace Welririx.UI.Web.Controls
 		}
 		/// <summary>Rule the cell's popup button runs while the row is edited.</summary>
 		public string PopupRule { get; set; }
+
+		/// <summary>Puts a value in this column's editor of the grid's edited row; the row's save writes it.</summary>
+		public void SetEditValue(string value)
+		{
+			Grid grid = Parent as Grid;
+			if (grid != null) grid.EditValues[Bind] = value ?? "";
+		}
 	}
 
 	/// <summary>
@@ -35,6 +42,7 @@ namespace Welririx.UI.Web.Controls
 		private DataTable m_Table;
 		private readonly List<int> m_Selected = new List<int>();
 		private int m_EditIndex = -1;
+		private readonly Dictionary<string, string> m_EditValues = new Dictionary<string, string>();
 
 		/// <summary>CompList id (and property path) of the bound collection.</summary>
 		public string Bind { get; set; }
@@ -53,8 +61,15 @@ namespace Welririx.UI.Web.Controls
 		public int EditIndex
 		{
 			get { return m_EditIndex; }
-			set { m_EditIndex = value; }
+			set
+			{
+				if (value != m_EditIndex) m_EditValues.Clear();
+				m_EditIndex = value;
+			}
 		}
+
+		/// <summary>Values put in the edited row's editors, by column Bind, not saved yet.</summary>
+		public Dictionary<string, string> EditValues { get { return m_EditValues; } }
 
 		public void AddData(DataTable table)
 		{
@@ -72,7 +87,7 @@ namespace Welririx.UI.Web.Controls
 				m_Table = table;
 			}
 			m_Selected.Clear();
-			m_EditIndex = -1;
+			EditIndex = -1;
 		}
 
 		/// <summary>The declared columns, then the table's columns the markup does not declare.</summary>

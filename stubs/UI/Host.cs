@@ -131,14 +131,18 @@ namespace Welririx.UI.Web
 			return result;
 		}
 
-		/// <summary>Runs one request of an applet from a window: RetrieveStateSettings, the action, SaveStateSettings.</summary>
-		public static Result Request(VisualApplet applet, Window window, Func<Result> action)
+		/// <summary>
+		/// Runs one request of an applet from a window: RetrieveStateSettings, the action, SaveStateSettings.
+		/// sourceId is the client name of the control that fired the rule (VContext.SourceID).
+		/// </summary>
+		public static Result Request(VisualApplet applet, Window window, Func<Result> action, string sourceId = null)
 		{
 			if (applet == null || applet.Closed) return Result.Error("The applet is closed.");
 			Window previous = applet.CurrentWindow;
 			applet.CurrentWindow = window;
 			applet.VContext.Page = window == null ? null : window.Page;
 			applet.VContext.ClearData();
+			applet.VContext.SourceID = sourceId;
 			if (window != null)
 			{
 				foreach (System.Web.UI.Control c in window.AllControls())
@@ -317,13 +321,19 @@ namespace Welririx.UI.Web
 			return Result.Success;
 		}
 
-		/// <summary>Joins the page's bound grids to the applet's components.</summary>
+		/// <summary>Joins the page's bound grids to the applet's components; a box bound to a component's field shows its value.</summary>
 		private static void Prepare(VisualApplet applet, System.Web.UI.Control root)
 		{
 			foreach (System.Web.UI.Control c in Descendants(root))
 			{
 				Grid g = c as Grid;
 				if (g != null) g.Resolver = bind => ResolveBind(applet, bind);
+				EditBox box = c as EditBox;
+				if (box != null && box.Bind != null && box.Bind.IndexOf('.') > 0)
+				{
+					object value = ResolveBind(applet, box.Bind);
+					if (value != null) box.Value = value;
+				}
 			}
 		}
 
@@ -418,13 +428,15 @@ namespace Welririx.UI.Web
 			return result;
 		}
 
-		/// <summary>Writes an edited row's values to its item and saves it.</summary>
+		/// <summary>Writes an edited row's values (those put in its editors, then the given ones) to its item and saves it.</summary>
 		public static Result SaveGridRow(VisualApplet applet, Grid grid, int index, IDictionary<string, string> values)
 		{
 			IBindableCollection collection = ResolveBind(applet, grid.Bind) as IBindableCollection;
 			List<Grid.Row> rows = grid.GetRows();
 			if (collection == null || index < 0 || index >= rows.Count) return Result.Error("No such row.");
-			foreach (KeyValuePair<string, string> pair in values)
+			Dictionary<string, string> edited = new Dictionary<string, string>(grid.EditValues);
+			foreach (KeyValuePair<string, string> pair in values) edited[pair.Key] = pair.Value;
+			foreach (KeyValuePair<string, string> pair in edited)
 			{
 				if (!BindPath.SetValue(rows[index].Item, pair.Key, pair.Value)) return Result.Error("No field " + pair.Key);
 			}
