@@ -117,6 +117,16 @@ namespace Example
 			return Host.Request(w.Applet, w, () => Host.Invoke(w.Applet, method, args));
 		}
 
+		/// <summary>A click on a button or a grid cell's popup button: runs its rule, the control as the rule's source.</summary>
+		public static Result Click(Window w, string id)
+		{
+			System.Web.UI.Control c = Find(w, id);
+			string rule = c is Button ? ((Button)c).Rule : c is GridColumn ? ((GridColumn)c).PopupRule : null;
+			if (rule == null) return Result.Error(id + " runs no rule.");
+			w.Validation.Clear();
+			return Host.Request(w.Applet, w, () => Host.Invoke(w.Applet, rule, new object[0]), w.DecoratedName(c));
+		}
+
 		/// <summary>Closes a popup of the applet, or the applet through its close rule.</summary>
 		public static Result Cancel(Window w)
 		{

@@ -15,7 +15,7 @@ namespace Example
 	{
 		public static int Main(string[] args)
 		{
-			Console.WriteLine("Scheduling console. Commands: open, show, set, select, edit, node, add, save, delete, call, ok, cancel, quit.");
+			Console.WriteLine("Scheduling console. Commands: open, show, set, select, edit, node, add, save, delete, call, click, ok, cancel, quit.");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -83,6 +83,8 @@ namespace Example
 					return BrowserActions.Delete(current, w[1], w[2]);
 				case "call":
 					return BrowserActions.Call(current, w[1], w.Skip(2).ToArray());
+				case "click":
+					return BrowserActions.Click(current, w[1]);
 				case "ok":
 					return Host.Request(current.Applet, current, current.Applet.DefaultOkRule);
 				case "cancel":
@@ -166,7 +168,8 @@ namespace Example
 			for (int i = 0; i < rows.Count; i++)
 			{
 				string mark = (g.Selected.Contains(i) ? "*" : " ") + (g.EditIndex == i ? "e" : " ");
-				sb.AppendLine(pad + "  " + mark + (i + 1) + " | " + string.Join(" | ", rows[i].Values.Select(Format).ToArray()));
+				sb.AppendLine(pad + "  " + mark + (i + 1) + " | " + string.Join(" | ", rows[i].Values.Select(Format).ToArray())
+					+ (g.EditIndex == i && g.EditValues.Count > 0 ? "   (edited: " + string.Join(", ", g.EditValues.Select(p => p.Key + "=" + p.Value).ToArray()) + ")" : ""));
 			}
 			if (rows.Count == 0) sb.AppendLine(pad + "    (no rows)");
 		}
