@@ -427,6 +427,7 @@ namespace Welririx.ResourcesManager.Scheduling
                     // The type code and the ID are both optional. Each one is checked only when
                     // entered, and the ID resolves to the key the table loaders use.
                     m_ScheduleType = GetControlValue("ddbType").ToString();
+                    m_ScheduleKey = 1;
                     switch (m_ScheduleType)
                     {
                         case "Group":
@@ -453,8 +454,8 @@ namespace Welririx.ResourcesManager.Scheduling
                                     oUsageGrp.GroupID = sGroup;
                                     result = oUsageGrp.LoadByID();
                                     // A good lookup stores the group key for
-                                    // LoadResourceTableForGroup. A failed or empty lookup keeps
-                                    // the previous key and blocks the page change.
+                                    // LoadResourceTableForGroup. A failed or empty lookup blocks
+                                    // the page change.
                                     if (result.IsSuccess && !result.IsNoDataFound)
                                         m_ScheduleKey = oUsageGrp.UsageGroupKey;
                                     else
@@ -1363,6 +1364,7 @@ namespace Welririx.ResourcesManager.Scheduling
                 {
                     // get resource type
                     m_Add_ScheduleType = GetControlValue("ddbType").ToString();
+                    m_Add_ScheduleKey = 1;
                     switch (m_Add_ScheduleType)
                     {
                         case "Employee":
