@@ -1,0 +1,18 @@
+<%@ Control Language="C#" Inherits="SchedulingApplet.ScheduleGroupProjectFPVPool" %>
+<%@ Register TagPrefix="wrx" Namespace="Welririx.UI.Web.Controls" %>
+<wrx:GroupArea id="GROUPAREA1" runat="server" Text="Free time of the pool assets">
+	<wrx:Grid id="gFPVPoolSchedules" runat="server" DataKey="gcPKey">
+		<wrx:GridColumn id="gcPDate" runat="server" Text="Date" />
+		<wrx:GridColumn id="gcPTimeRange" runat="server" Text="Time" />
+		<wrx:GridColumn id="gcPResource" runat="server" Text="Asset" />
+		<wrx:GridColumn id="gcDescription" runat="server" Text="Description" />
+		<wrx:GridColumn id="gcPResourceKey" runat="server" Text="Resource Key" />
+		<wrx:GridColumn id="gcPKey" runat="server" Text="Key" />
+		<wrx:GridColumn id="gcPSort" runat="server" Text="Sort" />
+	</wrx:Grid>
+	<wrx:EditBox id="ebFromTime" runat="server" Format="Time" />
+	<wrx:EditBox id="ebToTime" runat="server" Format="Time" />
+	<wrx:HTMLComments id="htmlWorkDesc" runat="server" />
+	<wrx:Button id="btnPrevious" runat="server" Text="Previous" Rule="OnTablePrev" />
+	<wrx:Button id="btnSchedule" runat="server" Text="Schedule" Rule="OnSchedulePoolGroupProject" />
+</wrx:GroupArea>
