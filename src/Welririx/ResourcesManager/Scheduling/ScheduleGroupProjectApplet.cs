@@ -378,6 +378,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (Continue)
 				{
 					this.m_ScheduleType = GetControlValueContaining("ddbType").ToString();
+					m_ScheduleKey = 1;
 
 					switch (m_ScheduleType)
 					{
@@ -1427,6 +1428,8 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (Continue)
 				{
 					this.m_Add_ScheduleType = GetControlValue("ddbType").ToString();
+					m_Add_ScheduleKey = 1;
+					m_Add_JobClass = "";
 
 					switch (m_Add_ScheduleType)
 					{
@@ -2263,7 +2266,7 @@ namespace Welririx.ResourcesManager.Scheduling
 										{
 											// A block added with only the Other source key opens
 											// nothing when clicked in OnOpenScheduleBlock.
-											theSchedViewer.AddScheduleBlock("EMP_" + oEmp.EmployeeID, ((int)ScheduleSource.Other).ToString(), (DateTime)anEntry.Key, (DateTime)anEntry.Value, sDescription, ScheduleSource.Other);
+											theSchedViewer.AddScheduleBlock("EMP_" + oEmp.EmployeeID, ((int)ScheduleSource.Other).ToString(), (DateTime)anEntry.Key, (DateTime)anEntry.Value, GetLocalString("Other"), ScheduleSource.Other);
 										}
 									}
 								}
