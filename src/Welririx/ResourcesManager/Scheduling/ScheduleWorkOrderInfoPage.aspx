@@ -1,0 +1,27 @@
+<%@ Page Language="C#" Inherits="Welririx.ResourcesManager.Scheduling.ScheduleWorkOrderInfoPage" %>
+<%@ Register TagPrefix="wrx" Namespace="Welririx.UI.Web.Controls" %>
+<wrx:NavigationBar id="NavigationBar1" runat="server" Text="Schedule work order">
+	<wrx:Button id="btnNext" runat="server" Text="Next" Rule="OnInfoPageNext" />
+	<wrx:Button id="btnClear" runat="server" Text="Clear" Rule="ClearWOSchedules" />
+	<wrx:Button id="btnClose" runat="server" Text="Close" Rule="CloseRule" />
+</wrx:NavigationBar>
+<wrx:GroupArea id="GROUPAREA1" runat="server" Text="Search">
+	<wrx:DropDownBox id="ddbType" runat="server">
+		<wrx:DropDownItem id="ddbGroup" runat="server" Value="Group" Text="Usage group" />
+		<wrx:DropDownItem id="ddbEmpPool" runat="server" Value="Employee" Text="Employee pool" />
+		<wrx:DropDownItem id="ddbFeqPool" runat="server" Value="Fleet" Text="Fleet equipment pool" />
+		<wrx:DropDownItem id="ddbPeqPool" runat="server" Value="Plant" Text="Plant equipment pool" />
+		<wrx:DropDownItem id="ddbVehPool" runat="server" Value="Vehicle" Text="Vehicle pool" />
+	</wrx:DropDownBox>
+	<wrx:EditBox id="ebTypeCode" runat="server" />
+	<wrx:EditBox id="ebID" runat="server" />
+	<wrx:SearchRange id="srDateRange" runat="server">
+		<wrx:EditBox id="srStartDate" runat="server" Format="Date" />
+		<wrx:EditBox id="srEndDate" runat="server" Format="Date" />
+	</wrx:SearchRange>
+	<wrx:EditBox id="ebStartTime" runat="server" Format="Time" />
+	<wrx:EditBox id="ebEndTime" runat="server" Format="Time" />
+	<wrx:EditBox id="ebDuration" runat="server" Format="Time" />
+	<wrx:CheckBox id="cbNonWorkHour" runat="server" Text="Include non-work hours" />
+</wrx:GroupArea>
+<wrx:UserControlContainer id="uccScheduleInfo" runat="server" />
