@@ -381,7 +381,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			m_FeqList.Clear();
 			m_PeqList.Clear();
 			m_VehList.Clear();
-			return this.CloseView(false);
+			return this.CloseModalView(false);
 		}
 
 		public Welririx.Core.Result CloseAddResource()
