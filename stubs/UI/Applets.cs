@@ -18,7 +18,7 @@ namespace Welririx.UI.Web
 	/// <summary>The request's context: the applet instance id, the session, the page and the posted values.</summary>
 	public class Context
 	{
-		private readonly Hashtable m_ControlValues = new Hashtable();
+		private Hashtable m_ControlValues = new Hashtable();
 
 		public string InstanceId { get; internal set; }
 		public Hashtable Session { get { return Host.Session; } }
@@ -28,9 +28,10 @@ namespace Welririx.UI.Web
 		/// <summary>The values the page posted, by control ID.</summary>
 		public IDictionary ControlValues { get { return m_ControlValues; } }
 
+		/// <summary>Drops the posted values: a new, empty set; an enumerator taken before still reads the old one.</summary>
 		public void ClearData()
 		{
-			m_ControlValues.Clear();
+			m_ControlValues = new Hashtable();
 		}
 	}
 
