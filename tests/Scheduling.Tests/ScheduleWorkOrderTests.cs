@@ -133,6 +133,17 @@ namespace Scheduling.Tests
 			Assert.Equal(new[] { "CREW-A", "INSP-1" }, WoWizard.Rows("gGroupSchedules").Select(r => r["gcGGroupID"].ToString()).Distinct().OrderBy(s => s));
 		}
 
+		[Fact]
+		public void ClearBlanksTheSearchInputs()
+		{
+			WoWizard.OpenWorkOrder(5001);
+			WoWizard.Set("ebStartTime", "08:00");
+			WoWizard.Set("cbNonWorkHour", "true");
+			Assert.True(WoWizard.Call("ClearWOSchedules").IsSuccess);
+			Assert.All(new[] { "srStartDate", "srEndDate", "ebStartTime" }, id => Assert.Equal("", ((EditBox)Host.Current.Find(id)).Text));
+			Assert.False(((CheckBox)Host.Current.Find("cbNonWorkHour")).Checked);
+		}
+
 		[Theory]
 		[InlineData("17:00", "08:00", "", "", "ebStartTime", "StartTimeBeforeEndTime")]
 		[InlineData("09:30", "09:30", "", "", "ebStartTime", "StartTimeBeforeEndTime")]
