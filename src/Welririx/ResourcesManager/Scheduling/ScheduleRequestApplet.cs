@@ -301,8 +301,8 @@ namespace Welririx.ResourcesManager.Scheduling
 				EditBox ebTypeCode = FindControl("ebTypeCode") as EditBox;
 				if (ebTypeCode != null)
 				{	
-					ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolEmployeeType";
-					ebTypeCode.Bind = "PoolEmployeeType.Code";
+					ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.UsageGroupTypeCode";
+					ebTypeCode.Bind = "UsageGroupTypeCode.Code";
 				}
 			}
 			else if (Page.ViewPage == "ScheduleRequestTable.aspx")
@@ -359,8 +359,8 @@ namespace Welririx.ResourcesManager.Scheduling
 				EditBox ebTypeCode = FindControl("ebTypeCode") as EditBox;
 				if (ebTypeCode != null)
 				{	
-					ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.UsageGroupTypeCode";
-					ebTypeCode.Bind = "UsageGroupTypeCode.Code";
+					ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolEmployeeType";
+					ebTypeCode.Bind = "PoolEmployeeType.Code";
 				}
 			}
 			else if (Page.ViewPage == "ScheduleRequestAddResourceTable.aspx")
@@ -1543,6 +1543,7 @@ namespace Welririx.ResourcesManager.Scheduling
 							// The job class is optional. When it is valid, it limits the candidate
 							// employees to that classification. It is only read for Employee.
 							string sJobClass = GetControlValue("ebJobClass").ToString();
+							m_Add_JobClass = "";
 	
 							if (sJobClass != null && sJobClass.Trim().Length > 0)
 							{
@@ -2976,7 +2977,7 @@ namespace Welririx.ResourcesManager.Scheduling
 										System.Collections.IDictionaryEnumerator ienUnavailEnum = htUnavailableTime.GetEnumerator();
 										while (ienUnavailEnum.MoveNext())
 										{
-											scheduleViewer.AddScheduleBlock("EMP_" + Emp.EmployeeID, ScheduleSource.OtherWork.ToString(), (DateTime)ienUnavailEnum.Key, (DateTime)ienUnavailEnum.Value, Note, ScheduleSource.OtherWork);
+											scheduleViewer.AddScheduleBlock("EMP_" + Emp.EmployeeID, ScheduleSource.OtherWork.ToString(), (DateTime)ienUnavailEnum.Key, (DateTime)ienUnavailEnum.Value, GetLocalString("Other"), ScheduleSource.OtherWork);
                                         }
 									}
 								}
