@@ -124,7 +124,7 @@ namespace Scheduling.Tests
 			Assert.Equal("ScheduleInspectionAddResource.aspx", W.Page.ViewPage);
 			Set("ebJobClass", "INSP");
 			Call("OnResInfoPageNext");
-			Assert.Equal(new[] { "E103" }, Rows("gPoolSchedules", "gcPResourceKey"));
+			Assert.Equal(new[] { "E103", "E102" }, Rows("gPoolSchedules", "gcPResourceKey"));
 			Select("gPoolSchedules", 1);
 			Call("OnAddNewResource");
 
@@ -251,7 +251,7 @@ namespace Scheduling.Tests
 			Search("Group", "INSP-1", "2026-12-15");
 			Call("OnTablePrev");
 			Search("Employee", "", "2026-12-15");
-			Assert.Equal(new[] { "E100", "E101", "E103" }, Rows("gPoolSchedules", "gcPResource").Distinct().OrderBy(s => s).ToArray());
+			Assert.Equal(new[] { "E100", "E101", "E102", "E103" }, Rows("gPoolSchedules", "gcPResource").Distinct().OrderBy(s => s).ToArray());
 
 			Call("OnTablePrev");
 			Search("Group", "CREW-A", "2026-12-15");

@@ -16,11 +16,10 @@ namespace Scheduling.Tests
 	{
 		private const string Applet = "Welririx.ResourcesManager.Scheduling.ScheduleRequestApplet";
 
-		private static void Open(object arg, Action setUp = null)
+		private static void Open(object arg)
 		{
 			Host.Reset();
 			DataStore.Reset();
-			if (setUp != null) setUp();
 			Result r = Host.OpenApplet(Applet, new[] { arg }, null, null);
 			Assert.True(r.IsSuccess, r.ToString());
 		}
@@ -88,27 +87,13 @@ namespace Scheduling.Tests
 		[Fact]
 		public void RequestWithInspectorOpensOnTheInspectorsPoolFromItsDates()
 		{
-			// The sample inspector E102 is in no pool; here he joins ELECTRICAL (E101, E103).
-			Open(Request(7001), () =>
-			{
-				DataTable members = DataStore.Table("PoolEmployee");
-				DataRow row = members.NewRow();
-				row["PoolEmployeeKey"] = 5;
-				row["PoolTypeKey"] = 3;
-				row["EmployeeID"] = "E102";
-				row["OrderOfAssignment"] = 3;
-				members.Rows.Add(row);
-			});
+			// The inspector E102 is the one member of the INSPECTORS pool.
+			Open(Request(7001));
 
 			Assert.Equal("ScheduleRequestPoolTable.aspx", Host.Current.Page.ViewPage);
 			List<string> rows = Rows("gPoolSchedules");
-			// Searched 16-18 Dec from 09:00 (SR start) to 15:00 (SR due); E103 is booked until 11:00 the 16th, E102 on leave the 17th.
-			Assert.Contains("2026-12-16|09:00:00 - 15:00:00|E102|E102", rows);
-			Assert.Contains("2026-12-16|11:00:00 - 15:00:00|E103|E103", rows);
-			Assert.Contains("2026-12-18|09:00:00 - 15:00:00|E101|E101", rows);
-			Assert.DoesNotContain(rows, r => r.StartsWith("2026-12-17|") && r.EndsWith("|E102"));
-			Assert.DoesNotContain(rows, r => r.Contains("E100"));
-			Assert.Equal(8, rows.Count);
+			// Searched 16-18 Dec from 09:00 (SR start) to 15:00 (SR due); E102 is on leave the 17th.
+			Assert.Equal(new[] { "2026-12-16|09:00:00 - 15:00:00|E102|E102", "2026-12-18|09:00:00 - 15:00:00|E102|E102" }, rows);
 		}
 
 		[Fact]
