@@ -668,9 +668,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// A resource's membership of a pool. The member table has a key column of its own, PoolTypeKey,
 	/// the resource column (EmployeeID or AssetKey) and OrderOfAssignment.
 	/// </summary>
-	public abstract class PoolMemberBase
+	public abstract class PoolMemberBase : MembershipBase
 	{
-		private int m_MemberKey				= 0;
 		private int m_OrderOfAssignment		= 0;
 
 		protected PoolMemberBase()
@@ -678,21 +677,6 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		#region Kind
-
-		/// <summary>The member table.</summary>
-		internal abstract string TableName { get; }
-
-		/// <summary>The member table's own key column.</summary>
-		internal abstract string KeyColumn { get; }
-
-		/// <summary>The column holding the resource (EmployeeID or AssetKey).</summary>
-		internal abstract string ResourceColumn { get; }
-
-		/// <summary>The resource's key as stored, or null when none is set.</summary>
-		internal abstract object ResourceValue { get; }
-
-		/// <summary>Sets the resource from a member row.</summary>
-		internal abstract void ReadResource(DataRow row);
 
 		/// <summary>The pool this member belongs to.</summary>
 		internal abstract PoolTypeBase Pool { get; }
@@ -703,116 +687,56 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <summary>Replaces the resource and pool sub-objects with new, empty ones.</summary>
 		internal abstract void ResetReferences();
 
-		#endregion
+		internal override string ParentTableName { get { return Pool.TableName; } }
+		internal override string ParentKeyColumn { get { return "PoolTypeKey"; } }
+		internal override string InvalidParentMessage { get { return "InvalidPool"; } }
+		internal override string DuplicateMessage { get { return "DuplicatePoolMember"; } }
 
-		/// <summary>The membership row's key; 0 until loaded or inserted.</summary>
-		internal int MemberKey
+		internal override int ParentKey
 		{
-			get { return m_MemberKey; }
+			get { return Pool.PoolTypeKey; }
+			set { Pool.PoolTypeKey = value; }
 		}
+
+		internal override void LoadParent()
+		{
+			Pool.LoadHeaderByKey();
+		}
+
+		/// <summary>The resource's first membership: lowest OrderOfAssignment, then table order.</summary>
+		internal override DataRow ChooseRow(DataRow[] rows)
+		{
+			DataRow rowFound = null;
+			foreach (DataRow row in rows)
+			{
+				if (rowFound == null || SchedulingStore.GetInt(row, "OrderOfAssignment") < SchedulingStore.GetInt(rowFound, "OrderOfAssignment"))
+					rowFound = row;
+			}
+			return rowFound;
+		}
+
+		internal override void ReadExtra(DataRow row)
+		{
+			m_OrderOfAssignment = SchedulingStore.GetInt(row, "OrderOfAssignment");
+		}
+
+		internal override void WriteExtra(DataRow row)
+		{
+			SchedulingStore.SetField(row, "OrderOfAssignment", m_OrderOfAssignment);
+		}
+
+		internal override void ClearFields()
+		{
+			m_OrderOfAssignment = 0;
+			ResetReferences();
+		}
+
+		#endregion
 
 		public int OrderOfAssignment
 		{
 			get { return m_OrderOfAssignment; }
 			set { m_OrderOfAssignment = value; }
-		}
-
-		/// <summary>
-		/// Loads the membership of the resource: in the pool Pool.PoolTypeKey when that is above 0,
-		/// else the resource's first membership (lowest OrderOfAssignment, then table order). The
-		/// pool's own fields are loaded too. NoDataFound when there is none.
-		/// </summary>
-		public Result Load()
-		{
-			object oResource = ResourceValue;
-			if (oResource == null)
-				return Result.NoDataFound;
-
-			DataRow[] arrRows = Pool.PoolTypeKey > 0
-				? SchedulingStore.FindRows(TableName, ResourceColumn, oResource, "PoolTypeKey", Pool.PoolTypeKey)
-				: SchedulingStore.FindRows(TableName, ResourceColumn, oResource);
-
-			DataRow rowFound = null;
-			foreach (DataRow row in arrRows)
-			{
-				if (rowFound == null || SchedulingStore.GetInt(row, "OrderOfAssignment") < SchedulingStore.GetInt(rowFound, "OrderOfAssignment"))
-					rowFound = row;
-			}
-			if (rowFound == null)
-			{
-				m_MemberKey = 0;
-				return Result.NoDataFound;
-			}
-
-			ReadRow(rowFound);
-			Pool.PoolTypeKey = SchedulingStore.GetInt(rowFound, "PoolTypeKey");
-			Pool.LoadHeaderByKey();
-			return Result.Success;
-		}
-
-		/// <summary>Resets every field; the resource and pool become new, empty objects.</summary>
-		public void Clear()
-		{
-			m_MemberKey = 0;
-			m_OrderOfAssignment = 0;
-			ResetReferences();
-		}
-
-		/// <summary>Sets the member's fields from a member row (the pool is left as it is).</summary>
-		internal void ReadRow(DataRow row)
-		{
-			m_MemberKey = SchedulingStore.GetInt(row, KeyColumn);
-			m_OrderOfAssignment = SchedulingStore.GetInt(row, "OrderOfAssignment");
-			ReadResource(row);
-		}
-
-		/// <summary>
-		/// Inserts the membership as a new row. The resource and an existing pool are required, and
-		/// a resource is a member of a pool once only.
-		/// </summary>
-		internal Result Insert()
-		{
-			object oResource = ResourceValue;
-			if (oResource == null)
-				return Result.Error("ResourceRequired");
-			if (Pool.PoolTypeKey <= 0 || SchedulingStore.FindRow(Pool.TableName, "PoolTypeKey", Pool.PoolTypeKey) == null)
-				return Result.Error("InvalidPool");
-			if (SchedulingStore.FindRows(TableName, ResourceColumn, oResource, "PoolTypeKey", Pool.PoolTypeKey).Length > 0)
-				return Result.Error("DuplicatePoolMember");
-
-			DataRow row = SchedulingStore.NewRow(TableName);
-			m_MemberKey = SchedulingStore.NextKey(TableName, KeyColumn);
-			SchedulingStore.SetField(row, KeyColumn, m_MemberKey);
-			SchedulingStore.SetField(row, "PoolTypeKey", Pool.PoolTypeKey);
-			SchedulingStore.SetField(row, ResourceColumn, oResource);
-			SchedulingStore.SetField(row, "OrderOfAssignment", m_OrderOfAssignment);
-			SchedulingStore.AddRow(row);
-			return Result.Success;
-		}
-
-		/// <summary>Writes OrderOfAssignment to the membership row.</summary>
-		internal Result Update()
-		{
-			DataRow row = m_MemberKey > 0 ? SchedulingStore.FindRow(TableName, KeyColumn, m_MemberKey) : null;
-			if (row == null)
-				return Result.NoDataFound;
-			SchedulingStore.SetField(row, "OrderOfAssignment", m_OrderOfAssignment);
-			return Result.Success;
-		}
-
-		/// <summary>Removes the membership row.</summary>
-		internal Result Delete()
-		{
-			DataRow[] arrRows = m_MemberKey > 0
-				? SchedulingStore.FindRows(TableName, KeyColumn, m_MemberKey)
-				: (ResourceValue != null
-					? SchedulingStore.FindRows(TableName, ResourceColumn, ResourceValue, "PoolTypeKey", Pool.PoolTypeKey)
-					: new DataRow[0]);
-			if (arrRows.Length == 0)
-				return Result.NoDataFound;
-			SchedulingStore.RemoveRows(arrRows);
-			m_MemberKey = 0;
-			return Result.Success;
 		}
 	}
 

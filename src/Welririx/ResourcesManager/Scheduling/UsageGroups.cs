@@ -569,9 +569,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// A resource's link to a usage group. The member table has a key column of its own,
 	/// UsageGroupKey and the resource column (EmployeeID or AssetKey).
 	/// </summary>
-	public abstract class UsageGroupMemberBase
+	public abstract class UsageGroupMemberBase : MembershipBase
 	{
-		private int m_MemberKey				= 0;
 		private UsageGroupType m_UsageGroup	= new UsageGroupType();
 
 		protected UsageGroupMemberBase()
@@ -580,29 +579,32 @@ namespace Welririx.ResourcesManager.Scheduling
 
 		#region Kind
 
-		internal abstract string TableName { get; }
-		internal abstract string KeyColumn { get; }
-		internal abstract string ResourceColumn { get; }
-
-		/// <summary>The resource's key as stored, or null when none is set.</summary>
-		internal abstract object ResourceValue { get; }
-
-		/// <summary>Sets the resource (and any other own field) from a member row.</summary>
-		internal abstract void ReadResource(DataRow row);
-
-		/// <summary>Writes the member's own fields other than keys and resource.</summary>
-		internal virtual void WriteExtra(DataRow row)
-		{
-		}
-
 		/// <summary>Replaces the resource sub-objects with new, empty ones.</summary>
 		internal abstract void ResetResource();
 
 		/// <summary>The member's free blocks on the day inside [fromTime, toTime].</summary>
 		internal abstract Result GetFreeBlocks(DateTime day, string fromTime, string toTime, bool workHoursOnly, out List<TimeBlock> free);
 
-		/// <summary>The message of a second insert of the same resource into a group.</summary>
-		internal abstract string DuplicateMessage { get; }
+		internal override string ParentTableName { get { return SchedulingStore.UsageGroupTypeTable; } }
+		internal override string ParentKeyColumn { get { return "UsageGroupKey"; } }
+		internal override string InvalidParentMessage { get { return "InvalidUsageGroup"; } }
+
+		internal override int ParentKey
+		{
+			get { return m_UsageGroup.UsageGroupKey; }
+			set { m_UsageGroup.UsageGroupKey = value; }
+		}
+
+		internal override void LoadParent()
+		{
+			m_UsageGroup.LoadHeaderByKey();
+		}
+
+		internal override void ClearFields()
+		{
+			m_UsageGroup = new UsageGroupType();
+			ResetResource();
+		}
 
 		#endregion
 
@@ -612,105 +614,10 @@ namespace Welririx.ResourcesManager.Scheduling
 			get { return m_UsageGroup; }
 		}
 
-		internal int MemberKey
-		{
-			get { return m_MemberKey; }
-		}
-
 		/// <summary>Makes the member point at that group object.</summary>
 		internal void AttachGroup(UsageGroupType group)
 		{
 			m_UsageGroup = group;
-		}
-
-		/// <summary>
-		/// Loads the link of the resource: in the group UsageGroup.UsageGroupKey when that is above 0,
-		/// else the resource's first link. The group's own fields are loaded too. NoDataFound when
-		/// there is none.
-		/// </summary>
-		public Result Load()
-		{
-			object oResource = ResourceValue;
-			if (oResource == null)
-				return Result.NoDataFound;
-
-			DataRow[] arrRows = m_UsageGroup.UsageGroupKey > 0
-				? SchedulingStore.FindRows(TableName, ResourceColumn, oResource, "UsageGroupKey", m_UsageGroup.UsageGroupKey)
-				: SchedulingStore.FindRows(TableName, ResourceColumn, oResource);
-			if (arrRows.Length == 0)
-			{
-				m_MemberKey = 0;
-				return Result.NoDataFound;
-			}
-
-			ReadRow(arrRows[0]);
-			m_UsageGroup.UsageGroupKey = SchedulingStore.GetInt(arrRows[0], "UsageGroupKey");
-			m_UsageGroup.LoadHeaderByKey();
-			return Result.Success;
-		}
-
-		/// <summary>Resets every field; the resource and group become new, empty objects.</summary>
-		public void Clear()
-		{
-			m_MemberKey = 0;
-			m_UsageGroup = new UsageGroupType();
-			ResetResource();
-		}
-
-		internal void ReadRow(DataRow row)
-		{
-			m_MemberKey = SchedulingStore.GetInt(row, KeyColumn);
-			ReadResource(row);
-		}
-
-		/// <summary>
-		/// Inserts the link as a new row. The resource and an existing group are required, and a
-		/// resource is linked to a group once only.
-		/// </summary>
-		internal Result Insert()
-		{
-			object oResource = ResourceValue;
-			int iGroupKey = m_UsageGroup.UsageGroupKey;
-			if (oResource == null)
-				return Result.Error("ResourceRequired");
-			if (iGroupKey <= 0 || SchedulingStore.FindRow(SchedulingStore.UsageGroupTypeTable, "UsageGroupKey", iGroupKey) == null)
-				return Result.Error("InvalidUsageGroup");
-			if (SchedulingStore.FindRows(TableName, ResourceColumn, oResource, "UsageGroupKey", iGroupKey).Length > 0)
-				return Result.Error(DuplicateMessage);
-
-			DataRow row = SchedulingStore.NewRow(TableName);
-			m_MemberKey = SchedulingStore.NextKey(TableName, KeyColumn);
-			SchedulingStore.SetField(row, KeyColumn, m_MemberKey);
-			SchedulingStore.SetField(row, "UsageGroupKey", iGroupKey);
-			SchedulingStore.SetField(row, ResourceColumn, oResource);
-			WriteExtra(row);
-			SchedulingStore.AddRow(row);
-			return Result.Success;
-		}
-
-		/// <summary>Writes the member's own fields (the job class of an employee).</summary>
-		internal Result Update()
-		{
-			DataRow row = m_MemberKey > 0 ? SchedulingStore.FindRow(TableName, KeyColumn, m_MemberKey) : null;
-			if (row == null)
-				return Result.NoDataFound;
-			WriteExtra(row);
-			return Result.Success;
-		}
-
-		/// <summary>Removes the link row.</summary>
-		internal Result Delete()
-		{
-			DataRow[] arrRows = m_MemberKey > 0
-				? SchedulingStore.FindRows(TableName, KeyColumn, m_MemberKey)
-				: (ResourceValue != null
-					? SchedulingStore.FindRows(TableName, ResourceColumn, ResourceValue, "UsageGroupKey", m_UsageGroup.UsageGroupKey)
-					: new DataRow[0]);
-			if (arrRows.Length == 0)
-				return Result.NoDataFound;
-			SchedulingStore.RemoveRows(arrRows);
-			m_MemberKey = 0;
-			return Result.Success;
 		}
 	}
 
