@@ -219,7 +219,7 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// A resource pool of one kind: key, ID, description, type code and members. The table has the
 	/// columns PoolTypeKey, PoolID, Code (the pool type code) and Description.
 	/// </summary>
-	public abstract class PoolTypeBase
+	public abstract class PoolTypeBase : StoredObjectBase
 	{
 		private int m_PoolTypeKey			= 0;
 		private string m_PoolID				= "";
@@ -348,7 +348,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// Inserts the pool as a new row with the next key. The PoolID is required and unique within
 		/// the pool kind; a type code, when given, must exist.
 		/// </summary>
-		internal Result Insert()
+		internal override Result Insert()
 		{
 			Result res = Validate(0);
 			if (!res.IsSuccess)
@@ -363,7 +363,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Writes the pool's ID, description and type code to its row.</summary>
-		internal Result Update()
+		internal override Result Update()
 		{
 			DataRow row = SchedulingStore.FindRow(TableName, "PoolTypeKey", m_PoolTypeKey);
 			if (row == null)
@@ -378,7 +378,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Removes the pool's row and its member rows.</summary>
-		internal Result Delete()
+		internal override Result Delete()
 		{
 			DataRow[] arrRows = SchedulingStore.FindRows(TableName, "PoolTypeKey", m_PoolTypeKey);
 			if (arrRows.Length == 0)
@@ -512,17 +512,13 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// Every pool of one kind, or those of one type code, each with its members. A grid binds to it:
 	/// new rows become new pools, deleted rows remove the pool and its members.
 	/// </summary>
-	public abstract class PoolTypeCollectionBase : IBindableCollection
+	public abstract class PoolTypeCollectionBase : BindableListBase<PoolTypeBase>
 	{
-		private readonly ArrayList m_Items	= new ArrayList();
 		private string m_PoolType			= "";
 
-		protected PoolTypeCollectionBase()
+		protected PoolTypeCollectionBase() : base()
 		{
 		}
-
-		/// <summary>A new, empty pool of this kind.</summary>
-		internal abstract PoolTypeBase CreatePool();
 
 		/// <summary>Type-code filter for Load; "" for all pools.</summary>
 		public string PoolType
@@ -531,81 +527,31 @@ namespace Welririx.ResourcesManager.Scheduling
 			set { m_PoolType = value ?? ""; }
 		}
 
-		/// <summary>Number of pools loaded.</summary>
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
 		/// <summary>Loads the pools (filtered by PoolType when set), in table order, each with its members; NoDataFound when there are none.</summary>
 		public Result Load()
 		{
-			m_Items.Clear();
+			Items.Clear();
 			string sFilter = m_PoolType.Trim();
-			foreach (DataRow row in SchedulingStore.AllRows(CreatePool().TableName))
+			foreach (DataRow row in SchedulingStore.AllRows(CreateItem().TableName))
 			{
 				if (sFilter.Length > 0 && String.Compare(SchedulingStore.GetString(row, "Code").Trim(), sFilter, StringComparison.OrdinalIgnoreCase) != 0)
 					continue;
 
-				PoolTypeBase oPool = CreatePool();
+				PoolTypeBase oPool = CreateItem();
 				oPool.ReadRow(row);
 				oPool.Members.LoadFor(oPool);
-				m_Items.Add(oPool);
+				Items.Add(oPool);
 			}
-			return m_Items.Count > 0 ? Result.Success : Result.NoDataFound;
+			return Items.Count > 0 ? Result.Success : Result.NoDataFound;
 		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return m_Items.GetEnumerator();
-		}
-
-		#region IBindableCollection
 
 		/// <summary>A new pool, with the filter's type code when one is set.</summary>
-		public object NewItem()
+		public override object NewItem()
 		{
-			PoolTypeBase oPool = CreatePool();
+			PoolTypeBase oPool = CreateItem();
 			oPool.PoolType.Code = m_PoolType;
 			return oPool;
 		}
-
-		/// <summary>Inserts the pool (PoolID required and unique) and adds it to the list.</summary>
-		public Result Insert(object item)
-		{
-			PoolTypeBase oPool = item as PoolTypeBase;
-			if (oPool == null || oPool.GetType() != CreatePool().GetType())
-				return Result.Error("WrongItemType");
-
-			Result res = oPool.Insert();
-			if (res.IsSuccess)
-				m_Items.Add(oPool);
-			return res;
-		}
-
-		/// <summary>Writes the pool's ID, description and type code.</summary>
-		public Result Update(object item)
-		{
-			PoolTypeBase oPool = item as PoolTypeBase;
-			if (oPool == null)
-				return Result.Error("WrongItemType");
-			return oPool.Update();
-		}
-
-		/// <summary>Removes the pool, its members and its list entry.</summary>
-		public Result Delete(object item)
-		{
-			PoolTypeBase oPool = item as PoolTypeBase;
-			if (oPool == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oPool.Delete();
-			if (res.IsSuccess)
-				m_Items.Remove(oPool);
-			return res;
-		}
-
-		#endregion
 	}
 
 	/// <summary>Every employee pool, or those of one type code.</summary>
@@ -615,7 +561,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolTypeBase CreatePool()
+		internal override PoolTypeBase CreateItem()
 		{
 			return new PoolEmployeeType();
 		}
@@ -628,7 +574,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolTypeBase CreatePool()
+		internal override PoolTypeBase CreateItem()
 		{
 			return new PoolFleetEquipmentType();
 		}
@@ -641,7 +587,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolTypeBase CreatePool()
+		internal override PoolTypeBase CreateItem()
 		{
 			return new PoolPlantEquipmentType();
 		}
@@ -654,7 +600,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolTypeBase CreatePool()
+		internal override PoolTypeBase CreateItem()
 		{
 			return new PoolVehicleType();
 		}
@@ -1021,38 +967,24 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// The members of one pool, sorted by OrderOfAssignment then key. A grid binds to it: a new row
 	/// becomes a member of this pool, a deleted row removes the membership.
 	/// </summary>
-	public abstract class PoolMemberCollectionBase : IBindableCollection
+	public abstract class PoolMemberCollectionBase : BindableListBase<PoolMemberBase>
 	{
-		private readonly ArrayList m_Items = new ArrayList();
 		private readonly PoolTypeBase m_Pool;
 
-		protected PoolMemberCollectionBase(PoolTypeBase pool)
+		protected PoolMemberCollectionBase(PoolTypeBase pool) : base()
 		{
 			m_Pool = pool;
-		}
-
-		/// <summary>A new, empty member of this pool kind.</summary>
-		internal abstract PoolMemberBase CreateMember();
-
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return m_Items.GetEnumerator();
 		}
 
 		/// <summary>Reloads the members of the pool from the member table.</summary>
 		internal void LoadFor(PoolTypeBase pool)
 		{
-			m_Items.Clear();
+			Items.Clear();
 			if (pool.PoolTypeKey <= 0)
 				return;
 
-			List<DataRow> rows = new List<DataRow>(SchedulingStore.FindRows(CreateMember().TableName, "PoolTypeKey", pool.PoolTypeKey));
-			string sKeyColumn = CreateMember().KeyColumn;
+			List<DataRow> rows = new List<DataRow>(SchedulingStore.FindRows(CreateItem().TableName, "PoolTypeKey", pool.PoolTypeKey));
+			string sKeyColumn = CreateItem().KeyColumn;
 			rows.Sort(delegate(DataRow a, DataRow b)
 			{
 				int iCompare = SchedulingStore.GetInt(a, "OrderOfAssignment").CompareTo(SchedulingStore.GetInt(b, "OrderOfAssignment"));
@@ -1061,67 +993,27 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			foreach (DataRow row in rows)
 			{
-				PoolMemberBase oMember = CreateMember();
+				PoolMemberBase oMember = CreateItem();
 				oMember.AttachPool(m_Pool);
 				oMember.ReadRow(row);
-				m_Items.Add(oMember);
+				Items.Add(oMember);
 			}
 		}
 
-		/// <summary>Empties the list.</summary>
-		internal void Reset()
-		{
-			m_Items.Clear();
-		}
-
-		#region IBindableCollection
-
 		/// <summary>A new member of this pool (OrderOfAssignment 1).</summary>
-		public object NewItem()
+		public override object NewItem()
 		{
-			PoolMemberBase oMember = CreateMember();
+			PoolMemberBase oMember = CreateItem();
 			oMember.AttachPool(m_Pool);
 			oMember.OrderOfAssignment = 1;
 			return oMember;
 		}
 
-		/// <summary>Inserts the member into this pool and adds it to the list.</summary>
-		public Result Insert(object item)
+		/// <summary>A member inserted through the list goes into this pool.</summary>
+		internal override void AttachForInsert(PoolMemberBase member)
 		{
-			PoolMemberBase oMember = item as PoolMemberBase;
-			if (oMember == null || oMember.GetType() != CreateMember().GetType())
-				return Result.Error("WrongItemType");
-
-			oMember.AttachPool(m_Pool);
-			Result res = oMember.Insert();
-			if (res.IsSuccess)
-				m_Items.Add(oMember);
-			return res;
+			member.AttachPool(m_Pool);
 		}
-
-		/// <summary>Writes the member's OrderOfAssignment.</summary>
-		public Result Update(object item)
-		{
-			PoolMemberBase oMember = item as PoolMemberBase;
-			if (oMember == null)
-				return Result.Error("WrongItemType");
-			return oMember.Update();
-		}
-
-		/// <summary>Removes the membership and its list entry.</summary>
-		public Result Delete(object item)
-		{
-			PoolMemberBase oMember = item as PoolMemberBase;
-			if (oMember == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oMember.Delete();
-			if (res.IsSuccess)
-				m_Items.Remove(oMember);
-			return res;
-		}
-
-		#endregion
 	}
 
 	/// <summary>The members of one employee pool.</summary>
@@ -1131,7 +1023,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolMemberBase CreateMember()
+		internal override PoolMemberBase CreateItem()
 		{
 			return new PoolEmployee();
 		}
@@ -1144,7 +1036,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolMemberBase CreateMember()
+		internal override PoolMemberBase CreateItem()
 		{
 			return new PoolFleetEquipment();
 		}
@@ -1157,7 +1049,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolMemberBase CreateMember()
+		internal override PoolMemberBase CreateItem()
 		{
 			return new PoolPlantEquipment();
 		}
@@ -1170,7 +1062,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolMemberBase CreateMember()
+		internal override PoolMemberBase CreateItem()
 		{
 			return new PoolVehicle();
 		}

@@ -159,7 +159,7 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// A usage group with its members. The table has the columns UsageGroupKey, GroupID,
 	/// Description and GroupType (the usage-group type code).
 	/// </summary>
-	public class UsageGroupType : IUsageGroupType
+	public class UsageGroupType : StoredObjectBase, IUsageGroupType
 	{
 		private int m_UsageGroupKey						= 0;
 		private string m_GroupID						= "";
@@ -171,7 +171,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		private readonly UsageGroupPlantEquipmentCollection m_PlantEquipments;
 		private readonly UsageGroupVehicleCollection m_Vehicles;
 
-		public UsageGroupType()
+		public UsageGroupType() : base()
 		{
 			m_Employees = new UsageGroupEmployeeCollection(this);
 			m_FleetEquipments = new UsageGroupFleetEquipmentCollection(this);
@@ -381,7 +381,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// Inserts the group as a new row with the next key. The GroupID is required and unique; a
 		/// type code, when given, must exist.
 		/// </summary>
-		internal Result Insert()
+		internal override Result Insert()
 		{
 			Result res = Validate(0);
 			if (!res.IsSuccess)
@@ -396,7 +396,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Writes the group's ID, description and type code to its row.</summary>
-		internal Result Update()
+		internal override Result Update()
 		{
 			DataRow row = SchedulingStore.FindRow(SchedulingStore.UsageGroupTypeTable, "UsageGroupKey", m_UsageGroupKey);
 			if (row == null)
@@ -411,7 +411,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Removes the group's row and its member rows.</summary>
-		internal Result Delete()
+		internal override Result Delete()
 		{
 			DataRow[] arrRows = SchedulingStore.FindRows(SchedulingStore.UsageGroupTypeTable, "UsageGroupKey", m_UsageGroupKey);
 			if (arrRows.Length == 0)
@@ -419,7 +419,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			foreach (UsageGroupMemberCollectionBase oList in MemberLists)
 			{
-				SchedulingStore.RemoveRows(SchedulingStore.FindRows(oList.CreateMember().TableName, "UsageGroupKey", m_UsageGroupKey));
+				SchedulingStore.RemoveRows(SchedulingStore.FindRows(oList.CreateItem().TableName, "UsageGroupKey", m_UsageGroupKey));
 				oList.Reset();
 			}
 			SchedulingStore.RemoveRows(arrRows);
@@ -464,13 +464,17 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// Every usage group, or those of one type code, each with its members. A grid binds to it: new
 	/// rows become new groups, deleted rows remove the group and its members.
 	/// </summary>
-	public class UsageGroupTypeCollection : IUsageGroupTypeCollection, IBindableCollection
+	public class UsageGroupTypeCollection : BindableListBase<UsageGroupType>, IUsageGroupTypeCollection
 	{
-		private readonly ArrayList m_Items	= new ArrayList();
 		private string m_GroupType			= "";
 
-		public UsageGroupTypeCollection()
+		public UsageGroupTypeCollection() : base()
 		{
+		}
+
+		internal override UsageGroupType CreateItem()
+		{
+			return new UsageGroupType();
 		}
 
 		public string GroupType
@@ -479,15 +483,10 @@ namespace Welririx.ResourcesManager.Scheduling
 			set { m_GroupType = value ?? ""; }
 		}
 
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
 		/// <summary>Loads the groups (filtered by GroupType when set), in table order, each with its members; NoDataFound when there are none.</summary>
 		public Result Load()
 		{
-			m_Items.Clear();
+			Items.Clear();
 			string sFilter = m_GroupType.Trim();
 			foreach (DataRow row in SchedulingStore.AllRows(SchedulingStore.UsageGroupTypeTable))
 			{
@@ -497,9 +496,9 @@ namespace Welririx.ResourcesManager.Scheduling
 				UsageGroupType oGroup = new UsageGroupType();
 				oGroup.ReadRow(row);
 				oGroup.LoadMembers();
-				m_Items.Add(oGroup);
+				Items.Add(oGroup);
 			}
-			return m_Items.Count > 0 ? Result.Success : Result.NoDataFound;
+			return Items.Count > 0 ? Result.Success : Result.NoDataFound;
 		}
 
 		/// <summary>The same as Load.</summary>
@@ -508,57 +507,13 @@ namespace Welririx.ResourcesManager.Scheduling
 			return Load();
 		}
 
-		public IEnumerator GetEnumerator()
-		{
-			return m_Items.GetEnumerator();
-		}
-
-		#region IBindableCollection
-
 		/// <summary>A new group, with the filter's type code when one is set.</summary>
-		public object NewItem()
+		public override object NewItem()
 		{
 			UsageGroupType oGroup = new UsageGroupType();
 			oGroup.GroupType.Code = m_GroupType;
 			return oGroup;
 		}
-
-		/// <summary>Inserts the group (GroupID required and unique) and adds it to the list.</summary>
-		public Result Insert(object item)
-		{
-			UsageGroupType oGroup = item as UsageGroupType;
-			if (oGroup == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oGroup.Insert();
-			if (res.IsSuccess)
-				m_Items.Add(oGroup);
-			return res;
-		}
-
-		/// <summary>Writes the group's ID, description and type code.</summary>
-		public Result Update(object item)
-		{
-			UsageGroupType oGroup = item as UsageGroupType;
-			if (oGroup == null)
-				return Result.Error("WrongItemType");
-			return oGroup.Update();
-		}
-
-		/// <summary>Removes the group, its members and its list entry.</summary>
-		public Result Delete(object item)
-		{
-			UsageGroupType oGroup = item as UsageGroupType;
-			if (oGroup == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oGroup.Delete();
-			if (res.IsSuccess)
-				m_Items.Remove(oGroup);
-			return res;
-		}
-
-		#endregion
 	}
 
 	#endregion
@@ -834,20 +789,16 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// binds to it: a new row becomes a member of that group, a deleted row removes the link, a
 	/// saved row writes the member's own fields (the job class of an employee).
 	/// </summary>
-	public abstract class UsageGroupMemberCollectionBase : IBindableCollection
+	public abstract class UsageGroupMemberCollectionBase : BindableListBase<UsageGroupMemberBase>
 	{
-		private readonly ArrayList m_Items	= new ArrayList();
 		private readonly UsageGroupType m_Owner;
 		private int m_UsageGroup			= 0;
 
 		/// <summary>A list owned by a group object (its members point at that object), or a free-standing one when owner is null.</summary>
-		protected UsageGroupMemberCollectionBase(UsageGroupType owner)
+		protected UsageGroupMemberCollectionBase(UsageGroupType owner) : base()
 		{
 			m_Owner = owner;
 		}
-
-		/// <summary>A new, empty member of this kind.</summary>
-		internal abstract UsageGroupMemberBase CreateMember();
 
 		/// <summary>The key of the group to load.</summary>
 		public int UsageGroup
@@ -856,38 +807,22 @@ namespace Welririx.ResourcesManager.Scheduling
 			set { m_UsageGroup = value; }
 		}
 
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return m_Items.GetEnumerator();
-		}
-
 		/// <summary>Loads the members of the group UsageGroup, in table order; NoDataFound when there are none.</summary>
 		public Result Load()
 		{
-			m_Items.Clear();
+			Items.Clear();
 			if (m_UsageGroup <= 0)
 				return Result.NoDataFound;
 
 			UsageGroupType oGroup = GroupObject();
-			foreach (DataRow row in SchedulingStore.FindRows(CreateMember().TableName, "UsageGroupKey", m_UsageGroup))
+			foreach (DataRow row in SchedulingStore.FindRows(CreateItem().TableName, "UsageGroupKey", m_UsageGroup))
 			{
-				UsageGroupMemberBase oMember = CreateMember();
+				UsageGroupMemberBase oMember = CreateItem();
 				oMember.AttachGroup(oGroup);
 				oMember.ReadRow(row);
-				m_Items.Add(oMember);
+				Items.Add(oMember);
 			}
-			return m_Items.Count > 0 ? Result.Success : Result.NoDataFound;
-		}
-
-		/// <summary>Empties the list.</summary>
-		internal void Reset()
-		{
-			m_Items.Clear();
+			return Items.Count > 0 ? Result.Success : Result.NoDataFound;
 		}
 
 		/// <summary>The group object the members point at: the owner, or a group loaded by the key.</summary>
@@ -902,54 +837,20 @@ namespace Welririx.ResourcesManager.Scheduling
 			return oGroup;
 		}
 
-		#region IBindableCollection
-
 		/// <summary>A new member of the group UsageGroup.</summary>
-		public object NewItem()
+		public override object NewItem()
 		{
-			UsageGroupMemberBase oMember = CreateMember();
+			UsageGroupMemberBase oMember = CreateItem();
 			oMember.AttachGroup(GroupObject());
 			return oMember;
 		}
 
-		/// <summary>Inserts the member into the group UsageGroup and adds it to the list.</summary>
-		public Result Insert(object item)
+		/// <summary>A member inserted through the list goes into the group UsageGroup.</summary>
+		internal override void AttachForInsert(UsageGroupMemberBase member)
 		{
-			UsageGroupMemberBase oMember = item as UsageGroupMemberBase;
-			if (oMember == null || oMember.GetType() != CreateMember().GetType())
-				return Result.Error("WrongItemType");
-
-			if (m_UsageGroup > 0 && oMember.UsageGroup.UsageGroupKey != m_UsageGroup)
-				oMember.AttachGroup(GroupObject());
-			Result res = oMember.Insert();
-			if (res.IsSuccess)
-				m_Items.Add(oMember);
-			return res;
+			if (m_UsageGroup > 0 && member.UsageGroup.UsageGroupKey != m_UsageGroup)
+				member.AttachGroup(GroupObject());
 		}
-
-		/// <summary>Writes the member's own fields.</summary>
-		public Result Update(object item)
-		{
-			UsageGroupMemberBase oMember = item as UsageGroupMemberBase;
-			if (oMember == null)
-				return Result.Error("WrongItemType");
-			return oMember.Update();
-		}
-
-		/// <summary>Removes the link and its list entry.</summary>
-		public Result Delete(object item)
-		{
-			UsageGroupMemberBase oMember = item as UsageGroupMemberBase;
-			if (oMember == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oMember.Delete();
-			if (res.IsSuccess)
-				m_Items.Remove(oMember);
-			return res;
-		}
-
-		#endregion
 	}
 
 	/// <summary>The employees of one usage group.</summary>
@@ -963,7 +864,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override UsageGroupMemberBase CreateMember()
+		internal override UsageGroupMemberBase CreateItem()
 		{
 			return new UsageGroupEmployee();
 		}
@@ -980,7 +881,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override UsageGroupMemberBase CreateMember()
+		internal override UsageGroupMemberBase CreateItem()
 		{
 			return new UsageGroupFleetEquipment();
 		}
@@ -997,7 +898,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override UsageGroupMemberBase CreateMember()
+		internal override UsageGroupMemberBase CreateItem()
 		{
 			return new UsageGroupPlantEquipment();
 		}
@@ -1014,7 +915,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override UsageGroupMemberBase CreateMember()
+		internal override UsageGroupMemberBase CreateItem()
 		{
 			return new UsageGroupVehicle();
 		}

@@ -1,10 +1,124 @@
 using System;
+using System.Collections;
 using System.Data;
 
 using Welririx.Core;
+using Welririx.Core.Business;
 
 namespace Welririx.ResourcesManager.Scheduling
 {
+	#region StoredObjectBase
+
+	/// <summary>An object with a row in one of the module's tables, which a bound grid inserts, writes and removes.</summary>
+	public abstract class StoredObjectBase
+	{
+		protected StoredObjectBase()
+		{
+		}
+
+		/// <summary>Inserts the object as a new row.</summary>
+		internal abstract Result Insert();
+
+		/// <summary>Writes the object's own fields to its row.</summary>
+		internal abstract Result Update();
+
+		/// <summary>Removes the object's row (and the rows that belong to it).</summary>
+		internal abstract Result Delete();
+	}
+
+	#endregion
+
+	#region BindableListBase
+
+	/// <summary>
+	/// A list of stored objects of one kind that a grid binds to: a new row becomes a new object, a
+	/// saved row writes the object, a deleted row removes it and its list entry.
+	/// </summary>
+	public abstract class BindableListBase<TItem> : IBindableCollection where TItem : StoredObjectBase
+	{
+		private readonly ArrayList m_Items = new ArrayList();
+
+		protected BindableListBase()
+		{
+		}
+
+		/// <summary>A new, empty object of this list's kind.</summary>
+		internal abstract TItem CreateItem();
+
+		/// <summary>Makes an object about to be inserted point at the list's parent; nothing by default.</summary>
+		internal virtual void AttachForInsert(TItem item)
+		{
+		}
+
+		/// <summary>Number of objects loaded.</summary>
+		public int Count
+		{
+			get { return m_Items.Count; }
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return m_Items.GetEnumerator();
+		}
+
+		/// <summary>The loaded objects, which the kind's load fills.</summary>
+		internal ArrayList Items
+		{
+			get { return m_Items; }
+		}
+
+		/// <summary>Empties the list.</summary>
+		internal void Reset()
+		{
+			m_Items.Clear();
+		}
+
+		#region IBindableCollection
+
+		/// <summary>A new object for a row the user adds; not stored yet.</summary>
+		public abstract object NewItem();
+
+		/// <summary>Inserts the object (of this list's kind only) and adds it to the list.</summary>
+		public Result Insert(object item)
+		{
+			TItem oItem = item as TItem;
+			if (oItem == null || oItem.GetType() != CreateItem().GetType())
+				return Result.Error("WrongItemType");
+
+			AttachForInsert(oItem);
+			Result res = oItem.Insert();
+			if (res.IsSuccess)
+				m_Items.Add(oItem);
+			return res;
+		}
+
+		/// <summary>Writes the object's own fields.</summary>
+		public Result Update(object item)
+		{
+			TItem oItem = item as TItem;
+			if (oItem == null)
+				return Result.Error("WrongItemType");
+			return oItem.Update();
+		}
+
+		/// <summary>Removes the object and its list entry.</summary>
+		public Result Delete(object item)
+		{
+			TItem oItem = item as TItem;
+			if (oItem == null)
+				return Result.Error("WrongItemType");
+
+			Result res = oItem.Delete();
+			if (res.IsSuccess)
+				m_Items.Remove(oItem);
+			return res;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
 	#region MembershipBase
 
 	/// <summary>
@@ -12,7 +126,7 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// has a key column of its own, the key column of its parent (the pool or the group), the resource
 	/// column (EmployeeID or AssetKey) and the kind's own fields.
 	/// </summary>
-	public abstract class MembershipBase
+	public abstract class MembershipBase : StoredObjectBase
 	{
 		private int m_MemberKey = 0;
 
@@ -128,7 +242,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// Inserts the member as a new row. The resource and an existing parent are required, and a
 		/// resource is a member of a parent once only.
 		/// </summary>
-		internal Result Insert()
+		internal override Result Insert()
 		{
 			object oResource = ResourceValue;
 			int iParentKey = ParentKey;
@@ -150,7 +264,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Writes the member's own fields to its row.</summary>
-		internal Result Update()
+		internal override Result Update()
 		{
 			DataRow row = m_MemberKey > 0 ? SchedulingStore.FindRow(TableName, KeyColumn, m_MemberKey) : null;
 			if (row == null)
@@ -160,7 +274,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Removes the member row.</summary>
-		internal Result Delete()
+		internal override Result Delete()
 		{
 			DataRow[] arrRows = m_MemberKey > 0
 				? SchedulingStore.FindRows(TableName, KeyColumn, m_MemberKey)
