@@ -771,33 +771,41 @@ namespace Welririx.ResourcesManager.Scheduling
 	#region Asset members
 
 	/// <summary>An asset's membership of an asset pool; the resource column is AssetKey.</summary>
-	public abstract class PoolAssetMemberBase : PoolMemberBase
+	public abstract class PoolAssetMemberBase<TAsset> : PoolMemberBase where TAsset : class, IAsset, new()
 	{
+		private TAsset m_Asset = new TAsset();
+
 		protected PoolAssetMemberBase() : base()
 		{
 		}
 
-		/// <summary>The asset object of the member.</summary>
-		internal abstract IAsset AssetObject { get; }
-
 		/// <summary>The schedule table holding this asset kind's bookings.</summary>
 		internal abstract string ScheduleTableName { get; }
+
+		/// <summary>The asset object of the member.</summary>
+		internal TAsset AssetObject
+		{
+			get { return m_Asset; }
+		}
 
 		internal override string ResourceColumn { get { return "AssetKey"; } }
 
 		internal override object ResourceValue
 		{
-			get { return AssetObject.AssetKey > 0 ? (object)AssetObject.AssetKey : null; }
+			get { return m_Asset.AssetKey > 0 ? (object)m_Asset.AssetKey : null; }
 		}
 
 		internal override void ReadResource(DataRow row)
 		{
 			ResetAsset();
-			AssetObject.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
+			m_Asset.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
 		}
 
 		/// <summary>Replaces the asset with a new, empty one.</summary>
-		internal abstract void ResetAsset();
+		internal void ResetAsset()
+		{
+			m_Asset = new TAsset();
+		}
 
 		/// <summary>Clears the table and fills it with the asset's free blocks on the day inside [fromTime, toTime], less its bookings.</summary>
 		public Result GetResourceAvailability(DateTime day, string fromTime, string toTime, ref Hashtable blocks)
@@ -806,16 +814,15 @@ namespace Welririx.ResourcesManager.Scheduling
 				blocks = new Hashtable();
 
 			List<TimeBlock> free;
-			Result res = ResourceAvailability.AssetFreeBlocks(ScheduleTableName, AssetObject.AssetKey, day, fromTime, toTime, out free);
+			Result res = ResourceAvailability.AssetFreeBlocks(ScheduleTableName, m_Asset.AssetKey, day, fromTime, toTime, out free);
 			ResourceAvailability.Fill(blocks, free);
 			return res;
 		}
 	}
 
 	/// <summary>A fleet equipment asset's membership of a fleet pool.</summary>
-	public class PoolFleetEquipment : PoolAssetMemberBase, IPoolFleetEquipment
+	public class PoolFleetEquipment : PoolAssetMemberBase<FleetEquipment>, IPoolFleetEquipment
 	{
-		private FleetEquipment m_Asset					= new FleetEquipment();
 		private PoolFleetEquipmentType m_PoolType		= new PoolFleetEquipmentType();
 
 		public PoolFleetEquipment() : base()
@@ -825,7 +832,6 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string TableName { get { return SchedulingStore.PoolFleetEquipmentTable; } }
 		internal override string KeyColumn { get { return "PoolFleetEquipmentKey"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.FleetEquipmentScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
 		internal override PoolTypeBase Pool { get { return m_PoolType; } }
 
 		internal override void AttachPool(PoolTypeBase pool)
@@ -833,20 +839,15 @@ namespace Welririx.ResourcesManager.Scheduling
 			m_PoolType = (PoolFleetEquipmentType)pool;
 		}
 
-		internal override void ResetAsset()
-		{
-			m_Asset = new FleetEquipment();
-		}
-
 		internal override void ResetReferences()
 		{
-			m_Asset = new FleetEquipment();
+			ResetAsset();
 			m_PoolType = new PoolFleetEquipmentType();
 		}
 
 		public IFleetEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		public IPoolFleetEquipmentType PoolType
@@ -862,9 +863,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A plant equipment asset's membership of a plant pool.</summary>
-	public class PoolPlantEquipment : PoolAssetMemberBase, IPoolPlantEquipment
+	public class PoolPlantEquipment : PoolAssetMemberBase<PlantEquipment>, IPoolPlantEquipment
 	{
-		private PlantEquipment m_Asset					= new PlantEquipment();
 		private PoolPlantEquipmentType m_PoolType		= new PoolPlantEquipmentType();
 
 		public PoolPlantEquipment() : base()
@@ -874,7 +874,6 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string TableName { get { return SchedulingStore.PoolPlantEquipmentTable; } }
 		internal override string KeyColumn { get { return "PoolPlantEquipmentKey"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.PlantEquipmentScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
 		internal override PoolTypeBase Pool { get { return m_PoolType; } }
 
 		internal override void AttachPool(PoolTypeBase pool)
@@ -882,20 +881,15 @@ namespace Welririx.ResourcesManager.Scheduling
 			m_PoolType = (PoolPlantEquipmentType)pool;
 		}
 
-		internal override void ResetAsset()
-		{
-			m_Asset = new PlantEquipment();
-		}
-
 		internal override void ResetReferences()
 		{
-			m_Asset = new PlantEquipment();
+			ResetAsset();
 			m_PoolType = new PoolPlantEquipmentType();
 		}
 
 		public IPlantEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		public IPoolPlantEquipmentType PoolType
@@ -911,9 +905,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A vehicle's membership of a vehicle pool.</summary>
-	public class PoolVehicle : PoolAssetMemberBase, IPoolVehicle
+	public class PoolVehicle : PoolAssetMemberBase<Vehicle>, IPoolVehicle
 	{
-		private Vehicle m_Asset						= new Vehicle();
 		private PoolVehicleType m_PoolType			= new PoolVehicleType();
 
 		public PoolVehicle() : base()
@@ -923,7 +916,6 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string TableName { get { return SchedulingStore.PoolVehicleTable; } }
 		internal override string KeyColumn { get { return "PoolVehicleKey"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.VehicleScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
 		internal override PoolTypeBase Pool { get { return m_PoolType; } }
 
 		internal override void AttachPool(PoolTypeBase pool)
@@ -931,20 +923,15 @@ namespace Welririx.ResourcesManager.Scheduling
 			m_PoolType = (PoolVehicleType)pool;
 		}
 
-		internal override void ResetAsset()
-		{
-			m_Asset = new Vehicle();
-		}
-
 		internal override void ResetReferences()
 		{
-			m_Asset = new Vehicle();
+			ResetAsset();
 			m_PoolType = new PoolVehicleType();
 		}
 
 		public IVehicle Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		public IPoolVehicleType PoolType

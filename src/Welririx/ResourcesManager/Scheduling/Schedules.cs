@@ -366,53 +366,48 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 	}
 
-	/// <summary>A booking of an asset; the resource column is Asset (the asset key).</summary>
-	public abstract class AssetScheduleBase : ScheduleBase
+	/// <summary>A booking of an asset of the class TAsset; the resource column is Asset (the asset key).</summary>
+	public abstract class AssetScheduleBase<TAsset> : ScheduleBase where TAsset : class, IAsset, new()
 	{
+		private TAsset m_Asset = new TAsset();
+
 		protected AssetScheduleBase() : base()
 		{
 		}
 
-		internal abstract IAsset AssetObject { get; }
-
-		/// <summary>Replaces the asset with a new, empty one.</summary>
-		internal abstract void ResetAsset();
+		/// <summary>The booked asset.</summary>
+		internal TAsset AssetObject
+		{
+			get { return m_Asset; }
+		}
 
 		internal override string ResourceColumn { get { return "Asset"; } }
 
 		internal override object ResourceValue
 		{
-			get { return AssetObject.AssetKey > 0 ? (object)AssetObject.AssetKey : null; }
+			get { return m_Asset.AssetKey > 0 ? (object)m_Asset.AssetKey : null; }
 		}
 
 		internal override void ReadResource(DataRow row)
 		{
-			ResetAsset();
-			AssetObject.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
+			m_Asset = new TAsset();
+			m_Asset.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
 		}
 	}
 
 	/// <summary>A booking of a fleet equipment asset.</summary>
-	public class FleetEquipmentSchedule : AssetScheduleBase, IFleetEquipmentSchedule
+	public class FleetEquipmentSchedule : AssetScheduleBase<FleetEquipment>, IFleetEquipmentSchedule
 	{
-		private FleetEquipment m_Asset = new FleetEquipment();
-
 		public FleetEquipmentSchedule() : base()
 		{
 		}
 
 		internal override string TableName { get { return SchedulingStore.FleetEquipmentScheduleTable; } }
 		internal override string KeyColumn { get { return "FleetEquipmentScheduleKey"; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetAsset()
-		{
-			m_Asset = new FleetEquipment();
-		}
 
 		public IFleetEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts a new booking row for the asset; every call adds another row.</summary>
@@ -423,26 +418,18 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A booking of a plant equipment asset.</summary>
-	public class PlantEquipmentSchedule : AssetScheduleBase, IPlantEquipmentSchedule
+	public class PlantEquipmentSchedule : AssetScheduleBase<PlantEquipment>, IPlantEquipmentSchedule
 	{
-		private PlantEquipment m_Asset = new PlantEquipment();
-
 		public PlantEquipmentSchedule() : base()
 		{
 		}
 
 		internal override string TableName { get { return SchedulingStore.PlantEquipmentScheduleTable; } }
 		internal override string KeyColumn { get { return "PlantEquipmentScheduleKey"; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetAsset()
-		{
-			m_Asset = new PlantEquipment();
-		}
 
 		public IPlantEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts a new booking row for the asset; every call adds another row.</summary>
@@ -453,26 +440,18 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A booking of a vehicle.</summary>
-	public class VehicleSchedule : AssetScheduleBase, IVehicleSchedule
+	public class VehicleSchedule : AssetScheduleBase<Vehicle>, IVehicleSchedule
 	{
-		private Vehicle m_Asset = new Vehicle();
-
 		public VehicleSchedule() : base()
 		{
 		}
 
 		internal override string TableName { get { return SchedulingStore.VehicleScheduleTable; } }
 		internal override string KeyColumn { get { return "VehicleScheduleKey"; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetAsset()
-		{
-			m_Asset = new Vehicle();
-		}
 
 		public IVehicle Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts a new booking row for the vehicle; every call adds another row.</summary>

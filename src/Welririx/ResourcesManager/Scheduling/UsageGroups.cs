@@ -655,40 +655,50 @@ namespace Welririx.ResourcesManager.Scheduling
 	#region Usage group assets
 
 	/// <summary>An asset of a usage group; the resource column is AssetKey.</summary>
-	public abstract class UsageGroupAssetMemberBase : UsageGroupMemberBase
+	public abstract class UsageGroupAssetMemberBase<TAsset> : UsageGroupMemberBase where TAsset : class, IAsset, new()
 	{
+		private TAsset m_Asset = new TAsset();
+
 		protected UsageGroupAssetMemberBase() : base()
 		{
 		}
 
-		internal abstract IAsset AssetObject { get; }
 		internal abstract string ScheduleTableName { get; }
+
+		/// <summary>The asset object of the member.</summary>
+		internal TAsset AssetObject
+		{
+			get { return m_Asset; }
+		}
 
 		internal override string ResourceColumn { get { return "AssetKey"; } }
 
 		internal override object ResourceValue
 		{
-			get { return AssetObject.AssetKey > 0 ? (object)AssetObject.AssetKey : null; }
+			get { return m_Asset.AssetKey > 0 ? (object)m_Asset.AssetKey : null; }
 		}
 
 		internal override void ReadResource(DataRow row)
 		{
 			ResetResource();
-			AssetObject.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
+			m_Asset.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
+		}
+
+		internal override void ResetResource()
+		{
+			m_Asset = new TAsset();
 		}
 
 		/// <summary>Assets have no shifts: the work-hours flag does not apply to them.</summary>
 		internal override Result GetFreeBlocks(DateTime day, string fromTime, string toTime, bool workHoursOnly, out List<TimeBlock> free)
 		{
-			return ResourceAvailability.AssetFreeBlocks(ScheduleTableName, AssetObject.AssetKey, day, fromTime, toTime, out free);
+			return ResourceAvailability.AssetFreeBlocks(ScheduleTableName, m_Asset.AssetKey, day, fromTime, toTime, out free);
 		}
 	}
 
 	/// <summary>A fleet equipment asset of a usage group.</summary>
-	public class UsageGroupFleetEquipment : UsageGroupAssetMemberBase, IUsageGroupFleetEquipment
+	public class UsageGroupFleetEquipment : UsageGroupAssetMemberBase<FleetEquipment>, IUsageGroupFleetEquipment
 	{
-		private FleetEquipment m_Asset = new FleetEquipment();
-
 		public UsageGroupFleetEquipment() : base()
 		{
 		}
@@ -697,16 +707,10 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string KeyColumn { get { return "UsageGroupFleetEquipmentKey"; } }
 		internal override string DuplicateMessage { get { return "DuplicateFleetEquipment"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.FleetEquipmentScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetResource()
-		{
-			m_Asset = new FleetEquipment();
-		}
 
 		public IFleetEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts the link (group key, asset key).</summary>
@@ -717,10 +721,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A plant equipment asset of a usage group.</summary>
-	public class UsageGroupPlantEquipment : UsageGroupAssetMemberBase, IUsageGroupPlantEquipment
+	public class UsageGroupPlantEquipment : UsageGroupAssetMemberBase<PlantEquipment>, IUsageGroupPlantEquipment
 	{
-		private PlantEquipment m_Asset = new PlantEquipment();
-
 		public UsageGroupPlantEquipment() : base()
 		{
 		}
@@ -729,16 +731,10 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string KeyColumn { get { return "UsageGroupPlantEquipmentKey"; } }
 		internal override string DuplicateMessage { get { return "DuplicatePlantEquipment"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.PlantEquipmentScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetResource()
-		{
-			m_Asset = new PlantEquipment();
-		}
 
 		public IPlantEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts the link (group key, asset key).</summary>
@@ -749,10 +745,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A vehicle of a usage group.</summary>
-	public class UsageGroupVehicle : UsageGroupAssetMemberBase, IUsageGroupVehicle
+	public class UsageGroupVehicle : UsageGroupAssetMemberBase<Vehicle>, IUsageGroupVehicle
 	{
-		private Vehicle m_Asset = new Vehicle();
-
 		public UsageGroupVehicle() : base()
 		{
 		}
@@ -761,16 +755,10 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string KeyColumn { get { return "UsageGroupVehicleKey"; } }
 		internal override string DuplicateMessage { get { return "DuplicateVehicle"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.VehicleScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetResource()
-		{
-			m_Asset = new Vehicle();
-		}
 
 		public IVehicle Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts the link (group key, asset key).</summary>
