@@ -219,7 +219,7 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// A resource pool of one kind: key, ID, description, type code and members. The table has the
 	/// columns PoolTypeKey, PoolID, Code (the pool type code) and Description.
 	/// </summary>
-	public abstract class PoolTypeBase
+	public abstract class PoolTypeBase : StoredObjectBase
 	{
 		private int m_PoolTypeKey			= 0;
 		private string m_PoolID				= "";
@@ -348,7 +348,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// Inserts the pool as a new row with the next key. The PoolID is required and unique within
 		/// the pool kind; a type code, when given, must exist.
 		/// </summary>
-		internal Result Insert()
+		internal override Result Insert()
 		{
 			Result res = Validate(0);
 			if (!res.IsSuccess)
@@ -363,7 +363,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Writes the pool's ID, description and type code to its row.</summary>
-		internal Result Update()
+		internal override Result Update()
 		{
 			DataRow row = SchedulingStore.FindRow(TableName, "PoolTypeKey", m_PoolTypeKey);
 			if (row == null)
@@ -378,7 +378,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Removes the pool's row and its member rows.</summary>
-		internal Result Delete()
+		internal override Result Delete()
 		{
 			DataRow[] arrRows = SchedulingStore.FindRows(TableName, "PoolTypeKey", m_PoolTypeKey);
 			if (arrRows.Length == 0)
@@ -512,17 +512,13 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// Every pool of one kind, or those of one type code, each with its members. A grid binds to it:
 	/// new rows become new pools, deleted rows remove the pool and its members.
 	/// </summary>
-	public abstract class PoolTypeCollectionBase : IBindableCollection
+	public abstract class PoolTypeCollectionBase : BindableListBase<PoolTypeBase>
 	{
-		private readonly ArrayList m_Items	= new ArrayList();
 		private string m_PoolType			= "";
 
-		protected PoolTypeCollectionBase()
+		protected PoolTypeCollectionBase() : base()
 		{
 		}
-
-		/// <summary>A new, empty pool of this kind.</summary>
-		internal abstract PoolTypeBase CreatePool();
 
 		/// <summary>Type-code filter for Load; "" for all pools.</summary>
 		public string PoolType
@@ -531,81 +527,31 @@ namespace Welririx.ResourcesManager.Scheduling
 			set { m_PoolType = value ?? ""; }
 		}
 
-		/// <summary>Number of pools loaded.</summary>
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
 		/// <summary>Loads the pools (filtered by PoolType when set), in table order, each with its members; NoDataFound when there are none.</summary>
 		public Result Load()
 		{
-			m_Items.Clear();
+			Items.Clear();
 			string sFilter = m_PoolType.Trim();
-			foreach (DataRow row in SchedulingStore.AllRows(CreatePool().TableName))
+			foreach (DataRow row in SchedulingStore.AllRows(CreateItem().TableName))
 			{
 				if (sFilter.Length > 0 && String.Compare(SchedulingStore.GetString(row, "Code").Trim(), sFilter, StringComparison.OrdinalIgnoreCase) != 0)
 					continue;
 
-				PoolTypeBase oPool = CreatePool();
+				PoolTypeBase oPool = CreateItem();
 				oPool.ReadRow(row);
 				oPool.Members.LoadFor(oPool);
-				m_Items.Add(oPool);
+				Items.Add(oPool);
 			}
-			return m_Items.Count > 0 ? Result.Success : Result.NoDataFound;
+			return Items.Count > 0 ? Result.Success : Result.NoDataFound;
 		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return m_Items.GetEnumerator();
-		}
-
-		#region IBindableCollection
 
 		/// <summary>A new pool, with the filter's type code when one is set.</summary>
-		public object NewItem()
+		public override object NewItem()
 		{
-			PoolTypeBase oPool = CreatePool();
+			PoolTypeBase oPool = CreateItem();
 			oPool.PoolType.Code = m_PoolType;
 			return oPool;
 		}
-
-		/// <summary>Inserts the pool (PoolID required and unique) and adds it to the list.</summary>
-		public Result Insert(object item)
-		{
-			PoolTypeBase oPool = item as PoolTypeBase;
-			if (oPool == null || oPool.GetType() != CreatePool().GetType())
-				return Result.Error("WrongItemType");
-
-			Result res = oPool.Insert();
-			if (res.IsSuccess)
-				m_Items.Add(oPool);
-			return res;
-		}
-
-		/// <summary>Writes the pool's ID, description and type code.</summary>
-		public Result Update(object item)
-		{
-			PoolTypeBase oPool = item as PoolTypeBase;
-			if (oPool == null)
-				return Result.Error("WrongItemType");
-			return oPool.Update();
-		}
-
-		/// <summary>Removes the pool, its members and its list entry.</summary>
-		public Result Delete(object item)
-		{
-			PoolTypeBase oPool = item as PoolTypeBase;
-			if (oPool == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oPool.Delete();
-			if (res.IsSuccess)
-				m_Items.Remove(oPool);
-			return res;
-		}
-
-		#endregion
 	}
 
 	/// <summary>Every employee pool, or those of one type code.</summary>
@@ -615,7 +561,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolTypeBase CreatePool()
+		internal override PoolTypeBase CreateItem()
 		{
 			return new PoolEmployeeType();
 		}
@@ -628,7 +574,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolTypeBase CreatePool()
+		internal override PoolTypeBase CreateItem()
 		{
 			return new PoolFleetEquipmentType();
 		}
@@ -641,7 +587,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolTypeBase CreatePool()
+		internal override PoolTypeBase CreateItem()
 		{
 			return new PoolPlantEquipmentType();
 		}
@@ -654,7 +600,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolTypeBase CreatePool()
+		internal override PoolTypeBase CreateItem()
 		{
 			return new PoolVehicleType();
 		}
@@ -668,9 +614,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// A resource's membership of a pool. The member table has a key column of its own, PoolTypeKey,
 	/// the resource column (EmployeeID or AssetKey) and OrderOfAssignment.
 	/// </summary>
-	public abstract class PoolMemberBase
+	public abstract class PoolMemberBase : MembershipBase
 	{
-		private int m_MemberKey				= 0;
 		private int m_OrderOfAssignment		= 0;
 
 		protected PoolMemberBase()
@@ -678,21 +623,6 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		#region Kind
-
-		/// <summary>The member table.</summary>
-		internal abstract string TableName { get; }
-
-		/// <summary>The member table's own key column.</summary>
-		internal abstract string KeyColumn { get; }
-
-		/// <summary>The column holding the resource (EmployeeID or AssetKey).</summary>
-		internal abstract string ResourceColumn { get; }
-
-		/// <summary>The resource's key as stored, or null when none is set.</summary>
-		internal abstract object ResourceValue { get; }
-
-		/// <summary>Sets the resource from a member row.</summary>
-		internal abstract void ReadResource(DataRow row);
 
 		/// <summary>The pool this member belongs to.</summary>
 		internal abstract PoolTypeBase Pool { get; }
@@ -703,116 +633,56 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <summary>Replaces the resource and pool sub-objects with new, empty ones.</summary>
 		internal abstract void ResetReferences();
 
-		#endregion
+		internal override string ParentTableName { get { return Pool.TableName; } }
+		internal override string ParentKeyColumn { get { return "PoolTypeKey"; } }
+		internal override string InvalidParentMessage { get { return "InvalidPool"; } }
+		internal override string DuplicateMessage { get { return "DuplicatePoolMember"; } }
 
-		/// <summary>The membership row's key; 0 until loaded or inserted.</summary>
-		internal int MemberKey
+		internal override int ParentKey
 		{
-			get { return m_MemberKey; }
+			get { return Pool.PoolTypeKey; }
+			set { Pool.PoolTypeKey = value; }
 		}
+
+		internal override void LoadParent()
+		{
+			Pool.LoadHeaderByKey();
+		}
+
+		/// <summary>The resource's first membership: lowest OrderOfAssignment, then table order.</summary>
+		internal override DataRow ChooseRow(DataRow[] rows)
+		{
+			DataRow rowFound = null;
+			foreach (DataRow row in rows)
+			{
+				if (rowFound == null || SchedulingStore.GetInt(row, "OrderOfAssignment") < SchedulingStore.GetInt(rowFound, "OrderOfAssignment"))
+					rowFound = row;
+			}
+			return rowFound;
+		}
+
+		internal override void ReadExtra(DataRow row)
+		{
+			m_OrderOfAssignment = SchedulingStore.GetInt(row, "OrderOfAssignment");
+		}
+
+		internal override void WriteExtra(DataRow row)
+		{
+			SchedulingStore.SetField(row, "OrderOfAssignment", m_OrderOfAssignment);
+		}
+
+		internal override void ClearFields()
+		{
+			m_OrderOfAssignment = 0;
+			ResetReferences();
+		}
+
+		#endregion
 
 		public int OrderOfAssignment
 		{
 			get { return m_OrderOfAssignment; }
 			set { m_OrderOfAssignment = value; }
-		}
-
-		/// <summary>
-		/// Loads the membership of the resource: in the pool Pool.PoolTypeKey when that is above 0,
-		/// else the resource's first membership (lowest OrderOfAssignment, then table order). The
-		/// pool's own fields are loaded too. NoDataFound when there is none.
-		/// </summary>
-		public Result Load()
-		{
-			object oResource = ResourceValue;
-			if (oResource == null)
-				return Result.NoDataFound;
-
-			DataRow[] arrRows = Pool.PoolTypeKey > 0
-				? SchedulingStore.FindRows(TableName, ResourceColumn, oResource, "PoolTypeKey", Pool.PoolTypeKey)
-				: SchedulingStore.FindRows(TableName, ResourceColumn, oResource);
-
-			DataRow rowFound = null;
-			foreach (DataRow row in arrRows)
-			{
-				if (rowFound == null || SchedulingStore.GetInt(row, "OrderOfAssignment") < SchedulingStore.GetInt(rowFound, "OrderOfAssignment"))
-					rowFound = row;
-			}
-			if (rowFound == null)
-			{
-				m_MemberKey = 0;
-				return Result.NoDataFound;
-			}
-
-			ReadRow(rowFound);
-			Pool.PoolTypeKey = SchedulingStore.GetInt(rowFound, "PoolTypeKey");
-			Pool.LoadHeaderByKey();
-			return Result.Success;
-		}
-
-		/// <summary>Resets every field; the resource and pool become new, empty objects.</summary>
-		public void Clear()
-		{
-			m_MemberKey = 0;
-			m_OrderOfAssignment = 0;
-			ResetReferences();
-		}
-
-		/// <summary>Sets the member's fields from a member row (the pool is left as it is).</summary>
-		internal void ReadRow(DataRow row)
-		{
-			m_MemberKey = SchedulingStore.GetInt(row, KeyColumn);
-			m_OrderOfAssignment = SchedulingStore.GetInt(row, "OrderOfAssignment");
-			ReadResource(row);
-		}
-
-		/// <summary>
-		/// Inserts the membership as a new row. The resource and an existing pool are required, and
-		/// a resource is a member of a pool once only.
-		/// </summary>
-		internal Result Insert()
-		{
-			object oResource = ResourceValue;
-			if (oResource == null)
-				return Result.Error("ResourceRequired");
-			if (Pool.PoolTypeKey <= 0 || SchedulingStore.FindRow(Pool.TableName, "PoolTypeKey", Pool.PoolTypeKey) == null)
-				return Result.Error("InvalidPool");
-			if (SchedulingStore.FindRows(TableName, ResourceColumn, oResource, "PoolTypeKey", Pool.PoolTypeKey).Length > 0)
-				return Result.Error("DuplicatePoolMember");
-
-			DataRow row = SchedulingStore.NewRow(TableName);
-			m_MemberKey = SchedulingStore.NextKey(TableName, KeyColumn);
-			SchedulingStore.SetField(row, KeyColumn, m_MemberKey);
-			SchedulingStore.SetField(row, "PoolTypeKey", Pool.PoolTypeKey);
-			SchedulingStore.SetField(row, ResourceColumn, oResource);
-			SchedulingStore.SetField(row, "OrderOfAssignment", m_OrderOfAssignment);
-			SchedulingStore.AddRow(row);
-			return Result.Success;
-		}
-
-		/// <summary>Writes OrderOfAssignment to the membership row.</summary>
-		internal Result Update()
-		{
-			DataRow row = m_MemberKey > 0 ? SchedulingStore.FindRow(TableName, KeyColumn, m_MemberKey) : null;
-			if (row == null)
-				return Result.NoDataFound;
-			SchedulingStore.SetField(row, "OrderOfAssignment", m_OrderOfAssignment);
-			return Result.Success;
-		}
-
-		/// <summary>Removes the membership row.</summary>
-		internal Result Delete()
-		{
-			DataRow[] arrRows = m_MemberKey > 0
-				? SchedulingStore.FindRows(TableName, KeyColumn, m_MemberKey)
-				: (ResourceValue != null
-					? SchedulingStore.FindRows(TableName, ResourceColumn, ResourceValue, "PoolTypeKey", Pool.PoolTypeKey)
-					: new DataRow[0]);
-			if (arrRows.Length == 0)
-				return Result.NoDataFound;
-			SchedulingStore.RemoveRows(arrRows);
-			m_MemberKey = 0;
-			return Result.Success;
 		}
 	}
 
@@ -901,33 +771,41 @@ namespace Welririx.ResourcesManager.Scheduling
 	#region Asset members
 
 	/// <summary>An asset's membership of an asset pool; the resource column is AssetKey.</summary>
-	public abstract class PoolAssetMemberBase : PoolMemberBase
+	public abstract class PoolAssetMemberBase<TAsset> : PoolMemberBase where TAsset : class, IAsset, new()
 	{
+		private TAsset m_Asset = new TAsset();
+
 		protected PoolAssetMemberBase() : base()
 		{
 		}
 
-		/// <summary>The asset object of the member.</summary>
-		internal abstract IAsset AssetObject { get; }
-
 		/// <summary>The schedule table holding this asset kind's bookings.</summary>
 		internal abstract string ScheduleTableName { get; }
+
+		/// <summary>The asset object of the member.</summary>
+		internal TAsset AssetObject
+		{
+			get { return m_Asset; }
+		}
 
 		internal override string ResourceColumn { get { return "AssetKey"; } }
 
 		internal override object ResourceValue
 		{
-			get { return AssetObject.AssetKey > 0 ? (object)AssetObject.AssetKey : null; }
+			get { return m_Asset.AssetKey > 0 ? (object)m_Asset.AssetKey : null; }
 		}
 
 		internal override void ReadResource(DataRow row)
 		{
 			ResetAsset();
-			AssetObject.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
+			m_Asset.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
 		}
 
 		/// <summary>Replaces the asset with a new, empty one.</summary>
-		internal abstract void ResetAsset();
+		internal void ResetAsset()
+		{
+			m_Asset = new TAsset();
+		}
 
 		/// <summary>Clears the table and fills it with the asset's free blocks on the day inside [fromTime, toTime], less its bookings.</summary>
 		public Result GetResourceAvailability(DateTime day, string fromTime, string toTime, ref Hashtable blocks)
@@ -936,16 +814,15 @@ namespace Welririx.ResourcesManager.Scheduling
 				blocks = new Hashtable();
 
 			List<TimeBlock> free;
-			Result res = ResourceAvailability.AssetFreeBlocks(ScheduleTableName, AssetObject.AssetKey, day, fromTime, toTime, out free);
+			Result res = ResourceAvailability.AssetFreeBlocks(ScheduleTableName, m_Asset.AssetKey, day, fromTime, toTime, out free);
 			ResourceAvailability.Fill(blocks, free);
 			return res;
 		}
 	}
 
 	/// <summary>A fleet equipment asset's membership of a fleet pool.</summary>
-	public class PoolFleetEquipment : PoolAssetMemberBase, IPoolFleetEquipment
+	public class PoolFleetEquipment : PoolAssetMemberBase<FleetEquipment>, IPoolFleetEquipment
 	{
-		private FleetEquipment m_Asset					= new FleetEquipment();
 		private PoolFleetEquipmentType m_PoolType		= new PoolFleetEquipmentType();
 
 		public PoolFleetEquipment() : base()
@@ -955,7 +832,6 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string TableName { get { return SchedulingStore.PoolFleetEquipmentTable; } }
 		internal override string KeyColumn { get { return "PoolFleetEquipmentKey"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.FleetEquipmentScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
 		internal override PoolTypeBase Pool { get { return m_PoolType; } }
 
 		internal override void AttachPool(PoolTypeBase pool)
@@ -963,20 +839,15 @@ namespace Welririx.ResourcesManager.Scheduling
 			m_PoolType = (PoolFleetEquipmentType)pool;
 		}
 
-		internal override void ResetAsset()
-		{
-			m_Asset = new FleetEquipment();
-		}
-
 		internal override void ResetReferences()
 		{
-			m_Asset = new FleetEquipment();
+			ResetAsset();
 			m_PoolType = new PoolFleetEquipmentType();
 		}
 
 		public IFleetEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		public IPoolFleetEquipmentType PoolType
@@ -992,9 +863,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A plant equipment asset's membership of a plant pool.</summary>
-	public class PoolPlantEquipment : PoolAssetMemberBase, IPoolPlantEquipment
+	public class PoolPlantEquipment : PoolAssetMemberBase<PlantEquipment>, IPoolPlantEquipment
 	{
-		private PlantEquipment m_Asset					= new PlantEquipment();
 		private PoolPlantEquipmentType m_PoolType		= new PoolPlantEquipmentType();
 
 		public PoolPlantEquipment() : base()
@@ -1004,7 +874,6 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string TableName { get { return SchedulingStore.PoolPlantEquipmentTable; } }
 		internal override string KeyColumn { get { return "PoolPlantEquipmentKey"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.PlantEquipmentScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
 		internal override PoolTypeBase Pool { get { return m_PoolType; } }
 
 		internal override void AttachPool(PoolTypeBase pool)
@@ -1012,20 +881,15 @@ namespace Welririx.ResourcesManager.Scheduling
 			m_PoolType = (PoolPlantEquipmentType)pool;
 		}
 
-		internal override void ResetAsset()
-		{
-			m_Asset = new PlantEquipment();
-		}
-
 		internal override void ResetReferences()
 		{
-			m_Asset = new PlantEquipment();
+			ResetAsset();
 			m_PoolType = new PoolPlantEquipmentType();
 		}
 
 		public IPlantEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		public IPoolPlantEquipmentType PoolType
@@ -1041,9 +905,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A vehicle's membership of a vehicle pool.</summary>
-	public class PoolVehicle : PoolAssetMemberBase, IPoolVehicle
+	public class PoolVehicle : PoolAssetMemberBase<Vehicle>, IPoolVehicle
 	{
-		private Vehicle m_Asset						= new Vehicle();
 		private PoolVehicleType m_PoolType			= new PoolVehicleType();
 
 		public PoolVehicle() : base()
@@ -1053,7 +916,6 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string TableName { get { return SchedulingStore.PoolVehicleTable; } }
 		internal override string KeyColumn { get { return "PoolVehicleKey"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.VehicleScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
 		internal override PoolTypeBase Pool { get { return m_PoolType; } }
 
 		internal override void AttachPool(PoolTypeBase pool)
@@ -1061,20 +923,15 @@ namespace Welririx.ResourcesManager.Scheduling
 			m_PoolType = (PoolVehicleType)pool;
 		}
 
-		internal override void ResetAsset()
-		{
-			m_Asset = new Vehicle();
-		}
-
 		internal override void ResetReferences()
 		{
-			m_Asset = new Vehicle();
+			ResetAsset();
 			m_PoolType = new PoolVehicleType();
 		}
 
 		public IVehicle Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		public IPoolVehicleType PoolType
@@ -1097,38 +954,24 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// The members of one pool, sorted by OrderOfAssignment then key. A grid binds to it: a new row
 	/// becomes a member of this pool, a deleted row removes the membership.
 	/// </summary>
-	public abstract class PoolMemberCollectionBase : IBindableCollection
+	public abstract class PoolMemberCollectionBase : BindableListBase<PoolMemberBase>
 	{
-		private readonly ArrayList m_Items = new ArrayList();
 		private readonly PoolTypeBase m_Pool;
 
-		protected PoolMemberCollectionBase(PoolTypeBase pool)
+		protected PoolMemberCollectionBase(PoolTypeBase pool) : base()
 		{
 			m_Pool = pool;
-		}
-
-		/// <summary>A new, empty member of this pool kind.</summary>
-		internal abstract PoolMemberBase CreateMember();
-
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return m_Items.GetEnumerator();
 		}
 
 		/// <summary>Reloads the members of the pool from the member table.</summary>
 		internal void LoadFor(PoolTypeBase pool)
 		{
-			m_Items.Clear();
+			Items.Clear();
 			if (pool.PoolTypeKey <= 0)
 				return;
 
-			List<DataRow> rows = new List<DataRow>(SchedulingStore.FindRows(CreateMember().TableName, "PoolTypeKey", pool.PoolTypeKey));
-			string sKeyColumn = CreateMember().KeyColumn;
+			List<DataRow> rows = new List<DataRow>(SchedulingStore.FindRows(CreateItem().TableName, "PoolTypeKey", pool.PoolTypeKey));
+			string sKeyColumn = CreateItem().KeyColumn;
 			rows.Sort(delegate(DataRow a, DataRow b)
 			{
 				int iCompare = SchedulingStore.GetInt(a, "OrderOfAssignment").CompareTo(SchedulingStore.GetInt(b, "OrderOfAssignment"));
@@ -1137,67 +980,27 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			foreach (DataRow row in rows)
 			{
-				PoolMemberBase oMember = CreateMember();
+				PoolMemberBase oMember = CreateItem();
 				oMember.AttachPool(m_Pool);
 				oMember.ReadRow(row);
-				m_Items.Add(oMember);
+				Items.Add(oMember);
 			}
 		}
 
-		/// <summary>Empties the list.</summary>
-		internal void Reset()
-		{
-			m_Items.Clear();
-		}
-
-		#region IBindableCollection
-
 		/// <summary>A new member of this pool (OrderOfAssignment 1).</summary>
-		public object NewItem()
+		public override object NewItem()
 		{
-			PoolMemberBase oMember = CreateMember();
+			PoolMemberBase oMember = CreateItem();
 			oMember.AttachPool(m_Pool);
 			oMember.OrderOfAssignment = 1;
 			return oMember;
 		}
 
-		/// <summary>Inserts the member into this pool and adds it to the list.</summary>
-		public Result Insert(object item)
+		/// <summary>A member inserted through the list goes into this pool.</summary>
+		internal override void AttachForInsert(PoolMemberBase member)
 		{
-			PoolMemberBase oMember = item as PoolMemberBase;
-			if (oMember == null || oMember.GetType() != CreateMember().GetType())
-				return Result.Error("WrongItemType");
-
-			oMember.AttachPool(m_Pool);
-			Result res = oMember.Insert();
-			if (res.IsSuccess)
-				m_Items.Add(oMember);
-			return res;
+			member.AttachPool(m_Pool);
 		}
-
-		/// <summary>Writes the member's OrderOfAssignment.</summary>
-		public Result Update(object item)
-		{
-			PoolMemberBase oMember = item as PoolMemberBase;
-			if (oMember == null)
-				return Result.Error("WrongItemType");
-			return oMember.Update();
-		}
-
-		/// <summary>Removes the membership and its list entry.</summary>
-		public Result Delete(object item)
-		{
-			PoolMemberBase oMember = item as PoolMemberBase;
-			if (oMember == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oMember.Delete();
-			if (res.IsSuccess)
-				m_Items.Remove(oMember);
-			return res;
-		}
-
-		#endregion
 	}
 
 	/// <summary>The members of one employee pool.</summary>
@@ -1207,7 +1010,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolMemberBase CreateMember()
+		internal override PoolMemberBase CreateItem()
 		{
 			return new PoolEmployee();
 		}
@@ -1220,7 +1023,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolMemberBase CreateMember()
+		internal override PoolMemberBase CreateItem()
 		{
 			return new PoolFleetEquipment();
 		}
@@ -1233,7 +1036,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolMemberBase CreateMember()
+		internal override PoolMemberBase CreateItem()
 		{
 			return new PoolPlantEquipment();
 		}
@@ -1246,7 +1049,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override PoolMemberBase CreateMember()
+		internal override PoolMemberBase CreateItem()
 		{
 			return new PoolVehicle();
 		}

@@ -159,7 +159,7 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// A usage group with its members. The table has the columns UsageGroupKey, GroupID,
 	/// Description and GroupType (the usage-group type code).
 	/// </summary>
-	public class UsageGroupType : IUsageGroupType
+	public class UsageGroupType : StoredObjectBase, IUsageGroupType
 	{
 		private int m_UsageGroupKey						= 0;
 		private string m_GroupID						= "";
@@ -171,7 +171,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		private readonly UsageGroupPlantEquipmentCollection m_PlantEquipments;
 		private readonly UsageGroupVehicleCollection m_Vehicles;
 
-		public UsageGroupType()
+		public UsageGroupType() : base()
 		{
 			m_Employees = new UsageGroupEmployeeCollection(this);
 			m_FleetEquipments = new UsageGroupFleetEquipmentCollection(this);
@@ -381,7 +381,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// Inserts the group as a new row with the next key. The GroupID is required and unique; a
 		/// type code, when given, must exist.
 		/// </summary>
-		internal Result Insert()
+		internal override Result Insert()
 		{
 			Result res = Validate(0);
 			if (!res.IsSuccess)
@@ -396,7 +396,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Writes the group's ID, description and type code to its row.</summary>
-		internal Result Update()
+		internal override Result Update()
 		{
 			DataRow row = SchedulingStore.FindRow(SchedulingStore.UsageGroupTypeTable, "UsageGroupKey", m_UsageGroupKey);
 			if (row == null)
@@ -411,7 +411,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		}
 
 		/// <summary>Removes the group's row and its member rows.</summary>
-		internal Result Delete()
+		internal override Result Delete()
 		{
 			DataRow[] arrRows = SchedulingStore.FindRows(SchedulingStore.UsageGroupTypeTable, "UsageGroupKey", m_UsageGroupKey);
 			if (arrRows.Length == 0)
@@ -419,7 +419,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			foreach (UsageGroupMemberCollectionBase oList in MemberLists)
 			{
-				SchedulingStore.RemoveRows(SchedulingStore.FindRows(oList.CreateMember().TableName, "UsageGroupKey", m_UsageGroupKey));
+				SchedulingStore.RemoveRows(SchedulingStore.FindRows(oList.CreateItem().TableName, "UsageGroupKey", m_UsageGroupKey));
 				oList.Reset();
 			}
 			SchedulingStore.RemoveRows(arrRows);
@@ -464,13 +464,17 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// Every usage group, or those of one type code, each with its members. A grid binds to it: new
 	/// rows become new groups, deleted rows remove the group and its members.
 	/// </summary>
-	public class UsageGroupTypeCollection : IUsageGroupTypeCollection, IBindableCollection
+	public class UsageGroupTypeCollection : BindableListBase<UsageGroupType>, IUsageGroupTypeCollection
 	{
-		private readonly ArrayList m_Items	= new ArrayList();
 		private string m_GroupType			= "";
 
-		public UsageGroupTypeCollection()
+		public UsageGroupTypeCollection() : base()
 		{
+		}
+
+		internal override UsageGroupType CreateItem()
+		{
+			return new UsageGroupType();
 		}
 
 		public string GroupType
@@ -479,15 +483,10 @@ namespace Welririx.ResourcesManager.Scheduling
 			set { m_GroupType = value ?? ""; }
 		}
 
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
 		/// <summary>Loads the groups (filtered by GroupType when set), in table order, each with its members; NoDataFound when there are none.</summary>
 		public Result Load()
 		{
-			m_Items.Clear();
+			Items.Clear();
 			string sFilter = m_GroupType.Trim();
 			foreach (DataRow row in SchedulingStore.AllRows(SchedulingStore.UsageGroupTypeTable))
 			{
@@ -497,9 +496,9 @@ namespace Welririx.ResourcesManager.Scheduling
 				UsageGroupType oGroup = new UsageGroupType();
 				oGroup.ReadRow(row);
 				oGroup.LoadMembers();
-				m_Items.Add(oGroup);
+				Items.Add(oGroup);
 			}
-			return m_Items.Count > 0 ? Result.Success : Result.NoDataFound;
+			return Items.Count > 0 ? Result.Success : Result.NoDataFound;
 		}
 
 		/// <summary>The same as Load.</summary>
@@ -508,57 +507,13 @@ namespace Welririx.ResourcesManager.Scheduling
 			return Load();
 		}
 
-		public IEnumerator GetEnumerator()
-		{
-			return m_Items.GetEnumerator();
-		}
-
-		#region IBindableCollection
-
 		/// <summary>A new group, with the filter's type code when one is set.</summary>
-		public object NewItem()
+		public override object NewItem()
 		{
 			UsageGroupType oGroup = new UsageGroupType();
 			oGroup.GroupType.Code = m_GroupType;
 			return oGroup;
 		}
-
-		/// <summary>Inserts the group (GroupID required and unique) and adds it to the list.</summary>
-		public Result Insert(object item)
-		{
-			UsageGroupType oGroup = item as UsageGroupType;
-			if (oGroup == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oGroup.Insert();
-			if (res.IsSuccess)
-				m_Items.Add(oGroup);
-			return res;
-		}
-
-		/// <summary>Writes the group's ID, description and type code.</summary>
-		public Result Update(object item)
-		{
-			UsageGroupType oGroup = item as UsageGroupType;
-			if (oGroup == null)
-				return Result.Error("WrongItemType");
-			return oGroup.Update();
-		}
-
-		/// <summary>Removes the group, its members and its list entry.</summary>
-		public Result Delete(object item)
-		{
-			UsageGroupType oGroup = item as UsageGroupType;
-			if (oGroup == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oGroup.Delete();
-			if (res.IsSuccess)
-				m_Items.Remove(oGroup);
-			return res;
-		}
-
-		#endregion
 	}
 
 	#endregion
@@ -569,9 +524,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// A resource's link to a usage group. The member table has a key column of its own,
 	/// UsageGroupKey and the resource column (EmployeeID or AssetKey).
 	/// </summary>
-	public abstract class UsageGroupMemberBase
+	public abstract class UsageGroupMemberBase : MembershipBase
 	{
-		private int m_MemberKey				= 0;
 		private UsageGroupType m_UsageGroup	= new UsageGroupType();
 
 		protected UsageGroupMemberBase()
@@ -580,29 +534,32 @@ namespace Welririx.ResourcesManager.Scheduling
 
 		#region Kind
 
-		internal abstract string TableName { get; }
-		internal abstract string KeyColumn { get; }
-		internal abstract string ResourceColumn { get; }
-
-		/// <summary>The resource's key as stored, or null when none is set.</summary>
-		internal abstract object ResourceValue { get; }
-
-		/// <summary>Sets the resource (and any other own field) from a member row.</summary>
-		internal abstract void ReadResource(DataRow row);
-
-		/// <summary>Writes the member's own fields other than keys and resource.</summary>
-		internal virtual void WriteExtra(DataRow row)
-		{
-		}
-
 		/// <summary>Replaces the resource sub-objects with new, empty ones.</summary>
 		internal abstract void ResetResource();
 
 		/// <summary>The member's free blocks on the day inside [fromTime, toTime].</summary>
 		internal abstract Result GetFreeBlocks(DateTime day, string fromTime, string toTime, bool workHoursOnly, out List<TimeBlock> free);
 
-		/// <summary>The message of a second insert of the same resource into a group.</summary>
-		internal abstract string DuplicateMessage { get; }
+		internal override string ParentTableName { get { return SchedulingStore.UsageGroupTypeTable; } }
+		internal override string ParentKeyColumn { get { return "UsageGroupKey"; } }
+		internal override string InvalidParentMessage { get { return "InvalidUsageGroup"; } }
+
+		internal override int ParentKey
+		{
+			get { return m_UsageGroup.UsageGroupKey; }
+			set { m_UsageGroup.UsageGroupKey = value; }
+		}
+
+		internal override void LoadParent()
+		{
+			m_UsageGroup.LoadHeaderByKey();
+		}
+
+		internal override void ClearFields()
+		{
+			m_UsageGroup = new UsageGroupType();
+			ResetResource();
+		}
 
 		#endregion
 
@@ -612,105 +569,10 @@ namespace Welririx.ResourcesManager.Scheduling
 			get { return m_UsageGroup; }
 		}
 
-		internal int MemberKey
-		{
-			get { return m_MemberKey; }
-		}
-
 		/// <summary>Makes the member point at that group object.</summary>
 		internal void AttachGroup(UsageGroupType group)
 		{
 			m_UsageGroup = group;
-		}
-
-		/// <summary>
-		/// Loads the link of the resource: in the group UsageGroup.UsageGroupKey when that is above 0,
-		/// else the resource's first link. The group's own fields are loaded too. NoDataFound when
-		/// there is none.
-		/// </summary>
-		public Result Load()
-		{
-			object oResource = ResourceValue;
-			if (oResource == null)
-				return Result.NoDataFound;
-
-			DataRow[] arrRows = m_UsageGroup.UsageGroupKey > 0
-				? SchedulingStore.FindRows(TableName, ResourceColumn, oResource, "UsageGroupKey", m_UsageGroup.UsageGroupKey)
-				: SchedulingStore.FindRows(TableName, ResourceColumn, oResource);
-			if (arrRows.Length == 0)
-			{
-				m_MemberKey = 0;
-				return Result.NoDataFound;
-			}
-
-			ReadRow(arrRows[0]);
-			m_UsageGroup.UsageGroupKey = SchedulingStore.GetInt(arrRows[0], "UsageGroupKey");
-			m_UsageGroup.LoadHeaderByKey();
-			return Result.Success;
-		}
-
-		/// <summary>Resets every field; the resource and group become new, empty objects.</summary>
-		public void Clear()
-		{
-			m_MemberKey = 0;
-			m_UsageGroup = new UsageGroupType();
-			ResetResource();
-		}
-
-		internal void ReadRow(DataRow row)
-		{
-			m_MemberKey = SchedulingStore.GetInt(row, KeyColumn);
-			ReadResource(row);
-		}
-
-		/// <summary>
-		/// Inserts the link as a new row. The resource and an existing group are required, and a
-		/// resource is linked to a group once only.
-		/// </summary>
-		internal Result Insert()
-		{
-			object oResource = ResourceValue;
-			int iGroupKey = m_UsageGroup.UsageGroupKey;
-			if (oResource == null)
-				return Result.Error("ResourceRequired");
-			if (iGroupKey <= 0 || SchedulingStore.FindRow(SchedulingStore.UsageGroupTypeTable, "UsageGroupKey", iGroupKey) == null)
-				return Result.Error("InvalidUsageGroup");
-			if (SchedulingStore.FindRows(TableName, ResourceColumn, oResource, "UsageGroupKey", iGroupKey).Length > 0)
-				return Result.Error(DuplicateMessage);
-
-			DataRow row = SchedulingStore.NewRow(TableName);
-			m_MemberKey = SchedulingStore.NextKey(TableName, KeyColumn);
-			SchedulingStore.SetField(row, KeyColumn, m_MemberKey);
-			SchedulingStore.SetField(row, "UsageGroupKey", iGroupKey);
-			SchedulingStore.SetField(row, ResourceColumn, oResource);
-			WriteExtra(row);
-			SchedulingStore.AddRow(row);
-			return Result.Success;
-		}
-
-		/// <summary>Writes the member's own fields (the job class of an employee).</summary>
-		internal Result Update()
-		{
-			DataRow row = m_MemberKey > 0 ? SchedulingStore.FindRow(TableName, KeyColumn, m_MemberKey) : null;
-			if (row == null)
-				return Result.NoDataFound;
-			WriteExtra(row);
-			return Result.Success;
-		}
-
-		/// <summary>Removes the link row.</summary>
-		internal Result Delete()
-		{
-			DataRow[] arrRows = m_MemberKey > 0
-				? SchedulingStore.FindRows(TableName, KeyColumn, m_MemberKey)
-				: (ResourceValue != null
-					? SchedulingStore.FindRows(TableName, ResourceColumn, ResourceValue, "UsageGroupKey", m_UsageGroup.UsageGroupKey)
-					: new DataRow[0]);
-			if (arrRows.Length == 0)
-				return Result.NoDataFound;
-			SchedulingStore.RemoveRows(arrRows);
-			m_MemberKey = 0;
-			return Result.Success;
 		}
 	}
 
@@ -793,40 +655,50 @@ namespace Welririx.ResourcesManager.Scheduling
 	#region Usage group assets
 
 	/// <summary>An asset of a usage group; the resource column is AssetKey.</summary>
-	public abstract class UsageGroupAssetMemberBase : UsageGroupMemberBase
+	public abstract class UsageGroupAssetMemberBase<TAsset> : UsageGroupMemberBase where TAsset : class, IAsset, new()
 	{
+		private TAsset m_Asset = new TAsset();
+
 		protected UsageGroupAssetMemberBase() : base()
 		{
 		}
 
-		internal abstract IAsset AssetObject { get; }
 		internal abstract string ScheduleTableName { get; }
+
+		/// <summary>The asset object of the member.</summary>
+		internal TAsset AssetObject
+		{
+			get { return m_Asset; }
+		}
 
 		internal override string ResourceColumn { get { return "AssetKey"; } }
 
 		internal override object ResourceValue
 		{
-			get { return AssetObject.AssetKey > 0 ? (object)AssetObject.AssetKey : null; }
+			get { return m_Asset.AssetKey > 0 ? (object)m_Asset.AssetKey : null; }
 		}
 
 		internal override void ReadResource(DataRow row)
 		{
 			ResetResource();
-			AssetObject.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
+			m_Asset.AssetKey = SchedulingStore.GetInt(row, ResourceColumn);
+		}
+
+		internal override void ResetResource()
+		{
+			m_Asset = new TAsset();
 		}
 
 		/// <summary>Assets have no shifts: the work-hours flag does not apply to them.</summary>
 		internal override Result GetFreeBlocks(DateTime day, string fromTime, string toTime, bool workHoursOnly, out List<TimeBlock> free)
 		{
-			return ResourceAvailability.AssetFreeBlocks(ScheduleTableName, AssetObject.AssetKey, day, fromTime, toTime, out free);
+			return ResourceAvailability.AssetFreeBlocks(ScheduleTableName, m_Asset.AssetKey, day, fromTime, toTime, out free);
 		}
 	}
 
 	/// <summary>A fleet equipment asset of a usage group.</summary>
-	public class UsageGroupFleetEquipment : UsageGroupAssetMemberBase, IUsageGroupFleetEquipment
+	public class UsageGroupFleetEquipment : UsageGroupAssetMemberBase<FleetEquipment>, IUsageGroupFleetEquipment
 	{
-		private FleetEquipment m_Asset = new FleetEquipment();
-
 		public UsageGroupFleetEquipment() : base()
 		{
 		}
@@ -835,16 +707,10 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string KeyColumn { get { return "UsageGroupFleetEquipmentKey"; } }
 		internal override string DuplicateMessage { get { return "DuplicateFleetEquipment"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.FleetEquipmentScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetResource()
-		{
-			m_Asset = new FleetEquipment();
-		}
 
 		public IFleetEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts the link (group key, asset key).</summary>
@@ -855,10 +721,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A plant equipment asset of a usage group.</summary>
-	public class UsageGroupPlantEquipment : UsageGroupAssetMemberBase, IUsageGroupPlantEquipment
+	public class UsageGroupPlantEquipment : UsageGroupAssetMemberBase<PlantEquipment>, IUsageGroupPlantEquipment
 	{
-		private PlantEquipment m_Asset = new PlantEquipment();
-
 		public UsageGroupPlantEquipment() : base()
 		{
 		}
@@ -867,16 +731,10 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string KeyColumn { get { return "UsageGroupPlantEquipmentKey"; } }
 		internal override string DuplicateMessage { get { return "DuplicatePlantEquipment"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.PlantEquipmentScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetResource()
-		{
-			m_Asset = new PlantEquipment();
-		}
 
 		public IPlantEquipment Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts the link (group key, asset key).</summary>
@@ -887,10 +745,8 @@ namespace Welririx.ResourcesManager.Scheduling
 	}
 
 	/// <summary>A vehicle of a usage group.</summary>
-	public class UsageGroupVehicle : UsageGroupAssetMemberBase, IUsageGroupVehicle
+	public class UsageGroupVehicle : UsageGroupAssetMemberBase<Vehicle>, IUsageGroupVehicle
 	{
-		private Vehicle m_Asset = new Vehicle();
-
 		public UsageGroupVehicle() : base()
 		{
 		}
@@ -899,16 +755,10 @@ namespace Welririx.ResourcesManager.Scheduling
 		internal override string KeyColumn { get { return "UsageGroupVehicleKey"; } }
 		internal override string DuplicateMessage { get { return "DuplicateVehicle"; } }
 		internal override string ScheduleTableName { get { return SchedulingStore.VehicleScheduleTable; } }
-		internal override IAsset AssetObject { get { return m_Asset; } }
-
-		internal override void ResetResource()
-		{
-			m_Asset = new Vehicle();
-		}
 
 		public IVehicle Asset
 		{
-			get { return m_Asset; }
+			get { return AssetObject; }
 		}
 
 		/// <summary>Inserts the link (group key, asset key).</summary>
@@ -927,20 +777,16 @@ namespace Welririx.ResourcesManager.Scheduling
 	/// binds to it: a new row becomes a member of that group, a deleted row removes the link, a
 	/// saved row writes the member's own fields (the job class of an employee).
 	/// </summary>
-	public abstract class UsageGroupMemberCollectionBase : IBindableCollection
+	public abstract class UsageGroupMemberCollectionBase : BindableListBase<UsageGroupMemberBase>
 	{
-		private readonly ArrayList m_Items	= new ArrayList();
 		private readonly UsageGroupType m_Owner;
 		private int m_UsageGroup			= 0;
 
 		/// <summary>A list owned by a group object (its members point at that object), or a free-standing one when owner is null.</summary>
-		protected UsageGroupMemberCollectionBase(UsageGroupType owner)
+		protected UsageGroupMemberCollectionBase(UsageGroupType owner) : base()
 		{
 			m_Owner = owner;
 		}
-
-		/// <summary>A new, empty member of this kind.</summary>
-		internal abstract UsageGroupMemberBase CreateMember();
 
 		/// <summary>The key of the group to load.</summary>
 		public int UsageGroup
@@ -949,38 +795,22 @@ namespace Welririx.ResourcesManager.Scheduling
 			set { m_UsageGroup = value; }
 		}
 
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return m_Items.GetEnumerator();
-		}
-
 		/// <summary>Loads the members of the group UsageGroup, in table order; NoDataFound when there are none.</summary>
 		public Result Load()
 		{
-			m_Items.Clear();
+			Items.Clear();
 			if (m_UsageGroup <= 0)
 				return Result.NoDataFound;
 
 			UsageGroupType oGroup = GroupObject();
-			foreach (DataRow row in SchedulingStore.FindRows(CreateMember().TableName, "UsageGroupKey", m_UsageGroup))
+			foreach (DataRow row in SchedulingStore.FindRows(CreateItem().TableName, "UsageGroupKey", m_UsageGroup))
 			{
-				UsageGroupMemberBase oMember = CreateMember();
+				UsageGroupMemberBase oMember = CreateItem();
 				oMember.AttachGroup(oGroup);
 				oMember.ReadRow(row);
-				m_Items.Add(oMember);
+				Items.Add(oMember);
 			}
-			return m_Items.Count > 0 ? Result.Success : Result.NoDataFound;
-		}
-
-		/// <summary>Empties the list.</summary>
-		internal void Reset()
-		{
-			m_Items.Clear();
+			return Items.Count > 0 ? Result.Success : Result.NoDataFound;
 		}
 
 		/// <summary>The group object the members point at: the owner, or a group loaded by the key.</summary>
@@ -995,54 +825,20 @@ namespace Welririx.ResourcesManager.Scheduling
 			return oGroup;
 		}
 
-		#region IBindableCollection
-
 		/// <summary>A new member of the group UsageGroup.</summary>
-		public object NewItem()
+		public override object NewItem()
 		{
-			UsageGroupMemberBase oMember = CreateMember();
+			UsageGroupMemberBase oMember = CreateItem();
 			oMember.AttachGroup(GroupObject());
 			return oMember;
 		}
 
-		/// <summary>Inserts the member into the group UsageGroup and adds it to the list.</summary>
-		public Result Insert(object item)
+		/// <summary>A member inserted through the list goes into the group UsageGroup.</summary>
+		internal override void AttachForInsert(UsageGroupMemberBase member)
 		{
-			UsageGroupMemberBase oMember = item as UsageGroupMemberBase;
-			if (oMember == null || oMember.GetType() != CreateMember().GetType())
-				return Result.Error("WrongItemType");
-
-			if (m_UsageGroup > 0 && oMember.UsageGroup.UsageGroupKey != m_UsageGroup)
-				oMember.AttachGroup(GroupObject());
-			Result res = oMember.Insert();
-			if (res.IsSuccess)
-				m_Items.Add(oMember);
-			return res;
+			if (m_UsageGroup > 0 && member.UsageGroup.UsageGroupKey != m_UsageGroup)
+				member.AttachGroup(GroupObject());
 		}
-
-		/// <summary>Writes the member's own fields.</summary>
-		public Result Update(object item)
-		{
-			UsageGroupMemberBase oMember = item as UsageGroupMemberBase;
-			if (oMember == null)
-				return Result.Error("WrongItemType");
-			return oMember.Update();
-		}
-
-		/// <summary>Removes the link and its list entry.</summary>
-		public Result Delete(object item)
-		{
-			UsageGroupMemberBase oMember = item as UsageGroupMemberBase;
-			if (oMember == null)
-				return Result.Error("WrongItemType");
-
-			Result res = oMember.Delete();
-			if (res.IsSuccess)
-				m_Items.Remove(oMember);
-			return res;
-		}
-
-		#endregion
 	}
 
 	/// <summary>The employees of one usage group.</summary>
@@ -1056,7 +852,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override UsageGroupMemberBase CreateMember()
+		internal override UsageGroupMemberBase CreateItem()
 		{
 			return new UsageGroupEmployee();
 		}
@@ -1073,7 +869,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override UsageGroupMemberBase CreateMember()
+		internal override UsageGroupMemberBase CreateItem()
 		{
 			return new UsageGroupFleetEquipment();
 		}
@@ -1090,7 +886,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override UsageGroupMemberBase CreateMember()
+		internal override UsageGroupMemberBase CreateItem()
 		{
 			return new UsageGroupPlantEquipment();
 		}
@@ -1107,7 +903,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 		}
 
-		internal override UsageGroupMemberBase CreateMember()
+		internal override UsageGroupMemberBase CreateItem()
 		{
 			return new UsageGroupVehicle();
 		}
