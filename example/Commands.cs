@@ -36,19 +36,14 @@ namespace Example
 				if (item == null) return Result.Error("No item " + value + " in " + id);
 				value = item.Value;
 			}
-			IValueControl v = c as IValueControl;
-			if (v == null) return Result.Error(id + " takes no value.");
-			v.SetClientValue(value);
-			return Result.Success;
+			if (!(c is IValueControl)) return Result.Error(id + " takes no value.");
+			return Host.SetValue(w, c, value);
 		}
 
 		/// <summary>Selects rows (numbered from 1, comma separated).</summary>
 		public static Result Select(Window w, string gridId, string rows)
 		{
-			Grid g = FindGrid(w, gridId);
-			g.Selected.Clear();
-			foreach (string r in rows.Split(',')) g.Selected.Add(int.Parse(r) - 1);
-			return Result.Success;
+			return Host.SelectRows(w, FindGrid(w, gridId), rows.Split(',').Select(r => int.Parse(r) - 1));
 		}
 
 		/// <summary>Puts a row in edit mode.</summary>
@@ -120,11 +115,7 @@ namespace Example
 		/// <summary>A click on a button or a grid cell's popup button: runs its rule, the control as the rule's source.</summary>
 		public static Result Click(Window w, string id)
 		{
-			System.Web.UI.Control c = Find(w, id);
-			string rule = c is Button ? ((Button)c).Rule : c is GridColumn ? ((GridColumn)c).PopupRule : null;
-			if (rule == null) return Result.Error(id + " runs no rule.");
-			w.Validation.Clear();
-			return Host.Request(w.Applet, w, () => Host.Invoke(w.Applet, rule, new object[0]), w.DecoratedName(c));
+			return Host.Click(w, Find(w, id));
 		}
 
 		/// <summary>Closes a popup of the applet, or the applet through its close rule.</summary>

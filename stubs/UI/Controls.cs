@@ -55,6 +55,8 @@ namespace Welririx.UI.Web.Controls
 		private string m_SelectedValue;
 
 		public string Bind { get; set; }
+		/// <summary>Applet rule the client runs when the user picks another item.</summary>
+		public string ChangeRule { get; set; }
 
 		public string SelectedValue
 		{

@@ -50,6 +50,8 @@ namespace Welririx.UI.Web.Controls
 		public string DataKey { get; set; }
 		/// <summary>Applet rule the grid's Add button runs; the runtime's default add when unset.</summary>
 		public string AddRule { get; set; }
+		/// <summary>Applet rule the client runs when the user selects rows.</summary>
+		public string SelectRule { get; set; }
 		/// <summary>Data table the search popups list.</summary>
 		public string SearchTable { get; set; }
 

@@ -400,6 +400,43 @@ namespace Welririx.UI.Web
 
 		#endregion
 
+		#region The client's events
+
+		/// <summary>The user types into a control; a drop-down whose item changes runs its change rule.</summary>
+		public static Result SetValue(Window w, System.Web.UI.Control control, string value)
+		{
+			DropDownBox d = control as DropDownBox;
+			bool changed = d != null && d.SelectedValue != value;
+			((IValueControl)control).SetClientValue(value);
+			return changed && d.ChangeRule != null ? Fire(w, control, d.ChangeRule) : Result.Success;
+		}
+
+		/// <summary>The user selects grid rows (numbered from 0); a grid with a selection rule runs it.</summary>
+		public static Result SelectRows(Window w, Grid grid, IEnumerable<int> rows)
+		{
+			grid.Selected.Clear();
+			grid.Selected.AddRange(rows);
+			return grid.SelectRule != null ? Fire(w, grid, grid.SelectRule) : Result.Success;
+		}
+
+		/// <summary>A click on a button or a grid cell's popup button runs its rule.</summary>
+		public static Result Click(Window w, System.Web.UI.Control control)
+		{
+			string rule = control is Button ? ((Button)control).Rule : control is GridColumn ? ((GridColumn)control).PopupRule : null;
+			return rule == null ? Result.Error(control.ID + " runs no rule.") : Fire(w, control, rule);
+		}
+
+		/// <summary>Runs a control's rule with the control as its source; the client hands no arguments, so a rule that takes some gets their defaults.</summary>
+		private static Result Fire(Window w, System.Web.UI.Control source, string rule)
+		{
+			MethodInfo m = w.Applet.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(x => x.Name == rule).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+			object[] args = new object[m == null || IsParams(m) ? 0 : m.GetParameters().Length];
+			w.Validation.Clear();
+			return Request(w.Applet, w, () => Invoke(w.Applet, rule, args), w.DecoratedName(source));
+		}
+
+		#endregion
+
 		#region Grid binding
 
 		public static Result AddGridRows(VisualApplet applet, GridState grid)

@@ -27,9 +27,7 @@ namespace Scheduling.Tests
 
 		private void Set(string id, string value)
 		{
-			IValueControl c = (W.Find(id) ?? W.FindContaining(id)) as IValueControl;
-			Assert.NotNull(c);
-			c.SetClientValue(value);
+			Host.SetValue(W, W.Find(id) ?? W.FindContaining(id), value);
 		}
 
 		private Result Call(string method, params object[] args)
@@ -42,8 +40,7 @@ namespace Scheduling.Tests
 
 		private void Select(string grid, params int[] rows)
 		{
-			Grid(grid).Selected.Clear();
-			Grid(grid).Selected.AddRange(rows.Select(r => r - 1));
+			Host.SelectRows(W, Grid(grid), rows.Select(r => r - 1));
 		}
 
 		/// <summary>The grid's rows as "cell|cell|..." of the named columns.</summary>
@@ -58,7 +55,6 @@ namespace Scheduling.Tests
 		private void Search(string type, string id, string from, string to, string start = "08:00", string end = "17:00")
 		{
 			Set("ddbType", type);
-			Call("OnTypeChanged");
 			Set("ebID", id);
 			Set("srStartDate", from);
 			Set("srEndDate", to);
@@ -92,7 +88,6 @@ namespace Scheduling.Tests
 		{
 			Assert.Equal("ScheduleGroupProjectAddResource.aspx", W.Page.ViewPage);
 			Set("ddbType", type);
-			Call("OnResTypeChanged");
 			Set("ebID", poolId);
 			Set("ebJobClass", jobClass);
 			Assert.True(Call("OnResInfoPageNext").IsSuccess);
@@ -164,7 +159,7 @@ namespace Scheduling.Tests
 			Open();
 			Search("Group", "CREW-A", "2026-12-15", "2026-12-15");
 			Select("gGroupSchedules", 3);
-			Call("OnCheckScheduleGroup", 0);
+			Host.Click(W, W.Find("btnCheckAvail"));
 			Assert.Equal("ScheduleGroupProjectAvailCheck.aspx", W.Page.ViewPage);
 			Assert.Equal("Resource Availability", W.Title);
 			Assert.Equal(new[] { "EMP_E100", "EMP_E101", "FEQ_1", "VEH_5" }, Resources);
@@ -265,7 +260,6 @@ namespace Scheduling.Tests
 			Open();
 			Search(type, pool, "2026-12-15", "2026-12-15");
 			Select(grid, Rows(grid, "gcPResourceKey", "gcPTimeRange").IndexOf(block) + 1);
-			Call("OnSelectPoolTable");
 			Set("htmlWorkDesc", "Pool booking");
 			Assert.True(Call("OnSchedulePoolGroupProject").IsSuccess);
 
@@ -286,6 +280,7 @@ namespace Scheduling.Tests
 			Call("OnSchedulePoolGroupProject");
 			Assert.Contains("Select a row in the grid first.", W.Messages);
 			Select("gEmpPoolSchedules", 1, 2);
+			Set("ebToTime", "09:00");
 			Call("OnSchedulePoolGroupProject");
 
 			Assert.Equal("The start time must be before the end time.", W.Validation["uccScheduleInfo_ebFromTime"]);

@@ -24,7 +24,7 @@ namespace Scheduling.Tests
 
 		private static void Set(string id, string value)
 		{
-			((IValueControl)W.Find(id)).SetClientValue(value);
+			Host.SetValue(W, W.Find(id), value);
 		}
 
 		private static void Call(string method, params object[] args)
@@ -39,7 +39,6 @@ namespace Scheduling.Tests
 			if (type != "Group")
 			{
 				Set("ddbType", type);
-				Call("OnTypeChanged");
 			}
 			Set("ebID", id);
 			Set("srStartDate", day);
@@ -58,8 +57,7 @@ namespace Scheduling.Tests
 
 		private static void Select(string gridId, int row)
 		{
-			Grid(gridId).Selected.Clear();
-			Grid(gridId).Selected.Add(row - 1);
+			Host.SelectRows(W, Grid(gridId), new[] { row - 1 });
 		}
 
 		private static void SelectWhere(string gridId, string column, string value)
@@ -108,7 +106,7 @@ namespace Scheduling.Tests
 			Select("gGroupSchedules", 3);
 			Assert.Equal("09:00:00 - 12:00:00 Partial", Rows("gGroupSchedules", "gcGTimeRange", "gcGAvailability")[2]);
 
-			Call("OnCheckScheduleGroup", 0);
+			Host.Click(W, W.Find("btnCheck"));
 			Assert.Equal("ScheduleInspectionAvailCheck.aspx", W.Page.ViewPage);
 			Assert.Equal(new[] { "EMP_E100", "EMP_E101", "FEQ_1", "VEH_5" }, Viewer.Resources.Select(r => r.Key));
 			Assert.Empty(Viewer.Menu);
@@ -130,7 +128,6 @@ namespace Scheduling.Tests
 
 			Call("OnReplaceResource", "FEQ_1", "");
 			Set("ddbType", "Fleet");
-			Call("OnResTypeChanged");
 			Set("ebID", "CRANES");
 			Call("OnResInfoPageNext");
 			Select("gPoolSchedules", 1);
@@ -164,7 +161,6 @@ namespace Scheduling.Tests
 			Assert.Equal("Select a row in the grid first.", W.Validation["gPoolSchedules"]);
 
 			SelectWhere("gPoolSchedules", "gcPResource", "E101");
-			Call("OnSelectPoolTable");
 			Assert.Equal("08:00", ((EditBox)W.Find("ebFromTime")).Text);
 			Assert.Equal("9:30", ((EditBox)W.Find("ebToTime")).Text);
 			Call("OnSchedulePoolInspection");
@@ -181,7 +177,6 @@ namespace Scheduling.Tests
 			Open();
 			Search(type, "", "2026-12-16");
 			Select("gPoolSchedules", 1);
-			Call("OnSelectPoolTable");
 			string asset = Rows("gPoolSchedules", "gcPResourceKey")[0];
 			Set("ebFromTime", "08:00");
 			Set("ebToTime", "07:00");
@@ -228,7 +223,6 @@ namespace Scheduling.Tests
 			Open();
 			Search("Employee", "MECHANICS", "2026-12-15");
 			SelectWhere("gPoolSchedules", "gcPResource", "E101");
-			Call("OnSelectPoolTable");
 			Set("ebFromTime", from);
 			Set("ebToTime", to);
 			Call("OnSchedulePoolInspection");
@@ -263,7 +257,6 @@ namespace Scheduling.Tests
 			Call("CloseAddResource");
 			Call("OnAddResource", "", "");
 			Set("ddbType", "Fleet");
-			Call("OnResTypeChanged");
 			Call("OnResInfoPageNext");
 			Assert.Equal(new[] { "F-101", "F-101" }, Rows("gPoolSchedules", "gcPResource").OrderBy(s => s).ToArray());
 		}

@@ -33,7 +33,7 @@ namespace Scheduling.Tests
 
 		private static void Set(string id, string value)
 		{
-			((IValueControl)Host.Current.Find(id)).SetClientValue(value);
+			Host.SetValue(Host.Current, Host.Current.Find(id), value);
 		}
 
 		private static Result Call(string method, params object[] args)
@@ -45,9 +45,7 @@ namespace Scheduling.Tests
 
 		private static void Select(string grid, int row)
 		{
-			Grid g = (Grid)Host.Current.Find(grid);
-			g.Selected.Clear();
-			g.Selected.Add(row - 1);
+			Host.SelectRows(Host.Current, (Grid)Host.Current.Find(grid), new[] { row - 1 });
 		}
 
 		/// <summary>The grid's rows as "date|time range|third column|fourth column".</summary>
@@ -65,7 +63,6 @@ namespace Scheduling.Tests
 		private static void Criteria(string type, string id, string from, string to, string start = "", string end = "")
 		{
 			Set("ddbType", type);
-			Call("OnTypeChanged");
 			Set("ebID", id);
 			Set("srStartDate", from);
 			Set("srEndDate", to);
@@ -169,7 +166,7 @@ namespace Scheduling.Tests
 
 			// The availability modal shows the members and their bookings, without a menu.
 			Select("gGroupSchedules", row);
-			Call("OnCheckScheduleGroup", 0);
+			Host.Click(Host.Current, Host.Current.Find("btnCheck"));
 			Assert.True(Host.Current.Modal);
 			Assert.Equal("ScheduleRequestAvailCheck.aspx", Host.Current.Page.ViewPage);
 			Assert.Equal(new[] { "EMP_E100", "EMP_E101", "FEQ_1", "VEH_5" }, Viewer().Resources.Select(x => x.Key));
@@ -194,7 +191,6 @@ namespace Scheduling.Tests
 			// Replace fleet F-100 by F-101 of the CRANES pool.
 			Call("OnReplaceResource", "FEQ_1", "");
 			Set("ddbType", "Fleet");
-			Call("OnResTypeChanged");
 			Assert.False(Host.Current.Find("ebJobClass").Visible);
 			Set("ebID", "CRANES");
 			Call("OnResInfoPageNext");
@@ -275,7 +271,6 @@ namespace Scheduling.Tests
 				int row = RowOf("gPoolSchedules", c[2]);
 				Assert.True(row > 0, c[0] + ": " + string.Join("; ", Rows("gPoolSchedules")));
 				Select("gPoolSchedules", row);
-				Call("OnSelectPoolTable");
 				Assert.Equal("17:00", ((EditBox)Host.Current.Find("ebToTime")).Text.Trim());
 				Call("OnSchedulePoolRequest");
 				Assert.Equal(new[] { c[4] }, Bookings(c[3], c[3] == "EmployeeSchedule" ? "Employee" : "Asset"));
@@ -294,7 +289,6 @@ namespace Scheduling.Tests
 			Assert.Equal("Select a row in the grid first.", Host.Current.Validation["gPoolSchedules"]);
 
 			Select("gPoolSchedules", RowOf("gPoolSchedules", "2026-12-15|12:00:00 - 17:00:00|E100|E100"));
-			Call("OnSelectPoolTable");
 			Assert.Equal("12:00", ((EditBox)Host.Current.Find("ebFromTime")).Text);
 			Assert.Equal("13:30", ((EditBox)Host.Current.Find("ebToTime")).Text);
 

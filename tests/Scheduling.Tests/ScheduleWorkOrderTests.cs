@@ -31,8 +31,12 @@ namespace Scheduling.Tests
 
 		public static void Set(string id, string value)
 		{
-			System.Web.UI.Control c = Host.Current.Find(id) ?? Host.Current.FindContaining(id);
-			((IValueControl)c).SetClientValue(value);
+			Host.SetValue(Host.Current, Host.Current.Find(id) ?? Host.Current.FindContaining(id), value);
+		}
+
+		public static Result Click(string id)
+		{
+			return Host.Click(Host.Current, Host.Current.Find(id));
 		}
 
 		public static Result Call(string method, params object[] args)
@@ -44,9 +48,7 @@ namespace Scheduling.Tests
 
 		public static void Select(string gridId, params int[] rows)
 		{
-			Grid g = (Grid)Host.Current.Find(gridId);
-			g.Selected.Clear();
-			g.Selected.AddRange(rows.Select(r => r - 1));
+			Host.SelectRows(Host.Current, (Grid)Host.Current.Find(gridId), rows.Select(r => r - 1));
 		}
 
 		/// <summary>The grid's rows as "column=value" lookups.</summary>
@@ -69,7 +71,6 @@ namespace Scheduling.Tests
 		public static Result Search(string type, string from, string to, string start, string end, string duration = "", bool nonWork = false, string code = "", string id = "")
 		{
 			Set("ddbType", type);
-			Call("OnTypeChanged");
 			Set("srStartDate", from);
 			Set("srEndDate", to);
 			Set("ebStartTime", start);
@@ -165,7 +166,7 @@ namespace Scheduling.Tests
 			WoWizard.Select("gGroupSchedules", 2);
 
 			// The availability check is a modal of the wizard: closing it leaves the wizard open.
-			WoWizard.Call("OnCheckScheduleGroup", 0);
+			WoWizard.Click("btnCheckAvail");
 			Assert.Equal("ScheduleWorkOrderAvailCheck.aspx", Host.Current.Page.ViewPage);
 			Assert.Equal(new[] { "EMP_E100", "EMP_E101", "FEQ_1", "VEH_5" }, WoWizard.Viewer().Resources.Select(r => r.Key));
 			Assert.Empty(WoWizard.Viewer().Menu);
@@ -184,7 +185,6 @@ namespace Scheduling.Tests
 
 			WoWizard.Call("OnReplaceResource", "FEQ_1", "");
 			WoWizard.Set("ddbType", "Fleet");
-			WoWizard.Call("OnResTypeChanged");
 			WoWizard.Set("ebID", "HEAVY");
 			WoWizard.Call("OnResInfoPageNext");
 			WoWizard.Select("gPoolSchedules", 2);
@@ -212,7 +212,6 @@ namespace Scheduling.Tests
 			WoWizard.Search("Employee", "2026-12-15", "2026-12-15", "", "", duration: "2:00", id: "MECHANICS");
 			Assert.Equal(new[] { "12-15 12:00-17:00 E100", "12-15 08:00-17:00 E101" }, WoWizard.Blocks("gEmpPoolSchedules", "gcPResource"));
 			WoWizard.Select("gEmpPoolSchedules", 2);
-			WoWizard.Call("OnSelectPoolTable");
 			Assert.Equal("08:00", ((EditBox)Host.Current.FindContaining("ebFromTime")).Text);
 			// Start plus the duration, minutes unpadded as the code writes them.
 			Assert.Equal("10:0", ((EditBox)Host.Current.FindContaining("ebToTime")).Text);
@@ -222,7 +221,6 @@ namespace Scheduling.Tests
 			WoWizard.Search("Vehicle", "2026-12-16", "2026-12-16", "08:00", "17:00", id: "LIGHTVEH");
 			Assert.Equal(new[] { "12-16 08:00-09:00 V-300", "12-16 11:00-17:00 V-300", "12-16 08:00-17:00 V-301" }, WoWizard.Blocks("gFPVPoolSchedules", "gcPResource"));
 			WoWizard.Select("gFPVPoolSchedules", 2);
-			WoWizard.Call("OnSelectPoolTable");
 			Assert.Equal(" 17:00", ((EditBox)Host.Current.FindContaining("ebToTime")).Text);
 			WoWizard.Call("OnSchedulePoolWorkOrder");
 			Assert.Equal(new[] { "5 12-16 11:00-17:00" }, WoWizard.Booked("VehicleSchedule", 5002));
@@ -287,6 +285,7 @@ namespace Scheduling.Tests
 			WoWizard.Call("OnSchedulePoolWorkOrder");
 			Assert.Contains(WoWizard.Text("SelectItemFromGrid"), Host.Current.Messages);
 			WoWizard.Select("gFPVPoolSchedules", 1);
+			WoWizard.Set("ebFromTime", "15:00");
 			WoWizard.Set("ebToTime", "14:00");
 			WoWizard.Call("OnSchedulePoolWorkOrder");
 			Assert.Equal(WoWizard.Text("StartTimeBeforeEndTime"), Host.Current.Validation["uccScheduleInfo_ebFromTime"]);

@@ -6,7 +6,7 @@
 <wrx:DropDownItem id="ddbPeqPool" runat="server" Value="Plant" Text="Plant equipment pool" />
 <wrx:DropDownItem id="ddbVehPool" runat="server" Value="Vehicle" Text="Vehicle pool" />
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Free equipment">
-	<wrx:Grid id="gFPVPoolSchedules" runat="server" DataKey="gcPKey">
+	<wrx:Grid id="gFPVPoolSchedules" runat="server" DataKey="gcPKey" SelectRule="OnSelectPoolTable">
 		<wrx:GridColumn id="gcPDate" runat="server" Text="Date" />
 		<wrx:GridColumn id="gcPTimeRange" runat="server" Text="Time" />
 		<wrx:GridColumn id="gcPResource" runat="server" Text="Asset" />

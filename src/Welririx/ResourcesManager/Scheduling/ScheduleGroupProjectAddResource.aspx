@@ -5,7 +5,7 @@
 	<wrx:Button id="btnClose" runat="server" Text="Close" Rule="CloseAddResource" />
 </wrx:NavigationBar>
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Resource to add">
-	<wrx:DropDownBox id="ddbType" runat="server">
+	<wrx:DropDownBox id="ddbType" runat="server" ChangeRule="OnResTypeChanged">
 		<wrx:DropDownItem id="ddbGroup" runat="server" Value="Group" Text="Usage group" Visible="false" />
 		<wrx:DropDownItem id="ddbEmpPool" runat="server" Value="Employee" Text="Employee pool" />
 		<wrx:DropDownItem id="ddbFeqPool" runat="server" Value="Fleet" Text="Fleet equipment pool" />

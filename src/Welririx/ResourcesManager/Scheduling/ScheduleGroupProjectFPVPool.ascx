@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="SchedulingApplet.ScheduleGroupProjectFPVPool" %>
 <%@ Register TagPrefix="wrx" Namespace="Welririx.UI.Web.Controls" %>
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Free time of the pool assets">
-	<wrx:Grid id="gFPVPoolSchedules" runat="server" DataKey="gcPKey">
+	<wrx:Grid id="gFPVPoolSchedules" runat="server" DataKey="gcPKey" SelectRule="OnSelectPoolTable">
 		<wrx:GridColumn id="gcPDate" runat="server" Text="Date" />
 		<wrx:GridColumn id="gcPTimeRange" runat="server" Text="Time" />
 		<wrx:GridColumn id="gcPResource" runat="server" Text="Asset" />

@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="wrx" Namespace="Welririx.UI.Web.Controls" %>
 <wrx:DropDownItem id="ddbGroup" runat="server" Value="Group" Visible="false" />
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Resource pool">
-	<wrx:DropDownBox id="ddbType" runat="server">
+	<wrx:DropDownBox id="ddbType" runat="server" ChangeRule="OnResTypeChanged">
 		<wrx:DropDownItem id="ddbEmpPool" runat="server" Value="Employee" Text="Employee pool" />
 		<wrx:DropDownItem id="ddbFeqPool" runat="server" Value="Fleet" Text="Fleet equipment pool" />
 		<wrx:DropDownItem id="ddbPeqPool" runat="server" Value="Plant" Text="Plant equipment pool" />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="Welririx.ResourcesManager.Scheduling.ScheduleInspectionInfoPage" %>
 <%@ Register TagPrefix="wrx" Namespace="Welririx.UI.Web.Controls" %>
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Search criteria">
-	<wrx:DropDownBox id="ddbType" runat="server">
+	<wrx:DropDownBox id="ddbType" runat="server" ChangeRule="OnTypeChanged">
 		<wrx:DropDownItem id="ddbGroup" runat="server" Value="Group" Text="Usage group" />
 		<wrx:DropDownItem id="ddbEmpPool" runat="server" Value="Employee" Text="Employee pool" />
 		<wrx:DropDownItem id="ddbFeqPool" runat="server" Value="Fleet" Text="Fleet equipment pool" />

@@ -6,7 +6,7 @@
 <wrx:DropDownItem id="ddbPeqPool" runat="server" Value="Plant" Visible="false" />
 <wrx:DropDownItem id="ddbVehPool" runat="server" Value="Vehicle" Visible="false" />
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Resource pool availability">
-	<wrx:Grid id="gPoolSchedules" runat="server" DataKey="gcPKey">
+	<wrx:Grid id="gPoolSchedules" runat="server" DataKey="gcPKey" SelectRule="OnSelectPoolTable">
 		<wrx:GridColumn id="gcPDate" runat="server" Text="Date" />
 		<wrx:GridColumn id="gcPTimeRange" runat="server" Text="Time" />
 		<wrx:GridColumn id="gcPResource" runat="server" Text="Resource" />
@@ -20,6 +20,5 @@
 </wrx:GroupArea>
 <wrx:NavigationBar id="NavigationBar1" runat="server">
 	<wrx:Button id="btnBack" runat="server" Text="Back" Rule="OnTablePrev" />
-	<wrx:Button id="btnSelect" runat="server" Text="Use selected time" Rule="OnSelectPoolTable" />
 	<wrx:Button id="btnSchedule" runat="server" Text="Schedule" Rule="OnSchedulePoolInspection" />
 </wrx:NavigationBar>

@@ -8,7 +8,7 @@
 <wrx:DropDownItem id="ddbGroup" runat="server" Value="Group" />
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Find a resource">
 	<%-- A change of the type runs OnResTypeChanged. --%>
-	<wrx:DropDownBox id="ddbType" runat="server">
+	<wrx:DropDownBox id="ddbType" runat="server" ChangeRule="OnResTypeChanged">
 		<wrx:DropDownItem id="ddbEmpPool" runat="server" Value="Employee" Text="Employee Pool" />
 		<wrx:DropDownItem id="ddbFeqPool" runat="server" Value="Fleet" Text="Fleet Equipment Pool" />
 		<wrx:DropDownItem id="ddbPeqPool" runat="server" Value="Plant" Text="Plant Equipment Pool" />

@@ -5,7 +5,7 @@
 </wrx:NavigationBar>
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Find free time">
 	<%-- A change of the type runs OnTypeChanged. --%>
-	<wrx:DropDownBox id="ddbType" runat="server">
+	<wrx:DropDownBox id="ddbType" runat="server" ChangeRule="OnTypeChanged">
 		<wrx:DropDownItem id="ddbGroup" runat="server" Value="Group" Text="Usage Group" />
 		<wrx:DropDownItem id="ddbEmpPool" runat="server" Value="Employee" Text="Employee Pool" />
 		<wrx:DropDownItem id="ddbFeqPool" runat="server" Value="Fleet" Text="Fleet Equipment Pool" />

@@ -13,7 +13,7 @@
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Free time in the pool">
 	<%-- Selecting a row runs OnSelectPoolTable. gcPDate stays before gcPTimeRange: that rule reads the date
 	     until it reaches the time range. The rows carry gcPKey/gcPSort, not gcGKey/gcGSort. --%>
-	<wrx:Grid id="gPoolSchedules" runat="server" DataKey="gcPKey">
+	<wrx:Grid id="gPoolSchedules" runat="server" DataKey="gcPKey" SelectRule="OnSelectPoolTable">
 		<wrx:GridColumn id="gcPDate" runat="server" Text="Date" />
 		<wrx:GridColumn id="gcPTimeRange" runat="server" Text="Time" />
 		<wrx:GridColumn id="gcPResource" runat="server" Text="Resource" />

@@ -6,7 +6,7 @@
 </wrx:NavigationBar>
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Resource pool">
 	<wrx:DropDownItem id="ddbGroup" runat="server" Value="Group" Text="Usage group" />
-	<wrx:DropDownBox id="ddbType" runat="server">
+	<wrx:DropDownBox id="ddbType" runat="server" ChangeRule="OnResTypeChanged">
 		<wrx:DropDownItem id="ddbEmpPool" runat="server" Value="Employee" Text="Employee pool" />
 		<wrx:DropDownItem id="ddbFeqPool" runat="server" Value="Fleet" Text="Fleet equipment pool" />
 		<wrx:DropDownItem id="ddbPeqPool" runat="server" Value="Plant" Text="Plant equipment pool" />

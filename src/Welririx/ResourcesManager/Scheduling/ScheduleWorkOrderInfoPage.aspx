@@ -6,7 +6,7 @@
 	<wrx:Button id="btnClose" runat="server" Text="Close" Rule="CloseRule" />
 </wrx:NavigationBar>
 <wrx:GroupArea id="GROUPAREA1" runat="server" Text="Search">
-	<wrx:DropDownBox id="ddbType" runat="server">
+	<wrx:DropDownBox id="ddbType" runat="server" ChangeRule="OnTypeChanged">
 		<wrx:DropDownItem id="ddbGroup" runat="server" Value="Group" Text="Usage group" />
 		<wrx:DropDownItem id="ddbEmpPool" runat="server" Value="Employee" Text="Employee pool" />
 		<wrx:DropDownItem id="ddbFeqPool" runat="server" Value="Fleet" Text="Fleet equipment pool" />
