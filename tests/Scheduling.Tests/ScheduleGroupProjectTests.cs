@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using Welririx.Core;
 using Welririx.Core.Data;
+using Welririx.ResourcesManager.Scheduling;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Xunit;
@@ -295,10 +296,12 @@ namespace Scheduling.Tests
 		public void ClickingABookedBlockOpensItsSourceRecord()
 		{
 			Open();
+			OpenViewer("2026-12-17", "08:00", "17:00", "10:00:00 - 11:00:00");
+			string inspection = Viewer.Blocks.Single(b => b.ResourceKey == "FEQ_1" && b.Label == "Insp 9001").BlockKey;
 			OpenViewer("2026-12-15", "08:00", "17:00", "09:00:00 - 12:00:00");
 			string block = Viewer.Blocks.First(b => b.ResourceKey == "EMP_E100").BlockKey;
 			var opened = new List<string>();
-			foreach (string key in new[] { block, "2_7001", "3_301", "4_9001_1", "10" })
+			foreach (string key in new[] { block, "2_7001", "3_301", inspection, ((int)ScheduleSource.Other).ToString() })
 			{
 				Call("OnOpenScheduleBlock", "EMP_E100", key);
 				opened.Add(W.Applet.GetType().Name + " " + W.Title);

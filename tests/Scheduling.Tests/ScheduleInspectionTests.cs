@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Welririx.Core.Data;
+using Welririx.ResourcesManager.Scheduling;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Xunit;
@@ -12,6 +13,9 @@ namespace Scheduling.Tests
 	public class ScheduleInspectionTests
 	{
 		private static Window W { get { return Host.Current; } }
+
+		/// <summary>"inspection/asset type/source/" of a booking for inspection 9001 of a fleet asset.</summary>
+		private static readonly string Insp = "9001/1/" + ScheduleSource.Inspection + "/";
 
 		private static void Open()
 		{
@@ -71,7 +75,7 @@ namespace Scheduling.Tests
 		{
 			return DataStore.Table(table).Rows.Cast<DataRow>().Where(r => (int)r["Inspection"] != 0)
 				.Select(r => r[resourceColumn] + " " + ((DateTime)r["ScheduledStartDateTime"]).ToString("dd HH:mm") + "-" + ((DateTime)r["ScheduledCompletionDateTime"]).ToString("HH:mm")
-					+ " " + r["Inspection"] + "/" + r["AssetType"] + "/" + r["Source"] + "/" + r["WorkDescription"]).OrderBy(s => s).ToArray();
+					+ " " + r["Inspection"] + "/" + r["AssetType"] + "/" + Enum.Parse(typeof(ScheduleSource), r["Source"].ToString()) + "/" + r["WorkDescription"]).OrderBy(s => s).ToArray();
 		}
 
 		[Fact]
@@ -141,9 +145,9 @@ namespace Scheduling.Tests
 			Call("OnScheduleInspection");
 			Assert.Null(Host.Current);
 			Assert.Empty(Host.LastReturn);
-			Assert.Equal(new[] { "E100 15 08:00-12:00 9001/1/Inspection/Check", "E101 15 08:00-12:00 9001/1/Inspection/Check", "E103 15 08:00-12:00 9001/1/Inspection/Check" },
+			Assert.Equal(new[] { "E100 15 08:00-12:00 " + Insp + "Check", "E101 15 08:00-12:00 " + Insp + "Check", "E103 15 08:00-12:00 " + Insp + "Check" },
 				Bookings("EmployeeSchedule", "Employee"));
-			Assert.Equal(new[] { "1 17 10:00-11:00 9001/1/Inspection/Annual safety inspection", "2 15 07:00-12:00 9001/1/Inspection/Check" },
+			Assert.Equal(new[] { "1 17 10:00-11:00 " + Insp + "Annual safety inspection", "2 15 07:00-12:00 " + Insp + "Check" },
 				Bookings("FleetEquipmentSchedule", "Asset"));
 			Assert.Empty(Bookings("VehicleSchedule", "Asset"));
 		}
@@ -165,7 +169,7 @@ namespace Scheduling.Tests
 			Assert.Equal("9:30", ((EditBox)W.Find("ebToTime")).Text);
 			Call("OnSchedulePoolInspection");
 			Assert.Equal(new object[] { new DateTime(2026, 12, 15), "E101" }, Host.LastReturn);
-			Assert.Equal(new[] { "E101 15 08:00-09:30 9001/1/Inspection/" }, Bookings("EmployeeSchedule", "Employee"));
+			Assert.Equal(new[] { "E101 15 08:00-09:30 " + Insp }, Bookings("EmployeeSchedule", "Employee"));
 		}
 
 		[Theory]
@@ -187,26 +191,26 @@ namespace Scheduling.Tests
 			Set("ebToTime", "08:00");
 			Call("OnSchedulePoolInspection");
 			Assert.Empty(Host.LastReturn);
-			Assert.Contains(asset + " 16 07:00-08:00 9001/1/Inspection/", Bookings(table, "Asset"));
+			Assert.Contains(asset + " 16 07:00-08:00 " + Insp, Bookings(table, "Asset"));
 		}
 
 		[Fact]
 		public void ClickingABookedBlockOpensItsSourceRecord()
 		{
 			Open();
-			Search("Group", "CREW-A", "2026-12-15");
-			Select("gGroupSchedules", 3);
+			Search("Group", "CREW-A", "2026-12-17");
+			SelectWhere("gGroupSchedules", "gcGTimeRange", "10:00:00 - 11:00:00");
 			Call("OnTableNext");
 			Call("OnOpenScheduleBlock", "EMP_E100", "WorkOrder_5001");
 			Assert.Equal("5001", ((Label)W.Find("lbWorkOrderNumber")).Text);
 			Call("DefaultCloseRule");
 
-			Call("OnOpenScheduleBlock", "EMP_E100", "Inspection_9001_1");
+			Call("OnOpenScheduleBlock", "FEQ_1", Viewer.Blocks.Single(b => b.ResourceKey == "FEQ_1" && b.Label == "Insp 9001").BlockKey);
 			Assert.Equal("AssetInspectionViewerApplet", W.Page.ViewPage);
 			Assert.Equal("Annual safety inspection", ((Label)W.Find("lbDescription")).Text);
 			Call("DefaultCloseRule");
 
-			Call("OnOpenScheduleBlock", "EMP_E100", "Other");
+			Call("OnOpenScheduleBlock", "EMP_E100", ScheduleSource.Other.ToString());
 			Assert.Equal("ScheduleInspectionSchedPage.aspx", W.Page.ViewPage);
 		}
 
@@ -234,7 +238,7 @@ namespace Scheduling.Tests
 			}
 			else
 			{
-				Assert.Equal(new[] { "E101 15 " + saved + " 9001/1/Inspection/" }, bookings);
+				Assert.Equal(new[] { "E101 15 " + saved + " " + Insp }, bookings);
 			}
 		}
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.CRM;
+using Welririx.ResourcesManager.Scheduling;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Xunit;
@@ -314,7 +315,7 @@ namespace Scheduling.Tests
 			ScheduleViewer viewer = Viewer();
 			Assert.Contains(viewer.Blocks, b => b.ResourceKey == "EMP_E103" && b.BlockKey == "ServiceRequest_7001" && b.Label == "SR 7001");
 			// Time outside the shifts is labelled as such, not with the note of the booking before it.
-			Assert.Equal(new[] { "Unavailable", "Unavailable" }, viewer.Blocks.Where(b => b.BlockKey == "OtherWork").Select(b => b.Label));
+			Assert.Equal(new[] { "Unavailable", "Unavailable" }, viewer.Blocks.Where(b => b.BlockKey == ScheduleSource.OtherWork.ToString()).Select(b => b.Label));
 
 			Call("OnOpenScheduleBlock", "EMP_E103", "ServiceRequest_7001");
 			Assert.IsType<SRInfoViewerChildApplet>(Host.Current.Applet);
@@ -327,7 +328,14 @@ namespace Scheduling.Tests
 			Call("OnOpenScheduleBlock", "FEQ_1", "GroupProject_301");
 			Assert.Equal("GroupProjectViewerApplet", Host.Current.Applet.GetType().Name);
 			Host.CloseApplet(Host.Current.Applet, new object[0]);
-			Call("OnOpenScheduleBlock", "FEQ_1", "AssetInspection_9001_1");
+			// F-100's inspection on the 17th, in the viewer of CREW-A.
+			Call("OnSchedPrev");
+			Call("OnTablePrev");
+			Criteria("Group", "CREW-A", "2026-12-17", "2026-12-17");
+			Call("OnInfoPageNext");
+			Select("gGroupSchedules", RowOf("gGroupSchedules", "2026-12-17|10:00:00 - 11:00:00|Partial|CREW-A"));
+			Call("OnTableNext");
+			Call("OnOpenScheduleBlock", "FEQ_1", Viewer().Blocks.Single(b => b.ResourceKey == "FEQ_1" && b.Label == "Insp 9001").BlockKey);
 			Assert.Equal("9001", ((Label)Host.Current.Find("lbInspectionNumber")).Text);
 			Host.CloseApplet(Host.Current.Applet, new object[0]);
 			Assert.Equal("ScheduleRequestSchedPage.aspx", Host.Current.Page.ViewPage);

@@ -226,15 +226,20 @@ namespace Scheduling.Tests
 			Assert.Equal(new[] { "5 12-16 11:00-17:00" }, WoWizard.Booked("VehicleSchedule", 5002));
 		}
 
+		/// <summary>On the day of each sample booking of CREW-A, the viewer of the group's partly booked span draws it; a click opens its source.</summary>
 		[Theory]
-		[InlineData("Welririx.WorkManagement.WorkOrderViewerApplet", "EMP_E100", "WorkOrder_5001", "lbWorkOrderNumber", "5001")]
-		[InlineData("Welririx.CRM.SRInfoViewerChildApplet", "VEH_5", "ServiceRequest_7001", "lbServiceRequestNumber", "7001")]
-		[InlineData("Welririx.WorkManagement.GroupProjectViewerApplet", "EMP_E101", "GroupProject_301", "lbGroupProjectKey", "301")]
-		[InlineData("Welririx.AssetManagement.AssetInspectionViewerApplet", "FEQ_1", "InspectionInstance_9001_1", "lbInspectionNumber", "9001")]
-		public void BookedBlockOpensItsSourceAndCloseHandsBackTheBookedSpan(string viewer, string resource, string block, string label, string key)
+		[InlineData("Welririx.WorkManagement.WorkOrderViewerApplet", "EMP_E100", "WO 5001", "lbWorkOrderNumber", "5001", 15)]
+		[InlineData("Welririx.CRM.SRInfoViewerChildApplet", "VEH_5", "SR 7001", "lbServiceRequestNumber", "7001", 16)]
+		[InlineData("Welririx.WorkManagement.GroupProjectViewerApplet", "EMP_E101", "GP 301", "lbGroupProjectKey", "301", 14)]
+		[InlineData("Welririx.AssetManagement.AssetInspectionViewerApplet", "FEQ_1", "Insp 9001", "lbInspectionNumber", "9001", 17)]
+		public void BookedBlockOpensItsSourceAndCloseHandsBackTheBookedSpan(string viewer, string resource, string block, string label, string key, int day)
 		{
-			VisualApplet wizard = WoWizard.AtCrewBooking();
-			WoWizard.Call("OnOpenScheduleBlock", resource, block);
+			VisualApplet wizard = WoWizard.OpenWorkOrder(5001);
+			string date = "2026-12-" + day;
+			WoWizard.Search("Group", date, date, "08:00", "17:00", id: "CREW-A");
+			WoWizard.Select("gGroupSchedules", WoWizard.Rows("gGroupSchedules").FindIndex(r => (string)r["gcGAvailability"] == "Partial") + 1);
+			WoWizard.Call("OnTableNext");
+			WoWizard.Call("OnOpenScheduleBlock", resource, WoWizard.Viewer().Blocks.Single(b => b.ResourceKey == resource && b.Label == block).BlockKey);
 			Assert.Equal(viewer, Host.Current.Applet.GetType().FullName);
 			Assert.Equal(key, ((Label)Host.Current.Find(label)).Text);
 			Window v = Host.Current;
@@ -246,7 +251,7 @@ namespace Scheduling.Tests
 			WoWizard.Call("OnScheduleWorkOrder");
 			WoWizard.Call("CloseRule");
 			Assert.Null(Host.Current);
-			Assert.Equal(new object[] { new DateTime(2026, 12, 15, 13, 0, 0), new DateTime(2026, 12, 15, 15, 0, 0) }, Host.LastReturn);
+			Assert.Equal(new object[] { new DateTime(2026, 12, day, 13, 0, 0), new DateTime(2026, 12, day, 15, 0, 0) }, Host.LastReturn);
 		}
 
 		[Theory]

@@ -17,12 +17,11 @@ namespace Welririx.ResourcesManager.Scheduling
 	#region ScheduleSource
 
 	/// <summary>
-	/// What a booking is for. The names and the int values are both part of the block keys the
-	/// scheduling applets build and parse back (Source.ToString() in three applets, (int)Source in
-	/// the group-project applet), so every member keeps its own distinct value. Several names for
-	/// one kind of work exist because each applet names it its own way: the work-order viewer reads
-	/// Leave, Other and InspectionInstance, the request viewer EmployeeLeave, OtherWork and
-	/// AssetInspection, the group-project viewer LeaveRequest, Other and Inspection.
+	/// What a booking is for. Each applet names a kind of work its own way (the work-order viewer
+	/// InspectionInstance, Leave and Other, the request viewer AssetInspection, EmployeeLeave and
+	/// OtherWork, the group-project viewer Inspection, LeaveRequest and Other), so the names of one
+	/// kind share one value and a booking is recognised by every applet. An applet builds and parses
+	/// its block keys with the same member (ToString() or the int value), so they round-trip.
 	/// </summary>
 	public enum ScheduleSource
 	{
@@ -30,13 +29,13 @@ namespace Welririx.ResourcesManager.Scheduling
 		ServiceRequest		= 2,
 		GroupProject		= 3,
 		Inspection			= 4,
-		InspectionInstance	= 5,
-		AssetInspection		= 6,
-		Leave				= 7,
-		EmployeeLeave		= 8,
-		LeaveRequest		= 9,
-		Other				= 10,
-		OtherWork			= 11
+		InspectionInstance	= Inspection,
+		AssetInspection		= Inspection,
+		Leave				= 5,
+		EmployeeLeave		= Leave,
+		LeaveRequest		= Leave,
+		Other				= 6,
+		OtherWork			= Other
 	}
 
 	#endregion
