@@ -293,15 +293,14 @@ namespace Welririx.Core.Data
 	/// A bracketed group of criteria. <c>before</c> joins the group to the operand before it (None: AND);
 	/// <c>after</c> joins the operand that follows it when that one gives no joiner of its own. The
 	/// criteria inside join among themselves as their own joiners say (default AND).
-	/// The one-argument form joins the group to the operand before it with OR: the work-order applet
-	/// builds "resource = X OR (overlaps the window)" with it, as its comment states.
+	/// The one-argument form is the plain nest and joins as any operand does (AND).
 	/// </summary>
 	public class IDOpNestCollection : DBOperative
 	{
 		private readonly DBOperativeCollection m_Inner;
 
 		public IDOpNestCollection(DBOperativeCollection inner)
-			: this(inner, Concatinator.Or, Concatinator.None)
+			: this(inner, Concatinator.None, Concatinator.None)
 		{
 		}
 

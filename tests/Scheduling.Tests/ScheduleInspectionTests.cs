@@ -110,11 +110,15 @@ namespace Scheduling.Tests
 			Select("gGroupSchedules", 3);
 			Assert.Equal("09:00:00 - 12:00:00 Partial", Rows("gGroupSchedules", "gcGTimeRange", "gcGAvailability")[2]);
 
+			// The availability check of the span before the shifts draws it as unavailable time.
+			SelectWhere("gGroupSchedules", "gcGTimeRange", "00:00:00 - 08:00:00");
 			Host.Click(W, W.Find("btnCheck"));
 			Assert.Equal("ScheduleInspectionAvailCheck.aspx", W.Page.ViewPage);
 			Assert.Equal(new[] { "EMP_E100", "EMP_E101", "FEQ_1", "VEH_5" }, Viewer.Resources.Select(r => r.Key));
+			Assert.Equal(new[] { "EMP_E100 Unavailable", "EMP_E101 Unavailable" }, Viewer.Blocks.Select(b => b.ResourceKey + " " + b.Label));
 			Assert.Empty(Viewer.Menu);
 			Call("CloseScheduleViewer");
+			Select("gGroupSchedules", 3);
 
 			Call("OnTableNext");
 			Assert.Equal("ScheduleInspectionSchedPage.aspx", W.Page.ViewPage);
@@ -257,12 +261,13 @@ namespace Scheduling.Tests
 			Call("OnTableNext");
 			Call("OnAddResource", "", "");
 			Set("ebID", "ELECTRICAL");
+			Set("ebJobClass", "INSP");
 			Call("OnResInfoPageNext");
+			Assert.Equal(new[] { "E103" }, Rows("gPoolSchedules", "gcPResource"));
 			Call("CloseAddResource");
 			Call("OnAddResource", "", "");
-			Set("ddbType", "Fleet");
 			Call("OnResInfoPageNext");
-			Assert.Equal(new[] { "F-101", "F-101" }, Rows("gPoolSchedules", "gcPResource").OrderBy(s => s).ToArray());
+			Assert.Equal(new[] { "E101", "E102", "E103" }, Rows("gPoolSchedules", "gcPResource").Distinct().OrderBy(s => s).ToArray());
 		}
 	}
 }

@@ -219,7 +219,7 @@ namespace Scheduling.Tests
 		}
 
 		[Fact]
-		public void AddResourceSearchChecksItsCriteriaAndForgetsAnEarlierJobClass()
+		public void AddResourceSearchChecksItsCriteriaAndForgetsAnEarlierPoolAndJobClass()
 		{
 			Open("7002");
 			Criteria("Group", "CREW-A", "2026-12-15", "2026-12-15", "08:00", "17:00");
@@ -242,10 +242,11 @@ namespace Scheduling.Tests
 			Assert.DoesNotContain(Rows("gPoolSchedules"), r => r.EndsWith("|E101"));
 
 			Call("OnResTablePrev");
-			Set("ebID", "ELECTRICAL");
+			Set("ebID", "");
 			Set("ebJobClass", "");
 			Call("OnResInfoPageNext");
 			Assert.Contains(Rows("gPoolSchedules"), r => r.EndsWith("|E101"));
+			Assert.Contains(Rows("gPoolSchedules"), r => r.EndsWith("|E102"));
 
 			Call("OnAddNewResource");
 			Assert.Equal("Select a row in the grid first.", Host.Current.Validation["gPoolSchedules"]);

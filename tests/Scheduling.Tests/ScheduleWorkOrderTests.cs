@@ -117,15 +117,21 @@ namespace Scheduling.Tests
 		[Fact]
 		public void GroupSearchListsFullAndPartialBlocksPerDay()
 		{
-			// The work order's scheduled dates seed the range; its assignee's pool key (2) is kept as
-			// the group key when the ID box is blank, so only CREW-A (key 2) is searched.
+			// The work order's scheduled dates seed the range.
 			WoWizard.OpenWorkOrder(5001);
 			Assert.Equal("2026-12-15 09:00", ((EditBox)Host.Current.Find("srStartDate")).Text);
-			Assert.True(WoWizard.Search("Group", "2026-12-15", "2026-12-16", "08:00", "17:00").IsSuccess);
+			Assert.True(WoWizard.Search("Group", "2026-12-15", "2026-12-16", "08:00", "17:00", id: "CREW-A").IsSuccess);
 			Assert.Equal(new[] {
 				"12-15 08:00-09:00 Full", "12-15 12:00-17:00 Full", "12-15 09:00-12:00 Partial",
 				"12-16 08:00-09:00 Full", "12-16 11:00-17:00 Full", "12-16 09:00-11:00 Partial" },
 				WoWizard.Blocks("gGroupSchedules", "gcGAvailability"));
+
+			// The assignee's pool (MECHANICS) seeds only an Employee search with a blank ID; a Group
+			// search with a blank ID lists every group.
+			WoWizard.Search("Group", "2026-12-18", "2026-12-18", "08:00", "17:00");
+			Assert.Equal(new[] { "CREW-A", "INSP-1" }, WoWizard.Rows("gGroupSchedules").Select(r => r["gcGGroupID"].ToString()).Distinct().OrderBy(s => s));
+			WoWizard.Search("Employee", "2026-12-18", "2026-12-18", "08:00", "17:00");
+			Assert.Equal(new[] { "E100", "E101" }, WoWizard.Rows("gEmpPoolSchedules").Select(r => r["gcPResource"].ToString()).Distinct().OrderBy(s => s));
 
 			// A bare work-order number seeds nothing: every group is searched.
 			WoWizard.Open("5002");
@@ -203,6 +209,38 @@ namespace Scheduling.Tests
 				WoWizard.Booked("EmployeeSchedule", 5001));
 			Assert.Equal(new[] { "1 12-15 09:00-12:00", "2 12-15 07:00-16:30" }, WoWizard.Booked("FleetEquipmentSchedule", 5001));
 			Assert.Empty(WoWizard.Booked("VehicleSchedule", 5001));
+		}
+
+		[Fact]
+		public void AddResourceSearchWithBlankBoxesForgetsAnEarlierPoolAndJobClass()
+		{
+			WoWizard.AtCrewBooking();
+			WoWizard.Call("OnAddResource", "EMP_E100", "");
+			WoWizard.Set("ebID", "ELECTRICAL");
+			WoWizard.Set("ebJobClass", "INSP");
+			WoWizard.Call("OnResInfoPageNext");
+			Assert.Equal(new[] { "E103" }, WoWizard.Rows("gPoolSchedules").Select(r => r["gcPResourceKey"]));
+
+			WoWizard.Call("OnResTablePrev");
+			WoWizard.Call("OnResInfoPageNext");
+			Assert.Equal(new[] { "E100", "E101", "E102", "E103" }, WoWizard.Rows("gPoolSchedules").Select(r => r["gcPResourceKey"].ToString()).Distinct().OrderBy(s => s));
+		}
+
+		[Fact]
+		public void ViewerRowsShowTheirOwnBookingsInTheWindowAndOffShiftTimeAsUnavailable()
+		{
+			WoWizard.OpenWorkOrder(5001);
+			WoWizard.Search("Group", "2026-12-15", "2026-12-15", "06:00", "12:00", id: "CREW-A");
+			string[] rows = WoWizard.Blocks("gGroupSchedules", "gcGAvailability");
+			WoWizard.Select("gGroupSchedules", Array.IndexOf(rows, "12-15 09:00-12:00 Partial") + 1);
+			WoWizard.Call("OnTableNext");
+			Assert.Equal(new[] { "EMP_E100 09:00 WO 5001", "FEQ_1 09:00 WO 5001" }, WoWizard.Viewer().Blocks.Select(b => b.ResourceKey + " " + b.Start.ToString("HH:mm") + " " + b.Label));
+
+			WoWizard.Call("OnSchedPrev");
+			WoWizard.Select("gGroupSchedules", Array.IndexOf(rows, "12-15 06:00-08:00 Partial") + 1);
+			WoWizard.Call("OnTableNext");
+			string off = WoWizard.Text("Other");
+			Assert.Equal(new[] { "EMP_E100 06:00 " + off, "EMP_E101 06:00 " + off }, WoWizard.Viewer().Blocks.Select(b => b.ResourceKey + " " + b.Start.ToString("HH:mm") + " " + b.Label));
 		}
 
 		[Fact]

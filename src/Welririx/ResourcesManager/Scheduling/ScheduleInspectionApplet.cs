@@ -1365,6 +1365,7 @@ namespace Welririx.ResourcesManager.Scheduling
                     // get resource type
                     m_Add_ScheduleType = GetControlValue("ddbType").ToString();
                     m_Add_ScheduleKey = 1;
+                    m_Add_JobClass = "";
                     switch (m_Add_ScheduleType)
                     {
                         case "Employee":
@@ -1409,8 +1410,7 @@ namespace Welririx.ResourcesManager.Scheduling
                                 {
                                     oClass.Code = sJobClass;
                                     result = oClass.Load();
-                                    // Stores the code only after it loads. An empty entry leaves
-                                    // any earlier m_Add_JobClass in place.
+                                    // Stores the code only after it loads.
                                     if (result.IsSuccess && !result.IsNoDataFound)
                                         m_Add_JobClass = oClass.Code;
                                     else
@@ -2706,9 +2706,7 @@ namespace Welririx.ResourcesManager.Scheduling
                                         IDictionaryEnumerator Enumerator = htAvailability.GetEnumerator();
                                         while (Enumerator.MoveNext())
                                         {
-                                            // These blocks carry the last tooltip set in the loop
-                                            // above, or an empty one.
-                                            schedView.AddScheduleBlock("EMP_" + oEmployee.EmployeeID, ScheduleSource.Other.ToString(), (DateTime)Enumerator.Key, (DateTime)Enumerator.Value, sTooltip, ScheduleSource.Other);
+                                            schedView.AddScheduleBlock("EMP_" + oEmployee.EmployeeID, ScheduleSource.Other.ToString(), (DateTime)Enumerator.Key, (DateTime)Enumerator.Value, GetLocalString("Other"), ScheduleSource.Other);
                                         }
                                     }
                                 }

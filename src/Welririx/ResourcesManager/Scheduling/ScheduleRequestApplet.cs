@@ -1500,6 +1500,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (bSuccess)
 				{
 					m_Add_ScheduleType = GetControlValue("ddbType").ToString();
+					m_Add_ScheduleKey = 1;
 
 					// This switch repeats OnInfoPageNext's validation for the add-resource page,
 					// but writes to the m_Add_ fields so the main search criteria are not changed.

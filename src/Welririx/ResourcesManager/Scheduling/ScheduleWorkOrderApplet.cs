@@ -23,6 +23,11 @@ namespace Welririx.ResourcesManager.Scheduling
 
 	public class ScheduleWorkOrderApplet : SchedulingBaseApplet
 	{
+		/// <summary>
+		/// Pool key of the work order's assignee, which an Employee search with a blank ID uses
+		/// </summary>
+		private int m_AssigneePoolKey = 1;
+
 		#region Override methods
 
 		/// <summary>
@@ -55,6 +60,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			// unboxing throw.
 			m_WorkOrderNumber = (int)GetStateValue("_WorkOrderNumber");
 			m_ScheduleKey = (int)GetStateValue("_ScheduleKey");
+			m_AssigneePoolKey = (int)GetStateValue("_AssigneePoolKey");
 			m_GridCount = (int)GetStateValue("_GridCount");
 
 			m_ScheduleType = GetStateValue("_ScheduleType").ToString();
@@ -94,6 +100,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			SaveStateValue("_WorkOrderNumber", (object)m_WorkOrderNumber);
 			SaveStateValue("_ScheduleKey", (object)m_ScheduleKey);
+			SaveStateValue("_AssigneePoolKey", (object)m_AssigneePoolKey);
 			SaveStateValue("_GridCount", (object)m_GridCount);
 
 			SaveStateValue("_ScheduleType", (object)m_ScheduleType);
@@ -130,6 +137,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			ClearStateValue("_WorkOrderNumber");
 			ClearStateValue("_ScheduleKey");
+			ClearStateValue("_AssigneePoolKey");
 			ClearStateValue("_GridCount");
 
 			ClearStateValue("_ScheduleType");
@@ -194,7 +202,7 @@ namespace Welririx.ResourcesManager.Scheduling
                     res = oPoolEmployee.Load();
                     if (res.IsSuccess)
                     {
-                        m_ScheduleKey = oPoolEmployee.PoolType.PoolTypeKey;
+                        m_ScheduleKey = m_AssigneePoolKey = oPoolEmployee.PoolType.PoolTypeKey;
                         m_TypeCode = oPoolEmployee.PoolType.PoolType.Code;
                     }
                 }
@@ -481,13 +489,14 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (bOperate)
 				{
 					m_ScheduleType = ((object)GetControlValueContaining("ddbType")).ToString();
+					m_ScheduleKey = m_ScheduleType == "Employee" ? m_AssigneePoolKey : 1;
 					switch (m_ScheduleType)
 					{
 						case "Group":
 						{
 							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
-							// Both lookups are optional. An empty type code or ID skips validation
-							// and leaves the previous m_ScheduleKey in place.
+							// Both lookups are optional. An empty type code or ID skips validation;
+							// with an empty ID every group is searched.
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IUsageGroupTypeCode oUsageGroupTypeCode = (IUsageGroupTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupTypeCode");
@@ -1590,6 +1599,8 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (bOperate)
 				{
 					m_Add_ScheduleType = ((object)GetControlValue("ddbType")).ToString();
+					m_Add_ScheduleKey = 1;
+					m_Add_JobClass = "";
 					switch (m_Add_ScheduleType)
 					{
 						case "Employee":
@@ -2325,9 +2336,8 @@ namespace Welririx.ResourcesManager.Scheduling
 							{
                                 collMatchAny = new DBOperativeCollection();
                                 collMatchAll = new DBOperativeCollection();
-								// Filter is resource equal to X, OR a nested AND group on time
-								// overlap with [dtLow, dtHigh]. Blocks of other resources that
-								// overlap the window can match this filter as well.
+								// Filter is resource equal to X AND a nested group on time
+								// overlap with [dtLow, dtHigh].
 								collMatchAny.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
 									"EmployeeSchedule.Employee", ComparisonOperator.Equal, oEmployee.EmployeeID));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
@@ -2376,8 +2386,7 @@ namespace Welririx.ResourcesManager.Scheduling
 										sBlockId, oSchedule.Source);
 								}
 								// Unavailable time is drawn only for employees and only when
-								// non-work hours are excluded. Each block reuses the sBlockId left
-								// from the last schedule in the loop.
+								// non-work hours are excluded.
 								if (!m_UseNonWorkHours)
 								{
 									htBlockTime = new Hashtable();
@@ -2388,7 +2397,7 @@ namespace Welririx.ResourcesManager.Scheduling
 										while (ie.MoveNext())
 										{
 											sv.AddScheduleBlock("EMP_" + oEmployee.EmployeeID, ScheduleSource.Other.ToString(), (DateTime)ie.Key,
-												(DateTime)ie.Value, sBlockId, ScheduleSource.Other);
+												(DateTime)ie.Value, GetLocalString("Other"), ScheduleSource.Other);
 										}
 									}
 								}
