@@ -24,7 +24,7 @@ namespace Welririx.ResourcesManager.Scheduling
 	public class ScheduleWorkOrderApplet : SchedulingBaseApplet
 	{
 		/// <summary>
-		/// Pool key of the work order's assignee, which an Employee search with a blank ID uses
+		/// Pool key of the work order's assignee, which an Employee search with a blank ID uses.
 		/// </summary>
 		private int m_AssigneePoolKey = 1;
 
