@@ -159,6 +159,8 @@ namespace Scheduling.Tests
 		{
 			Open();
 			Search("Group", "CREW-A", "2026-12-15", "2026-12-15");
+			Host.Click(W, W.Find("btnCheckAvail"));
+			Assert.Equal("Select a row in the grid first.", W.Validation["gGroupSchedules"]);
 			Select("gGroupSchedules", 3);
 			Host.Click(W, W.Find("btnCheckAvail"));
 			Assert.Equal("ScheduleGroupProjectAvailCheck.aspx", W.Page.ViewPage);

@@ -107,6 +107,8 @@ namespace Scheduling.Tests
 		{
 			Open();
 			Search("Group", "CREW-A", "2026-12-15");
+			Host.Click(W, W.Find("btnCheck"));
+			Assert.Equal("Select a row in the grid first.", W.Validation["gGroupSchedules"]);
 			Select("gGroupSchedules", 3);
 			Assert.Equal("09:00:00 - 12:00:00 Partial", Rows("gGroupSchedules", "gcGTimeRange", "gcGAvailability")[2]);
 

@@ -130,6 +130,13 @@ namespace Scheduling.Tests
 			Set("ebDuration", "4:30");
 			Call("OnInfoPageNext");
 			Assert.Equal(new[] { "2026-12-14|08:00:00 - 13:00:00|Full|CREW-A", "2026-12-15|12:00:00 - 17:00:00|Full|CREW-A" }, Rows("gGroupSchedules"));
+
+			// A blank pool ID searches every pool, not the one whose key equals the group's.
+			Call("OnTablePrev");
+			Criteria("Employee", "", "2026-12-15", "2026-12-15", "08:00", "17:00");
+			Set("ebDuration", "");
+			Call("OnInfoPageNext");
+			Assert.Contains(Rows("gPoolSchedules"), r => r.EndsWith("|E103"));
 		}
 
 		[Fact]
@@ -139,6 +146,12 @@ namespace Scheduling.Tests
 			Criteria("Group", "", "", "", "10:00", "10:00");
 			Call("OnInfoPageNext");
 			Assert.Equal("The start time must be before the end time.", Host.Current.Validation["ebStartTime"]);
+
+			Criteria("Group", "", "", "", "", "");
+			Set("ebDuration", "2");
+			Call("OnInfoPageNext");
+			Assert.Equal("Not a time (HH:mm).", Host.Current.Validation["ebDuration"]);
+			Set("ebDuration", "");
 
 			Criteria("Group", "NOPE", "", "", "", "");
 			Set("ebTypeCode", "EMP");
@@ -162,6 +175,8 @@ namespace Scheduling.Tests
 			Criteria("Group", "CREW-A", "2026-12-15", "2026-12-15", "08:00", "17:00");
 			Call("OnInfoPageNext");
 			Call("OnTableNext");
+			Assert.Equal("Select a row in the grid first.", Host.Current.Validation["gGroupSchedules"]);
+			Host.Click(Host.Current, Host.Current.Find("btnCheck"));
 			Assert.Equal("Select a row in the grid first.", Host.Current.Validation["gGroupSchedules"]);
 			int row = RowOf("gGroupSchedules", "2026-12-15|09:00:00 - 12:00:00|Partial|CREW-A");
 
@@ -219,6 +234,32 @@ namespace Scheduling.Tests
 		}
 
 		[Fact]
+		public void BookingsAreClippedToTheShiftsInForceOnTheBookedDay()
+		{
+			Open(Request(7002));
+			// From 2098 E101 works 10:00-14:00 on Tuesdays instead of 08:00-17:00.
+			DataTable shifts = DataStore.Table("Availability");
+			shifts.Select("AvailabilityKey = 8")[0]["ExpireDate"] = new DateTime(2098, 1, 1);
+			DataRow row = shifts.NewRow();
+			row.ItemArray = shifts.Select("AvailabilityKey = 8")[0].ItemArray;
+			row["AvailabilityKey"] = 99;
+			row["EffectiveDate"] = new DateTime(2098, 1, 1);
+			row["ExpireDate"] = DBNull.Value;
+			row["ShiftBeginTime"] = new DateTime(2000, 1, 1, 10, 0, 0);
+			row["ShiftEndTime"] = new DateTime(2000, 1, 1, 14, 0, 0);
+			shifts.Rows.Add(row);
+
+			Criteria("Group", "CREW-A", "2099-12-15", "2099-12-15", "08:00", "17:00");
+			Call("OnInfoPageNext");
+			Select("gGroupSchedules", RowOf("gGroupSchedules", "2099-12-15|10:00:00 - 14:00:00|Full|CREW-A"));
+			Call("OnTableNext");
+			Set("ebFromTime", "09:00");
+			Set("ebToTime", "12:00");
+			Call("OnScheduleRequest");
+			Assert.Equal(new[] { "E100 15 09:00-12:00", "E101 15 10:00-12:00" }, Bookings("EmployeeSchedule", "Employee").OrderBy(x => x));
+		}
+
+		[Fact]
 		public void AddResourceSearchChecksItsCriteriaAndForgetsAnEarlierPoolAndJobClass()
 		{
 			Open("7002");
@@ -227,7 +268,7 @@ namespace Scheduling.Tests
 			Select("gGroupSchedules", RowOf("gGroupSchedules", "2026-12-15|09:00:00 - 12:00:00|Partial|CREW-A"));
 			Call("OnTableNext");
 			Call("OnAddResource", "EMP_E100", "");
-			Assert.Equal("PoolEmployeeType.Code", ((EditBox)Host.Current.Find("ebTypeCode")).Bind);
+			Assert.Equal("PoolTypeCode.Code", ((EditBox)Host.Current.Find("ebTypeCode")).Bind);
 
 			Set("ebTypeCode", "CREW");
 			Set("ebJobClass", "NOPE");

@@ -169,6 +169,8 @@ namespace Scheduling.Tests
 		{
 			WoWizard.OpenWorkOrder(5001);
 			WoWizard.Search("Group", "2026-12-15", "2026-12-15", "08:00", "17:00");
+			WoWizard.Click("btnCheckAvail");
+			Assert.Equal(WoWizard.Text("SelectItemFromGrid"), Host.Current.Validation["gGroupSchedules"]);
 			WoWizard.Select("gGroupSchedules", 2);
 
 			// The availability check is a modal of the wizard: closing it leaves the wizard open.

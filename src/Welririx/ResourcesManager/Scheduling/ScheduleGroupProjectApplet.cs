@@ -250,8 +250,8 @@ namespace Welririx.ResourcesManager.Scheduling
 				EditBox ebTypeCode = this.FindControl("ebTypeCode") as EditBox;
 				if (ebTypeCode != null)
 				{
-					ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolEmployeeType";
-					ebTypeCode.Bind = "PoolEmployeeType.Code";
+					ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolTypeCode";
+					ebTypeCode.Bind = "PoolTypeCode.Code";
 				}
 			}
 
@@ -731,9 +731,12 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			m_Avail_Date = new DateTime();
 			GridState theGrid = this.GetControlValueContaining("gGroupSchedules") as GridState;
-			if (theGrid != null)
+			if (theGrid != null && theGrid.SelectedKey == null)
 			{
-				// SelectedRows[0] assumes that a row is selected when this handler is called.
+				base.SetValidationMessage("gGroupSchedules", GetLocalString("SelectItemFromGrid"));
+			}
+			else if (theGrid != null)
+			{
 				foreach (GridState.GridCell aCell in theGrid.SelectedRows[0].Cells)
 				{
 					if (aCell.Column.ID == "gcGDate")
@@ -828,11 +831,10 @@ namespace Welririx.ResourcesManager.Scheduling
 								if (aav.DayOfWeekString == dtFromTime.DayOfWeek.ToString())
 								{
 									// An availability counts only if its effective date is before
-									// today and its expiry date is after today. A DateTimeDefault
-									// value means the date is open-ended. The check uses today,
-									// not the booked date.
-									if ((aav.EffectiveDate == NullDefault.DateTimeDefault || aav.EffectiveDate < ServerApplication.GetDateToday())
-										&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > ServerApplication.GetDateToday()))
+									// the booked date and its expiry date is after it. A
+									// DateTimeDefault value means the date is open-ended.
+									if ((aav.EffectiveDate == NullDefault.DateTimeDefault || aav.EffectiveDate < dtFromTime.Date)
+										&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > dtFromTime.Date))
 									{
 
 										// The start and end are reset for each availability row.
@@ -1052,8 +1054,8 @@ namespace Welririx.ResourcesManager.Scheduling
 										{
 											if (aav.DayOfWeekString == dtStartTime.DayOfWeek.ToString())
 											{
-												if ((aav.EffectiveDate == NullDefault.DateTimeDefault || aav.EffectiveDate < ServerApplication.GetDateToday())
-													&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > ServerApplication.GetDateToday()))
+												if ((aav.EffectiveDate == NullDefault.DateTimeDefault || aav.EffectiveDate < dtStartTime.Date)
+													&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > dtStartTime.Date))
 												{
 
 													job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
@@ -2113,7 +2115,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					// duration and fails a 3:00 one. The span uses TimeOfDay only, so the key and
 					// value are treated as times within one day.
 					dataTable.Rows.Add(new Object[] { angular, ((DateTime)Entry.Key).TimeOfDay.ToString() + " - " + ((DateTime)Entry.Value).TimeOfDay.ToString(),
-										 ResourceID, ResourceKey,++m_GridCount,angular.Month.ToString().PadLeft(2,'0') + angular.Day.ToString().PadLeft(2,'0') + angular.Year.ToString() + ((DateTime)Entry.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()  });
+										 ResourceID, ResourceKey,++m_GridCount,angular.Year.ToString() + angular.Month.ToString().PadLeft(2,'0') + angular.Day.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()  });
 				}
 			}
 

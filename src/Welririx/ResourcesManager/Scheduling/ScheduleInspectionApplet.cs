@@ -304,8 +304,8 @@ namespace Welririx.ResourcesManager.Scheduling
                 EditBox ebTypeCode = this.FindControl("ebTypeCode") as EditBox;
                 if (ebTypeCode != null)
                 {
-                    ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolEmployeeType";
-                    ebTypeCode.Bind = "PoolEmployeeType.Code";
+                    ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolTypeCode";
+                    ebTypeCode.Bind = "PoolTypeCode.Code";
                 }
             }
             else if (Page.ViewPage == "ScheduleInspectionAddResourceTable.aspx")
@@ -719,7 +719,9 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             m_Avail_Date = new DateTime();
             GridState gsGroupSchedules = GetControlValue("gGroupSchedules") as GridState;
-            if (gsGroupSchedules != null)
+            if (gsGroupSchedules != null && gsGroupSchedules.SelectedKey == null)
+                SetValidationMessage("gGroupSchedules", this.GetLocalString("SelectItemFromGrid"));
+            else if (gsGroupSchedules != null)
             {
                 foreach (GridState.GridCell cell in gsGroupSchedules.SelectedRows[0].Cells)
                 {
@@ -866,13 +868,13 @@ namespace Welririx.ResourcesManager.Scheduling
                             {
                                 // Only availability rows for the booking's weekday count. The
                                 // default date on either bound means the row has no limit on that
-                                // side. Effective dates must fall before today and expiry dates
-                                // after it; a row effective or expiring today is skipped.
+                                // side. Effective dates must fall before the booking day and expiry
+                                // dates after it; a row effective or expiring that day is skipped.
                                 if (availability.DayOfWeekString == dtStart.DayOfWeek.ToString())
                                 {
-                                    if (availability.EffectiveDate == NullDefault.DateTimeDefault || availability.EffectiveDate < ServerApplication.GetDateToday())
+                                    if (availability.EffectiveDate == NullDefault.DateTimeDefault || availability.EffectiveDate < dtStart.Date)
                                     {
-                                        if (availability.ExpireDate == NullDefault.DateTimeDefault || availability.ExpireDate > ServerApplication.GetDateToday())
+                                        if (availability.ExpireDate == NullDefault.DateTimeDefault || availability.ExpireDate > dtStart.Date)
                                         {
                                             // The times are reset for each availability row,
                                             // because an earlier row may have clipped them. Each
@@ -1021,9 +1023,8 @@ namespace Welririx.ResourcesManager.Scheduling
                         else if (cell.Column.ID == "gcPResourceKey")
                             sResourceKey = cell.Value.ToString();
                     }
-                    // The booking day comes from the grid row. The shift-adjusted employee times
-                    // further down use m_Avail_Date instead, which OnSelectPoolTable set from the
-                    // same row.
+                    // The booking day comes from the grid row, and so do the shift-adjusted
+                    // employee times further down.
                     DateTime dtStart = new DateTime(date.Year, date.Month, date.Day, Converter.CastToInt(arrTimeFrom[0]), Converter.CastToInt(arrTimeFrom[1]), 0);
                     DateTime dtEnd = new DateTime(date.Year, date.Month, date.Day, Converter.CastToInt(arrTimeTo[0]), Converter.CastToInt(arrTimeTo[1]), 0);
 
@@ -1056,12 +1057,12 @@ namespace Welririx.ResourcesManager.Scheduling
                                         {
                                             if (availability.DayOfWeekString == dtStart.DayOfWeek.ToString())
                                             {
-                                                if (availability.EffectiveDate == NullDefault.DateTimeDefault || availability.EffectiveDate < ServerApplication.GetDateToday())
+                                                if (availability.EffectiveDate == NullDefault.DateTimeDefault || availability.EffectiveDate < dtStart.Date)
                                                 {
-                                                    if (availability.ExpireDate == NullDefault.DateTimeDefault || availability.ExpireDate > ServerApplication.GetDateToday())
+                                                    if (availability.ExpireDate == NullDefault.DateTimeDefault || availability.ExpireDate > dtStart.Date)
                                                     {
-                                                        oEmpSchedule.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrTimeFrom[0]), Converter.CastToInt(arrTimeFrom[1]), 0);
-                                                        oEmpSchedule.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrTimeTo[0]), Converter.CastToInt(arrTimeTo[1]), 0);
+                                                        oEmpSchedule.ScheduledStartDateTime = new DateTime(date.Year, date.Month, date.Day, Converter.CastToInt(arrTimeFrom[0]), Converter.CastToInt(arrTimeFrom[1]), 0);
+                                                        oEmpSchedule.ScheduledCompletionDateTime = new DateTime(date.Year, date.Month, date.Day, Converter.CastToInt(arrTimeTo[0]), Converter.CastToInt(arrTimeTo[1]), 0);
 
                                                         #region schedule deployment adjustment
                                                         if (availability.ShiftBeginTime.TimeOfDay <= oEmpSchedule.ScheduledStartDateTime.TimeOfDay &&
@@ -1077,8 +1078,8 @@ namespace Welririx.ResourcesManager.Scheduling
                                                         else if (availability.ShiftBeginTime.TimeOfDay >= oEmpSchedule.ScheduledStartDateTime.TimeOfDay &&
                                                             availability.ShiftEndTime.TimeOfDay <= oEmpSchedule.ScheduledCompletionDateTime.TimeOfDay)
                                                         {
-                                                            oEmpSchedule.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, availability.ShiftBeginTime.Hour, availability.ShiftBeginTime.Minute, 0);
-                                                            oEmpSchedule.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, availability.ShiftEndTime.Hour, availability.ShiftEndTime.Minute, 0);
+                                                            oEmpSchedule.ScheduledStartDateTime = new DateTime(date.Year, date.Month, date.Day, availability.ShiftBeginTime.Hour, availability.ShiftBeginTime.Minute, 0);
+                                                            oEmpSchedule.ScheduledCompletionDateTime = new DateTime(date.Year, date.Month, date.Day, availability.ShiftEndTime.Hour, availability.ShiftEndTime.Minute, 0);
                                                             result += oEmpSchedule.AddEmployeeSchedule();
                                                             bSaved = true;
                                                         }
@@ -1087,13 +1088,13 @@ namespace Welririx.ResourcesManager.Scheduling
                                                         {
                                                             if (oEmpSchedule.ScheduledStartDateTime.TimeOfDay < availability.ShiftBeginTime.TimeOfDay)
                                                             {
-                                                                oEmpSchedule.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, availability.ShiftBeginTime.Hour, availability.ShiftBeginTime.Minute, 0);
+                                                                oEmpSchedule.ScheduledStartDateTime = new DateTime(date.Year, date.Month, date.Day, availability.ShiftBeginTime.Hour, availability.ShiftBeginTime.Minute, 0);
                                                                 result += oEmpSchedule.AddEmployeeSchedule();
                                                                 bSaved = true;
                                                             }
                                                             else if (oEmpSchedule.ScheduledStartDateTime.TimeOfDay > availability.ShiftBeginTime.TimeOfDay)
                                                             {
-                                                                oEmpSchedule.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, availability.ShiftEndTime.Hour, availability.ShiftEndTime.Minute, 0);
+                                                                oEmpSchedule.ScheduledCompletionDateTime = new DateTime(date.Year, date.Month, date.Day, availability.ShiftEndTime.Hour, availability.ShiftEndTime.Minute, 0);
                                                                 result += oEmpSchedule.AddEmployeeSchedule();
                                                                 bSaved = true;
                                                             }
@@ -1746,8 +1747,8 @@ namespace Welririx.ResourcesManager.Scheduling
 				result += AddTimeToGroupDataTable(dataTable, oGroup.GroupID, htFullAvailability, GetLocalString("FullAvailability"), CheckDate);
 			}
 			
-			// Overwrites result, so a failure of the full lookup is not kept after this call.
-			result = oGroup.GetPartialAvailability(CheckDate, m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htPartialAvailability);
+			// Adds to result, so a failure of the full lookup is kept after this call.
+			result += oGroup.GetPartialAvailability(CheckDate, m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htPartialAvailability);
 			if (htPartialAvailability.Count > 0)
 			{
                 // remove the items from the partial availibility List that exist in the Full Availability List
@@ -1800,9 +1801,9 @@ namespace Welririx.ResourcesManager.Scheduling
 					Availability,
 					GroupID,
 					++m_GridCount,
+					Date.Year.ToString() +
 					Date.Month.ToString().PadLeft(2, '0') +
 					Date.Day.ToString().PadLeft(2, '0') +
-					Date.Year.ToString() +
 					Availability
 										   +
 					((DateTime)Enumerator.Key).Hour.ToString().PadLeft(2, '0') +
@@ -2197,9 +2198,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						ResourceID,
 						ResourceKey,
 						++m_GridCount,
+						Date.Year.ToString() +
 						Date.Month.ToString().PadLeft(2, '0') +
 						Date.Day.ToString().PadLeft(2, '0') +
-						Date.Year.ToString() +
 						((DateTime)Enumerator.Key).Hour.ToString().PadLeft(2, '0') +
 						((DateTime)Enumerator.Key).Minute.ToString().PadLeft(2, '0') +
 						Order.ToString()
@@ -2548,9 +2549,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						ResourceID,
 						ResourceKey,
 						++m_GridCount,
+						Date.Year.ToString() +
 						Date.Month.ToString().PadLeft(2, '0') +
 						Date.Day.ToString().PadLeft(2, '0') +
-						Date.Year.ToString() +
 						((DateTime)Enumerator.Key).Hour.ToString().PadLeft(2, '0') +
 						((DateTime)Enumerator.Key).Minute.ToString().PadLeft(2, '0')	+
 						Order.ToString()

@@ -359,8 +359,8 @@ namespace Welririx.ResourcesManager.Scheduling
 				EditBox ebTypeCode = FindControl("ebTypeCode") as EditBox;
 				if (ebTypeCode != null)
 				{	
-					ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolEmployeeType";
-					ebTypeCode.Bind = "PoolEmployeeType.Code";
+					ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolTypeCode";
+					ebTypeCode.Bind = "PoolTypeCode.Code";
 				}
 			}
 			else if (Page.ViewPage == "ScheduleRequestAddResourceTable.aspx")
@@ -428,8 +428,8 @@ namespace Welririx.ResourcesManager.Scheduling
 				}
 				else
 				{
-					// The duration is read as "H:mm", for example "1:30", which becomes 1h30m.
-					// Text with no ':' leaves sTimeInterval[1] missing.
+					// The duration is read as "H:mm", for example "1:30", which becomes 1h30m. The
+					// box is a time box, so ValidatePageControls turns away text with no ':'.
 					string[] sTimeInterval = sTimeSpan.Split(':');
 					m_Duration = new TimeSpan(Converter.CastToInt(sTimeInterval[0]), Converter.CastToInt(sTimeInterval[1]), 0);
 				}
@@ -488,6 +488,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (bSuccess)
 				{
 					m_ScheduleType = GetControlValue("ddbType").ToString();
+					m_ScheduleKey = 1;
 					switch (m_ScheduleType)		
 					{
 						case "Group":
@@ -506,8 +507,8 @@ namespace Welririx.ResourcesManager.Scheduling
 								}
 							}
 
-							// A group ID that loads sets m_ScheduleKey. A blank ID keeps the
-							// previous key, so a group picked earlier may still limit the search.
+							// A group ID that loads sets m_ScheduleKey. A blank ID leaves it at 1,
+							// so every group is searched.
 							string sGroupID = GetControlValue("ebID").ToString();
 							if (sGroupID != null && sGroupID.Trim().Length > 0)
 							{
@@ -543,8 +544,8 @@ namespace Welririx.ResourcesManager.Scheduling
 							}
 
 							// A pool ID that resolves gives m_ScheduleKey, which the table loaders
-							// use for that single pool. A blank ID leaves m_ScheduleKey as it was,
-							// and the loaders treat any value of 1 or less as "all pools".
+							// use for that single pool. A blank ID leaves m_ScheduleKey at 1, which
+							// the loaders treat as "all pools".
 							string sID = GetControlValue("ebID").ToString();
 							if (sID != null && sID.Trim().Length > 0)
 							{
@@ -812,10 +813,12 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			m_Avail_Date = new DateTime();
 			GridState oGrid = this.GetControlValue("gGroupSchedules") as GridState;
-			if (oGrid != null)
+			if (oGrid != null && oGrid.SelectedKey == null)
 			{
-				// This reads SelectedRows[0] without first checking SelectedKey, so a row has to
-				// be selected before this runs.
+				SetValidationMessage("gGroupSchedules", GetLocalString("SelectItemFromGrid"));
+			}
+			else if (oGrid != null)
+			{
 				foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
 				{
 					if (oCell.Column.ID == "gcGDate")
@@ -990,12 +993,12 @@ namespace Welririx.ResourcesManager.Scheduling
 								// used. DayOfWeek.ToString() gives English names such as "Monday".
 								if (current.DayOfWeekString == FromDate.DayOfWeek.ToString())
 								{
-									// An availability row counts only if it applies today: no
-									// effective date or one before today, and no expiry date or
-									// one after today. The booking date itself is not checked.
-									if (current.EffectiveDate == NullDefault.DateTimeDefault || current.EffectiveDate < ServerApplication.GetDateToday())
+									// An availability row counts only if it applies on the booking
+									// date: no effective date or one before it, and no expiry date
+									// or one after it.
+									if (current.EffectiveDate == NullDefault.DateTimeDefault || current.EffectiveDate < FromDate.Date)
 									{
-										if (current.ExpireDate == NullDefault.DateTimeDefault || current.ExpireDate > ServerApplication.GetDateToday())
+										if (current.ExpireDate == NullDefault.DateTimeDefault || current.ExpireDate > FromDate.Date)
 										{
 											oEmployeeSchedule.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
 											oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
@@ -1173,16 +1176,14 @@ namespace Welririx.ResourcesManager.Scheduling
 											
 											if (current.DayOfWeekString == FromDate.DayOfWeek.ToString())
 											{
-												if (current.EffectiveDate == NullDefault.DateTimeDefault || current.EffectiveDate < ServerApplication.GetDateToday())
+												if (current.EffectiveDate == NullDefault.DateTimeDefault || current.EffectiveDate < FromDate.Date)
 												{
-													if (current.ExpireDate == NullDefault.DateTimeDefault || current.ExpireDate > ServerApplication.GetDateToday())
+													if (current.ExpireDate == NullDefault.DateTimeDefault || current.ExpireDate > FromDate.Date)
 													{
-														// These times are built on m_Avail_Date, but
-														// FromDate uses the date of the pool row.
-														// m_Avail_Date is only set when a pool row was
-														// clicked in OnSelectPoolTable.
-														oEmployeeSchedule.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
-														oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
+														// These times are built on the date of the
+														// pool row, as FromDate is.
+														oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
+														oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
 
 														if (current.ShiftBeginTime.TimeOfDay <= oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay && current.ShiftEndTime.TimeOfDay >= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay)
 														{
@@ -1190,20 +1191,20 @@ namespace Welririx.ResourcesManager.Scheduling
 														}
 														else if (current.ShiftBeginTime.TimeOfDay >= oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay && current.ShiftEndTime.TimeOfDay <= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay)
 														{
-															oEmployeeSchedule.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
-															oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
+															oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
+															oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
 															result += oEmployeeSchedule.AddEmployeeSchedule();
 														}
 														else if (current.ShiftBeginTime.TimeOfDay <= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay && oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay <= current.ShiftEndTime.TimeOfDay)
 														{
 															if ((oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay < current.ShiftBeginTime.TimeOfDay))
 															{
-																oEmployeeSchedule.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
+																oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
 																result += oEmployeeSchedule.AddEmployeeSchedule();
 															}		
 															else if (oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay > current.ShiftBeginTime.TimeOfDay)
 															{
-																oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
+																oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
 																result += oEmployeeSchedule.AddEmployeeSchedule();
 															}
 														}
@@ -1920,9 +1921,9 @@ namespace Welririx.ResourcesManager.Scheduling
 				result += AddTimeToGroupDataTable(dataTable, oGroup.GroupID, htFullTime, GetLocalString("FullAvailability"), CheckDate);
 			}
 
-			// This overwrites result, so a failure from the full-availability step is lost.
-			// Partial rows are added even when this call reports failure.
-			result = oGroup.GetPartialAvailability(CheckDate, m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htPartialTime);
+			// A failure of either step is kept in result. Partial rows are added even when this
+			// call reports failure.
+			result += oGroup.GetPartialAvailability(CheckDate, m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htPartialTime);
 			if (htPartialTime.Count > 0)
 			{
 				Hashtable clonedTable = (Hashtable)htPartialTime.Clone();
@@ -1976,12 +1977,12 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (TimeValue.TimeOfDay - ((DateTime)IDictEnum.Key).TimeOfDay >= m_Duration)
 				{
 					DataRowCollection rows = dataTable.Rows;
-					// gcGSort is MMddyyyy followed by the availability label and the start HHmm.
-					// For example, a full window on Mar 5 2024 at 08:30 gives "03052024" + label +
+					// gcGSort is yyyyMMdd followed by the availability label and the start HHmm.
+					// For example, a full window on Mar 5 2024 at 08:30 gives "20240305" + label +
 					// "0830". gcGKey takes the next value of m_GridCount, so row keys stay unique
 					// across every table built in the session.
 					object[] values = { dtCheckDate, ((DateTime)IDictEnum.Key).TimeOfDay.ToString() + " - " + ((DateTime)IDictEnum.Value).TimeOfDay.ToString(),
-										  Availability, GroupID, ++m_GridCount, dtCheckDate.Month.ToString().PadLeft(2, '0') + dtCheckDate.Day.ToString().PadLeft(2, '0') + dtCheckDate.Year.ToString() + Availability + ((DateTime)IDictEnum.Key).Hour.ToString().PadLeft(2, '0')	+ ((DateTime)IDictEnum.Key).Minute.ToString().PadLeft(2, '0') };
+										  Availability, GroupID, ++m_GridCount, dtCheckDate.Year.ToString() + dtCheckDate.Month.ToString().PadLeft(2, '0') + dtCheckDate.Day.ToString().PadLeft(2, '0') + Availability + ((DateTime)IDictEnum.Key).Hour.ToString().PadLeft(2, '0')	+ ((DateTime)IDictEnum.Key).Minute.ToString().PadLeft(2, '0') };
 					rows.Add(values);
 				}
 			}
@@ -2413,12 +2414,11 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (TimeValue.TimeOfDay - ((DateTime)IDictEnum.Key).TimeOfDay >= m_Duration)
 				{
 					DataRowCollection rows = dataTable.Rows;
-					// gcPSort is MMddyyyy followed by the start HHmm and the order of assignment.
-					// For example, Mar 5 2024 at 08:30 with order 2 gives "0305202408302". Because
-					// the year comes after the month and day, the text sorts by month before year
-					// across years. An order of 10 or more adds more digits.
+					// gcPSort is yyyyMMdd followed by the start HHmm and the order of assignment.
+					// For example, Mar 5 2024 at 08:30 with order 2 gives "2024030508302". An
+					// order of 10 or more adds more digits.
 					object[] values = { dtCheckDate, ((DateTime)IDictEnum.Key).TimeOfDay.ToString() + " - " + ((DateTime)IDictEnum.Value).TimeOfDay.ToString(),
-										ResourceID, ResourceKey, ++m_GridCount, dtCheckDate.Month.ToString().PadLeft(2, '0') + dtCheckDate.Day.ToString().PadLeft(2, '0') + dtCheckDate.Year.ToString() + ((DateTime)IDictEnum.Key).Hour.ToString().PadLeft(2, '0') + ((DateTime)IDictEnum.Key).Minute.ToString().PadLeft(2, '0') + Order.ToString() };
+										ResourceID, ResourceKey, ++m_GridCount, dtCheckDate.Year.ToString() + dtCheckDate.Month.ToString().PadLeft(2, '0') + dtCheckDate.Day.ToString().PadLeft(2, '0') + ((DateTime)IDictEnum.Key).Hour.ToString().PadLeft(2, '0') + ((DateTime)IDictEnum.Key).Minute.ToString().PadLeft(2, '0') + Order.ToString() };
 					rows.Add(values);
 				}
 			}
@@ -2824,7 +2824,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				{
 					DataRowCollection rows = dataTable.Rows;
 					object[] values = { dtCheckDate, ((DateTime)IDictEnum.Key).TimeOfDay.ToString() + " - " + ((DateTime)IDictEnum.Value).TimeOfDay.ToString(),
-										ResourceID, ResourceKey, ++m_GridCount, dtCheckDate.Month.ToString().PadLeft(2, '0') + dtCheckDate.Day.ToString().PadLeft(2, '0') + dtCheckDate.Year.ToString() + ((DateTime)IDictEnum.Key).Hour.ToString().PadLeft(2, '0') + ((DateTime)IDictEnum.Key).Minute.ToString().PadLeft(2, '0') + Order.ToString() };
+										ResourceID, ResourceKey, ++m_GridCount, dtCheckDate.Year.ToString() + dtCheckDate.Month.ToString().PadLeft(2, '0') + dtCheckDate.Day.ToString().PadLeft(2, '0') + ((DateTime)IDictEnum.Key).Hour.ToString().PadLeft(2, '0') + ((DateTime)IDictEnum.Key).Minute.ToString().PadLeft(2, '0') + Order.ToString() };
 					rows.Add(values);
 				}
 			}

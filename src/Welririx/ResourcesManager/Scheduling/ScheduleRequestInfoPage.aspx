@@ -20,6 +20,6 @@
 	</wrx:SearchRange>
 	<wrx:EditBox id="ebStartTime" runat="server" Format="Time" />
 	<wrx:EditBox id="ebEndTime" runat="server" Format="Time" />
-	<wrx:EditBox id="ebDuration" runat="server" />
+	<wrx:EditBox id="ebDuration" runat="server" Format="Time" />
 	<wrx:CheckBox id="cbNonWorkHour" runat="server" Text="Include non-working hours" />
 </wrx:GroupArea>

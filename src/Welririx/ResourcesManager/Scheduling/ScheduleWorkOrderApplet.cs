@@ -350,8 +350,8 @@ namespace Welririx.ResourcesManager.Scheduling
                 EditBox ebTypeCode = FindControl("ebTypeCode") as EditBox;
                 if (ebTypeCode != null)
                 {
-                    ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolEmployeeType";
-                    ebTypeCode.Bind = "PoolEmployeeType.Code";
+                    ebTypeCode.Moniker = "Welririx.ResourcesManager.Scheduling.PoolTypeCode";
+                    ebTypeCode.Bind = "PoolTypeCode.Code";
                 }
 
             }
@@ -843,10 +843,12 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			m_Avail_Date = new DateTime();
 			GridState gVDP = GetControlValueContaining("gGroupSchedules") as GridState;
-			if (gVDP != null)
+			if (gVDP != null && gVDP.SelectedKey == null)
 			{
-				// This method assumes a selected row exists. An empty selection throws on the [0]
-				// index.
+				SetValidationMessage("gGroupSchedules", GetLocalString("SelectItemFromGrid"));
+			}
+			else if (gVDP != null)
+			{
 				foreach (GridState.GridCell oCell in gVDP.SelectedRows[0].Cells)
 				{
 					if (oCell.Column.ID == "gcGDate")
@@ -939,15 +941,15 @@ namespace Welririx.ResourcesManager.Scheduling
 						foreach (IAvailability oAv in oEmployeeScheduled.Employee.Availabilities)
 						{
 							// An availability row counts only when its weekday matches the booking
-							// day and it is in effect today. A null or earlier effective date and
+							// day and it is in effect that day. A null or earlier effective date and
 							// a null or later expire date both pass; both bounds are strict.
 							if (oAv.DayOfWeekString == dt1.DayOfWeek.ToString())
 							{
 								if (oAv.EffectiveDate == NullDefault.DateTimeDefault ||
-									oAv.EffectiveDate < ServerApplication.GetDateToday())
+									oAv.EffectiveDate < dt1.Date)
 								{
 									if (oAv.ExpireDate == NullDefault.DateTimeDefault ||
-										oAv.ExpireDate > ServerApplication.GetDateToday())
+										oAv.ExpireDate > dt1.Date)
 									{
 										// Re-clipping starts from the requested From/To times for
 										// each matching availability row, so a previous row's
@@ -1189,10 +1191,10 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                        if (oAv.DayOfWeekString == dt1.DayOfWeek.ToString())
 		                                        {
 		                                            if (oAv.EffectiveDate == NullDefault.DateTimeDefault ||
-		                                                oAv.EffectiveDate < ServerApplication.GetDateToday())
+		                                                oAv.EffectiveDate < dt1.Date)
 		                                            {
 		                                                if (oAv.ExpireDate == NullDefault.DateTimeDefault ||
-		                                                    oAv.ExpireDate > ServerApplication.GetDateToday())
+		                                                    oAv.ExpireDate > dt1.Date)
 		                                                {
 		                                                    oEmployeeScheduled.ScheduledStartDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
 		                                                    oEmployeeScheduled.ScheduledCompletionDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
@@ -2271,8 +2273,8 @@ namespace Welririx.ResourcesManager.Scheduling
 					dataTable.Rows.Add(new Object[] { dt2, ((DateTime)ie.Key).TimeOfDay.ToString() +
 							" - " + ((DateTime)ie.Value).TimeOfDay.ToString(),
 							ResourceID, ResourceKey, m_GridCount = m_GridCount + 1,
-							dt2.Month.ToString().PadLeft(2, '0') +  dt2.Day.ToString().PadLeft(2, '0') +
-							dt2.Year.ToString() + ((DateTime)ie.Key).Hour.ToString().PadLeft(2, '0') +
+							dt2.Year.ToString() +  dt2.Month.ToString().PadLeft(2, '0') +
+							dt2.Day.ToString().PadLeft(2, '0') + ((DateTime)ie.Key).Hour.ToString().PadLeft(2, '0') +
 							((DateTime)ie.Key).Minute.ToString().PadLeft(2, '0') + Order.ToString() }
 					);
 				}

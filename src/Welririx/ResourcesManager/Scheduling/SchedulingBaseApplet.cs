@@ -50,8 +50,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		protected string m_Avail_GroupID		= "";
 		/// <summary>
 		/// TimeSpan.MinValue means no minimum duration, so every block passes the length filter in
-		/// the AddTime* methods. OnSelectPoolTable treats only TimeSpan.Zero as "use the block's
-		/// own end time"; any other value, MinValue included, is added to the start time.
+		/// the AddTime* methods. OnSelectPoolTable treats TimeSpan.Zero and MinValue as "use the
+		/// block's own end time"; any other value is added to the start time.
 		/// </summary>
 		protected new TimeSpan m_Duration		= TimeSpan.MinValue;
 		protected DateTime m_Avail_Date			= new DateTime();
@@ -455,11 +455,11 @@ namespace Welririx.ResourcesManager.Scheduling
 					string[] tempTimes = time_periods[0].Split(':');
 					SetControlValueContaining("ebFromTime", tempTimes[0] + ":" + tempTimes[1]);
 
-					// When m_Duration is zero the end box gets the slot's own end time; otherwise
-					// the end is start plus m_Duration. Hours are not wrapped at 24, so 22:30 plus
-					// 2:45 gives "25:15", and minutes are not padded, so 09:00 plus 1:05 gives
-					// "10:5".
-					if(m_Duration == TimeSpan.Zero)
+					// When m_Duration is zero or unset the end box gets the slot's own end time;
+					// otherwise the end is start plus m_Duration. Hours are not wrapped at 24, so
+					// 22:30 plus 2:45 gives "25:15", and minutes are not padded, so 09:00 plus 1:05
+					// gives "10:5".
+					if(m_Duration == TimeSpan.Zero || m_Duration == TimeSpan.MinValue)
 					{
 						tempTime = GetControlValueContaining("ebToTime").ToString();
 
@@ -692,7 +692,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						                               empLName,
 						                               ResourceKey,
 													   ++m_GridCount,
-													   today.Month.ToString().PadLeft(2,'0') + today.Day.ToString().PadLeft(2,'0') + today.Year.ToString() + ((DateTime)myHTEnumerator.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)myHTEnumerator.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()});
+													   today.Year.ToString() + today.Month.ToString().PadLeft(2,'0') + today.Day.ToString().PadLeft(2,'0') + ((DateTime)myHTEnumerator.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)myHTEnumerator.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()});
                     }
                     else
                     {
@@ -703,7 +703,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						                               ResourceInfo,
 						                               ResourceKey,
 													   ++m_GridCount,
-													   today.Month.ToString().PadLeft(2,'0') + today.Day.ToString().PadLeft(2,'0') + today.Year.ToString() + ((DateTime)myHTEnumerator.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)myHTEnumerator.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()});
+													   today.Year.ToString() + today.Month.ToString().PadLeft(2,'0') + today.Day.ToString().PadLeft(2,'0') + ((DateTime)myHTEnumerator.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)myHTEnumerator.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()});
                     }
 				}
 			}
@@ -793,8 +793,8 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable partialResHT = new Hashtable();
 
 			// Full and partial availability both use the same start and end times and the
-			// work-hours flag. A failed full-availability call leaves res failed, but res is then
-			// overwritten by the partial call.
+			// work-hours flag. A failed full-availability call leaves res failed, and the partial
+			// call adds to res.
 			res = oGroup.GetFullAvailability(((DateTime)CheckDate), 
 				m_StartTime, m_EndTime, !m_UseNonWorkHours, ref fullResHT);
 
@@ -809,7 +809,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								((DateTime)CheckDate));
 			}
 
-			res = oGroup.GetPartialAvailability(((DateTime)CheckDate), 
+			res += oGroup.GetPartialAvailability(((DateTime)CheckDate), 
 				m_StartTime, m_EndTime, !m_UseNonWorkHours, ref partialResHT);
 
 			//add partial availability
@@ -885,7 +885,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						GroupID,
 						GroupDesc,
 						++m_GridCount,
-						today.Month.ToString().PadLeft(2,'0') + today.Day.ToString().PadLeft(2,'0') + today.Year.ToString() + Availability + ((DateTime)myHTEnumerator.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)myHTEnumerator.Key).Minute.ToString().PadLeft(2,'0')});
+						today.Year.ToString() + today.Month.ToString().PadLeft(2,'0') + today.Day.ToString().PadLeft(2,'0') + Availability + ((DateTime)myHTEnumerator.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)myHTEnumerator.Key).Minute.ToString().PadLeft(2,'0')});
 				}
 			}
 			return res;
