@@ -134,7 +134,6 @@ namespace Scheduling.Tests
 			// A blank pool ID searches every pool, not the one whose key equals the group's.
 			Call("OnTablePrev");
 			Criteria("Employee", "", "2026-12-15", "2026-12-15", "08:00", "17:00");
-			Set("ebDuration", "");
 			Call("OnInfoPageNext");
 			Assert.Contains(Rows("gPoolSchedules"), r => r.EndsWith("|E103"));
 		}
@@ -239,12 +238,12 @@ namespace Scheduling.Tests
 			Open(Request(7002));
 			// From 2098 E101 works 10:00-14:00 on Tuesdays instead of 08:00-17:00.
 			DataTable shifts = DataStore.Table("Availability");
-			shifts.Select("AvailabilityKey = 8")[0]["ExpireDate"] = new DateTime(2098, 1, 1);
+			DataRow tuesday = shifts.Select("AvailabilityKey = 8")[0];
 			DataRow row = shifts.NewRow();
-			row.ItemArray = shifts.Select("AvailabilityKey = 8")[0].ItemArray;
+			row.ItemArray = tuesday.ItemArray;
+			tuesday["ExpireDate"] = new DateTime(2098, 1, 1);
 			row["AvailabilityKey"] = 99;
 			row["EffectiveDate"] = new DateTime(2098, 1, 1);
-			row["ExpireDate"] = DBNull.Value;
 			row["ShiftBeginTime"] = new DateTime(2000, 1, 1, 10, 0, 0);
 			row["ShiftEndTime"] = new DateTime(2000, 1, 1, 14, 0, 0);
 			shifts.Rows.Add(row);
