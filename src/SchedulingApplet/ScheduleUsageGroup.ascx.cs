@@ -13,8 +13,7 @@ using Welririx.Common;
 namespace SchedulingApplet
 {
 	/// <summary>
-	/// User control holding the group and four pool drop-downs. The class name differs from the
-	/// file name, so the markup Inherits attribute must name this class.
+	/// User control holding the group and four pool drop-downs.
 	/// </summary>
 	public class ScheduleUsageGroup : System.Web.UI.UserControl
 	{
