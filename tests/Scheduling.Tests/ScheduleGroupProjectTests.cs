@@ -97,7 +97,7 @@ namespace Scheduling.Tests
 			Assert.True(Call("OnAddNewResource").IsSuccess);
 		}
 
-		#region (a) group search
+		#region group search
 
 		[Fact]
 		public void GroupSearchListsFullAndPartialBlocksOfEachDay()
@@ -152,7 +152,7 @@ namespace Scheduling.Tests
 
 		#endregion
 
-		#region (b) availability modal, booking step, add, replace, remove, book
+		#region availability modal, booking step, add, replace, remove, book
 
 		[Fact]
 		public void BookTheGroupAfterAddingReplacingAndRemovingResources()
@@ -251,7 +251,7 @@ namespace Scheduling.Tests
 
 		#endregion
 
-		#region (c) pool search and booking
+		#region pool search and booking
 
 		[Theory]
 		[InlineData("Employee", "MECHANICS", "gEmpPoolSchedules", "E100|12:00:00 - 17:00:00", "EmployeeSchedule", "Employee", "E100 15 12:00-17:00")]
@@ -292,7 +292,7 @@ namespace Scheduling.Tests
 
 		#endregion
 
-		#region (d) booked block opens its source; closing
+		#region booked block opens its source; closing
 
 		[Fact]
 		public void ClickingABookedBlockOpensItsSourceRecord()

@@ -92,7 +92,7 @@ namespace Scheduling.Tests
 			return applet;
 		}
 
-		/// <summary>Bookings of the work order in a schedule table: "resource HH:mm-HH:mm" on that day.</summary>
+		/// <summary>Bookings of the work order in a schedule table: "resource MM-dd HH:mm-HH:mm", sorted.</summary>
 		public static string[] Booked(string table, int workOrder)
 		{
 			string resource = table == "EmployeeSchedule" ? "Employee" : "Asset";
