@@ -50,7 +50,7 @@ namespace Welririx.Core
 		public bool IsSuccess { get { return m_Severity != ResultSeverity.Error; } }
 		public bool IsNoDataFound { get { return m_Code == NoDataFoundCode && IsSuccess; } }
 
-		/// <summary>Combines two results into a new one: the first failure wins, then NoDataFound, then success.</summary>
+		/// <summary>Combines two results by handing back one of them: the first failure wins, then NoDataFound, then the first.</summary>
 		public static Result operator +(Result a, Result b)
 		{
 			if (a == null) return b;

@@ -286,7 +286,7 @@ namespace Welririx.UI.Web
 			return CurrentWindow == null || CurrentWindow.ValidateControls();
 		}
 
-		/// <summary>Rebuilds the grids of the current view from their bound components.</summary>
+		/// <summary>Rebuilds the grids of the current view from their bound components; nothing to do here, as bound grids read them live.</summary>
 		public Result UpdateGridStates()
 		{
 			return Result.Success;
