@@ -12,19 +12,19 @@ namespace Welririx.Core.Data
 	/// </summary>
 	public static class DataStore
 	{
-		private static readonly object m_Lock = new object();
-		private static DataSet m_Data;
+		private static readonly object s_Lock = new object();
+		private static DataSet s_Data;
 
 		/// <summary>The merged data, loaded on first use.</summary>
 		public static DataSet Data
 		{
 			get
 			{
-				lock (m_Lock)
+				lock (s_Lock)
 				{
-					if (m_Data == null)
-						m_Data = Load(AppDomain.CurrentDomain.BaseDirectory);
-					return m_Data;
+					if (s_Data == null)
+						s_Data = Load(AppDomain.CurrentDomain.BaseDirectory);
+					return s_Data;
 				}
 			}
 		}
@@ -32,9 +32,9 @@ namespace Welririx.Core.Data
 		/// <summary>Drops every in-memory change: the next use reloads the files.</summary>
 		public static void Reset()
 		{
-			lock (m_Lock)
+			lock (s_Lock)
 			{
-				m_Data = null;
+				s_Data = null;
 			}
 		}
 
@@ -57,7 +57,7 @@ namespace Welririx.Core.Data
 			if (dt == null)
 				return new DataRow[0];
 			ArrayList alRows = new ArrayList();
-			lock (m_Lock)
+			lock (s_Lock)
 			{
 				foreach (DataRow row in dt.Rows)
 				{
@@ -77,7 +77,7 @@ namespace Welririx.Core.Data
 			if (dt == null || !dt.Columns.Contains(keyColumn))
 				return 1;
 			int iMax = 0;
-			lock (m_Lock)
+			lock (s_Lock)
 			{
 				foreach (DataRow row in dt.Rows)
 				{
