@@ -58,39 +58,39 @@ namespace Example
 			return words;
 		}
 
-		private static Result Run(List<string> w)
+		private static Result Run(List<string> words)
 		{
 			Window current = Host.Current;
-			switch (w[0])
+			switch (words[0])
 			{
 				case "open":
-					return Host.OpenApplet(w[1], w.Skip(2).Select(Argument).ToArray(), null, null);
+					return Host.OpenApplet(words[1], words.Skip(2).Select(Argument).ToArray(), null, null);
 				case "show":
 					return null;
 				case "set":
-					return BrowserActions.Set(current, w[1], w.Count > 2 ? string.Join(" ", w.Skip(2).ToArray()) : "");
+					return BrowserActions.Set(current, words[1], words.Count > 2 ? string.Join(" ", words.Skip(2).ToArray()) : "");
 				case "select":
-					return BrowserActions.Select(current, w[1], w[2]);
+					return BrowserActions.Select(current, words[1], words[2]);
 				case "edit":
-					return BrowserActions.Edit(current, w[1], w[2]);
+					return BrowserActions.Edit(current, words[1], words[2]);
 				case "node":
-					return BrowserActions.Node(current, w[1], w[2], w[3]);
+					return BrowserActions.Node(current, words[1], words[2], words[3]);
 				case "add":
-					return BrowserActions.Add(current, w[1], w.Skip(2));
+					return BrowserActions.Add(current, words[1], words.Skip(2));
 				case "save":
-					return BrowserActions.Save(current, w[1], w.Skip(2));
+					return BrowserActions.Save(current, words[1], words.Skip(2));
 				case "delete":
-					return BrowserActions.Delete(current, w[1], w[2]);
+					return BrowserActions.Delete(current, words[1], words[2]);
 				case "call":
-					return BrowserActions.Call(current, w[1], w.Skip(2).ToArray());
+					return BrowserActions.Call(current, words[1], words.Skip(2).ToArray());
 				case "click":
-					return BrowserActions.Click(current, w[1]);
+					return BrowserActions.Click(current, words[1]);
 				case "ok":
 					return Host.Request(current.Applet, current, current.Applet.DefaultOkRule);
 				case "cancel":
 					return BrowserActions.Cancel(current);
 				default:
-					return Result.Error("Unknown command " + w[0]);
+					return Result.Error("Unknown command " + words[0]);
 			}
 		}
 
