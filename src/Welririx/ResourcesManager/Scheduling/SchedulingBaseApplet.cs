@@ -502,7 +502,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				// Passing the negation of m_UseNonWorkHours means that when it is false only work
 				// hours are considered; employee pools and usage groups take this flag, while the
 				// fleet, plant and vehicle calls do not.
-				res = oPoolEmps.GetResourceAvailability(((DateTime)CheckDate), 
+				res = oPoolEmps.GetResourceAvailability(CheckDate, 
 					m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htTimeBlock);
 
 				if(res.IsSuccess && htTimeBlock.Count > 0)
@@ -514,7 +514,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						oPoolEmps.Employee.Name, 
 						oPoolEmps.OrderOfAssignment,
 						htTimeBlock,
-						((DateTime)CheckDate));
+						CheckDate);
 				}
 			}
 
@@ -532,7 +532,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			foreach(IPoolFleetEquipment oFleets in oPool.PoolFleetEquipments)
 			{
-				res = oFleets.GetResourceAvailability(((DateTime)CheckDate), 
+				res = oFleets.GetResourceAvailability(CheckDate, 
 					m_StartTime, m_EndTime, ref htTimeBlock);
 
 				if(res.IsSuccess && htTimeBlock.Count > 0)
@@ -546,7 +546,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						oFleets.Asset.UnitDesc, 
 						oFleets.OrderOfAssignment,
 						htTimeBlock,
-						((DateTime)CheckDate)
+						CheckDate
 						);
 				}
 			}
@@ -565,7 +565,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			foreach(IPoolPlantEquipment oPlants in oPool.PoolPlantEquipments)
 			{
-				res = oPlants.GetResourceAvailability(((DateTime)CheckDate), 
+				res = oPlants.GetResourceAvailability(CheckDate, 
 					m_StartTime, m_EndTime, ref htTimeBlock);
 
 				if(res.IsSuccess && htTimeBlock.Count > 0)
@@ -577,7 +577,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						oPlants.Asset.UnitDesc, 
 						oPlants.OrderOfAssignment,
 						htTimeBlock,
-						((DateTime)CheckDate));
+						CheckDate);
 				}
 			}
 
@@ -595,7 +595,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			foreach(IPoolVehicle oVehs in oPool.PoolVehicles)
 			{
-				res = oVehs.GetResourceAvailability(((DateTime)CheckDate), 
+				res = oVehs.GetResourceAvailability(CheckDate, 
 					m_StartTime, m_EndTime, ref htTimeBlock);
 
 				if(res.IsSuccess && htTimeBlock.Count > 0)
@@ -607,7 +607,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						oVehs.Asset.UnitDesc, 
 						oVehs.OrderOfAssignment,
 						htTimeBlock,
-						((DateTime)CheckDate));
+						CheckDate);
 				}
 			}
 
@@ -795,7 +795,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			// Full and partial availability both use the same start and end times and the
 			// work-hours flag. A failed full-availability call leaves res failed, and the partial
 			// call adds to res.
-			res = oGroup.GetFullAvailability(((DateTime)CheckDate), 
+			res = oGroup.GetFullAvailability(CheckDate, 
 				m_StartTime, m_EndTime, !m_UseNonWorkHours, ref fullResHT);
 
 			//add full availability
@@ -806,10 +806,10 @@ namespace Welririx.ResourcesManager.Scheduling
 								fullResHT,
 								GetLocalString("FullAvailability"), 
 								oGroup.Description,
-								((DateTime)CheckDate));
+								CheckDate);
 			}
 
-			res += oGroup.GetPartialAvailability(((DateTime)CheckDate), 
+			res += oGroup.GetPartialAvailability(CheckDate, 
 				m_StartTime, m_EndTime, !m_UseNonWorkHours, ref partialResHT);
 
 			//add partial availability
@@ -834,7 +834,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					partialResHT,
 					GetLocalString("PartialAvailability"), 
 					oGroup.Description,
-					((DateTime)CheckDate));
+					CheckDate);
 			}
 
 			return  res;
