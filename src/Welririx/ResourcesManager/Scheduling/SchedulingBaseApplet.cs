@@ -417,25 +417,25 @@ namespace Welririx.ResourcesManager.Scheduling
 			Welririx.Core.Result res = Welririx.Core.Result.Success;
 
 			string timeRange = "";
-            GridState gScheduleType = null;
+            GridState poolGridState = null;
             // The employee grid has its own column set (first and last name); fleet, plant and
             // vehicle all share the gFPVPoolSchedules grid, so any schedule type other than
             // "Employee" reads from it.
             if (m_ScheduleType == "Employee")
             {
-               gScheduleType = (GetControlValueContaining("gEmpPoolSchedules") as GridState);    
+               poolGridState = (GetControlValueContaining("gEmpPoolSchedules") as GridState);    
             }
             else
             {
-                gScheduleType = (GetControlValueContaining("gFPVPoolSchedules") as GridState);    
+                poolGridState = (GetControlValueContaining("gFPVPoolSchedules") as GridState);    
             }
 
-			if(gScheduleType != null && gScheduleType.SelectedKey != null)
+			if(poolGridState != null && poolGridState.SelectedKey != null)
 			{
 				// Only the first selected row is read, and SelectedRows is indexed without
 				// checking its count, so a SelectedKey with no rows would throw here. The date
 				// cell is cast straight to DateTime.
-				foreach(GridState.GridCell selCellCol in gScheduleType.SelectedRows[0].Cells)
+				foreach(GridState.GridCell selCellCol in poolGridState.SelectedRows[0].Cells)
 				{
 					if (selCellCol.Column.ID == "gcPTimeRange") 
 						timeRange = selCellCol.Value.ToString();
@@ -497,22 +497,22 @@ namespace Welririx.ResourcesManager.Scheduling
 			string tempPoolType = "Employee";
 			Hashtable htTimeBlock = new Hashtable();
 
-			foreach(IPoolEmployee oPoolEmps in oPool.PoolEmployees)
+			foreach(IPoolEmployee oPoolEmp in oPool.PoolEmployees)
 			{				
 				// Passing the negation of m_UseNonWorkHours means that when it is false only work
 				// hours are considered; employee pools and usage groups take this flag, while the
 				// fleet, plant and vehicle calls do not.
-				res = oPoolEmps.GetResourceAvailability(CheckDate, 
+				res = oPoolEmp.GetResourceAvailability(CheckDate, 
 					m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htTimeBlock);
 
 				if(res.IsSuccess && htTimeBlock.Count > 0)
 				{
 					res += AddTimeToPoolDataTable(tempPoolType, 
 						dataTable, 
-						oPoolEmps.Employee.EmployeeID, 
-						oPoolEmps.Employee.EmployeeID, 
-						oPoolEmps.Employee.Name, 
-						oPoolEmps.OrderOfAssignment,
+						oPoolEmp.Employee.EmployeeID, 
+						oPoolEmp.Employee.EmployeeID, 
+						oPoolEmp.Employee.Name, 
+						oPoolEmp.OrderOfAssignment,
 						htTimeBlock,
 						CheckDate);
 				}
@@ -530,9 +530,9 @@ namespace Welririx.ResourcesManager.Scheduling
 			string tempPoolType = "Fleet";
 			Hashtable htTimeBlock = new Hashtable();
 
-			foreach(IPoolFleetEquipment oFleets in oPool.PoolFleetEquipments)
+			foreach(IPoolFleetEquipment oFleet in oPool.PoolFleetEquipments)
 			{
-				res = oFleets.GetResourceAvailability(CheckDate, 
+				res = oFleet.GetResourceAvailability(CheckDate, 
 					m_StartTime, m_EndTime, ref htTimeBlock);
 
 				if(res.IsSuccess && htTimeBlock.Count > 0)
@@ -541,10 +541,10 @@ namespace Welririx.ResourcesManager.Scheduling
 					// for the resource key, whereas employee rows repeat EmployeeID in both.
 					res += AddTimeToPoolDataTable(tempPoolType, 
 						dataTable,
-						oFleets.Asset.ID, 
-						oFleets.Asset.AssetKey.ToString(), 
-						oFleets.Asset.UnitDesc, 
-						oFleets.OrderOfAssignment,
+						oFleet.Asset.ID, 
+						oFleet.Asset.AssetKey.ToString(), 
+						oFleet.Asset.UnitDesc, 
+						oFleet.OrderOfAssignment,
 						htTimeBlock,
 						CheckDate
 						);
@@ -563,19 +563,19 @@ namespace Welririx.ResourcesManager.Scheduling
 			string tempPoolType = "Plant";
 			Hashtable htTimeBlock = new Hashtable();
 
-			foreach(IPoolPlantEquipment oPlants in oPool.PoolPlantEquipments)
+			foreach(IPoolPlantEquipment oPlant in oPool.PoolPlantEquipments)
 			{
-				res = oPlants.GetResourceAvailability(CheckDate, 
+				res = oPlant.GetResourceAvailability(CheckDate, 
 					m_StartTime, m_EndTime, ref htTimeBlock);
 
 				if(res.IsSuccess && htTimeBlock.Count > 0)
 				{
 					res += AddTimeToPoolDataTable(tempPoolType, 
 						dataTable, 
-						oPlants.Asset.ID, 
-						oPlants.Asset.AssetKey.ToString(), 
-						oPlants.Asset.UnitDesc, 
-						oPlants.OrderOfAssignment,
+						oPlant.Asset.ID, 
+						oPlant.Asset.AssetKey.ToString(), 
+						oPlant.Asset.UnitDesc, 
+						oPlant.OrderOfAssignment,
 						htTimeBlock,
 						CheckDate);
 				}
@@ -593,19 +593,19 @@ namespace Welririx.ResourcesManager.Scheduling
 			string tempPoolType = "Vehicle";
 			Hashtable htTimeBlock = new Hashtable();
 
-			foreach(IPoolVehicle oVehs in oPool.PoolVehicles)
+			foreach(IPoolVehicle oVeh in oPool.PoolVehicles)
 			{
-				res = oVehs.GetResourceAvailability(CheckDate, 
+				res = oVeh.GetResourceAvailability(CheckDate, 
 					m_StartTime, m_EndTime, ref htTimeBlock);
 
 				if(res.IsSuccess && htTimeBlock.Count > 0)
 				{
 					res += AddTimeToPoolDataTable(tempPoolType, 
 						dataTable, 
-						oVehs.Asset.ID, 
-						oVehs.Asset.AssetKey.ToString(), 
-						oVehs.Asset.UnitDesc, 
-						oVehs.OrderOfAssignment,
+						oVeh.Asset.ID, 
+						oVeh.Asset.AssetKey.ToString(), 
+						oVeh.Asset.UnitDesc, 
+						oVeh.OrderOfAssignment,
 						htTimeBlock,
 						CheckDate);
 				}
