@@ -225,7 +225,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <returns>Result.Success or Failure</returns>
 		public Result RefreshNodeRule()
 		{
-			TreeSelectionState oTreeList = GetControlValue("trUsageGroups") as TreeSelectionState;
+			TreeSelectionState oTreeList = GetControlValue(IDC_USAGEGROUP_TREE) as TreeSelectionState;
 			if (oTreeList != null)
 				return LoadChildNodes(oTreeList.ActionNodeId);
 			else
@@ -252,7 +252,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result result = Result.Success;
 
-			TreeSelectionState oTreeList = GetControlValue("trUsageGroups") as TreeSelectionState;
+			TreeSelectionState oTreeList = GetControlValue(IDC_USAGEGROUP_TREE) as TreeSelectionState;
 
 			if (oTreeList != null)
 			{
@@ -393,7 +393,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		public Result LoadChildrenRule()
 		{
 			Result result = Result.Success;
-			TreeSelectionState oTreeList = GetControlValue("trUsageGroups") 
+			TreeSelectionState oTreeList = GetControlValue(IDC_USAGEGROUP_TREE) 
 				as TreeSelectionState;
 
 			if (oTreeList != null)
@@ -527,7 +527,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				htAddNodeId(treenode.NodeId);
 			}
 
-			return VContext.Page.AddCommand(new CmdAddTreeNode("trUsageGroups", 
+			return VContext.Page.AddCommand(new CmdAddTreeNode(IDC_USAGEGROUP_TREE, 
 				sNodeId, treenode));
 		}
 
@@ -600,7 +600,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <returns></returns>
 		private Result NoMoreTreeNodes(string sNodeId)
 		{
-			return VContext.Page.AddCommand(new CmdNoMoreTreeNodes("trUsageGroups",
+			return VContext.Page.AddCommand(new CmdNoMoreTreeNodes(IDC_USAGEGROUP_TREE,
 				sNodeId));
 		}
 
@@ -615,7 +615,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			// has no children to clear.
 			if (htHasNodeId(sNodeId))
 			{
-				return VContext.Page.AddCommand(new CmdResetNode("trUsageGroups", sNodeId));
+				return VContext.Page.AddCommand(new CmdResetNode(IDC_USAGEGROUP_TREE, sNodeId));
 			}
 
 			return Result.NoDataFound;
