@@ -664,16 +664,16 @@ namespace Welririx.ResourcesManager.Scheduling
 				{
 					foreach (string obKey in obKeys)
 					{
-						IUsageGroupEmployee usageemploy = (IUsageGroupEmployee)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupEmployee");
-						if (usageemploy != null)
+						IUsageGroupEmployee ugemp = (IUsageGroupEmployee)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupEmployee");
+						if (ugemp != null)
 						{
-							usageemploy.EmployeeID.EmployeeID = obKey;
-							usageemploy.UsageGroup.UsageGroupKey = Converter.CastToInt(m_GroupKey);
+							ugemp.EmployeeID.EmployeeID = obKey;
+							ugemp.UsageGroup.UsageGroupKey = Converter.CastToInt(m_GroupKey);
 		
 							// Loading by employee and group acts as a duplicate check: NoDataFound
 							// means the link does not exist yet and may be inserted, anything
 							// found shows a duplicate message.
-							result = usageemploy.Load();
+							result = ugemp.Load();
 
 							if (result.IsSuccess)
 							{
@@ -681,19 +681,19 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									// Clear resets the component after the failed lookup, so both
 									// keys have to be set again before inserting.
-									usageemploy.Clear();
-									usageemploy.UsageGroup.UsageGroupKey = Converter.CastToInt(m_GroupKey);
-									usageemploy.EmployeeID.EmployeeID = obKey;
+									ugemp.Clear();
+									ugemp.UsageGroup.UsageGroupKey = Converter.CastToInt(m_GroupKey);
+									ugemp.EmployeeID.EmployeeID = obKey;
 									// if employee only has one job class, use it as default
-									if (usageemploy.EmployeeID.JobClassifications.Count == 1)
+									if (ugemp.EmployeeID.JobClassifications.Count == 1)
 									{
 										// An employee with exactly one job class gets it as the
 										// default; with none or several, the job class is left for
 										// the job class popup.
-										usageemploy.JobClass = ((IJobClassification)(usageemploy.EmployeeID.JobClassifications[0])).JobClassification;
+										ugemp.JobClass = ((IJobClassification)(ugemp.EmployeeID.JobClassifications[0])).JobClassification;
 									}
 
-									result = usageemploy.AddGroupEmployee();
+									result = ugemp.AddGroupEmployee();
 		
 									if (result.IsSuccess)
 									{
@@ -728,12 +728,12 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result result = Result.Success;
 
-			IUsageGroupEmployeeCollection ugs = 
+			IUsageGroupEmployeeCollection ugemps = 
 				(IUsageGroupEmployeeCollection)CompList.GetByID(m_UGEMPS);
-			if (ugs != null)
+			if (ugemps != null)
 			{
-				ugs.UsageGroup = Converter.CastToInt(m_GroupKey);
-				result += ugs.Load();
+				ugemps.UsageGroup = Converter.CastToInt(m_GroupKey);
+				result += ugemps.Load();
 	
 				if (result.IsSuccess)
 				{
