@@ -101,7 +101,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// </summary>
 		protected string SessionPopupSource {
 			get
-			{ return ((Context)(this.VContext)).InstanceId+"_SOURCE"; }
+			{ return this.VContext.InstanceId+"_SOURCE"; }
 		}
 		#endregion
 
