@@ -479,12 +479,12 @@ namespace Welririx.ResourcesManager.Scheduling
 				rslt = lst.Load();
 				if (rslt.IsSuccess)			
 				{
-					foreach (IPoolEmployeeType assign in lst)
+					foreach (IPoolEmployeeType pool in lst)
 					{
-						rslt += AddTreeNode(sNodeId, IDS_NODE_EMPPOOL + assign.PoolTypeKey, assign.PoolID, "page");
+						rslt += AddTreeNode(sNodeId, IDS_NODE_EMPPOOL + pool.PoolTypeKey, pool.PoolID, "page");
 						// Marks each pool node as a leaf so the client does not ask for its
 						// children.
-						rslt += NoMoreTreeNodes(IDS_NODE_EMPPOOL + assign.PoolTypeKey);
+						rslt += NoMoreTreeNodes(IDS_NODE_EMPPOOL + pool.PoolTypeKey);
 					}
 				}
 			}
@@ -502,10 +502,10 @@ namespace Welririx.ResourcesManager.Scheduling
 				rslt = lst.Load();
 				if (rslt.IsSuccess)			
 				{
-					foreach (IPoolFleetEquipmentType assign in lst)
+					foreach (IPoolFleetEquipmentType pool in lst)
 					{
-						rslt += AddTreeNode(sNodeId, IDS_NODE_FEQPOOL + assign.PoolTypeKey, assign.PoolID, "page");
-						rslt += NoMoreTreeNodes(IDS_NODE_FEQPOOL + assign.PoolTypeKey);
+						rslt += AddTreeNode(sNodeId, IDS_NODE_FEQPOOL + pool.PoolTypeKey, pool.PoolID, "page");
+						rslt += NoMoreTreeNodes(IDS_NODE_FEQPOOL + pool.PoolTypeKey);
 					}
 				}
 			}
@@ -523,10 +523,10 @@ namespace Welririx.ResourcesManager.Scheduling
 				rslt = lst.Load();
 				if (rslt.IsSuccess)			
 				{
-					foreach (IPoolPlantEquipmentType assign in lst)
+					foreach (IPoolPlantEquipmentType pool in lst)
 					{
-						rslt += AddTreeNode(sNodeId, IDS_NODE_PEQPOOL + assign.PoolTypeKey, assign.PoolID, "page");
-						rslt += NoMoreTreeNodes(IDS_NODE_PEQPOOL + assign.PoolTypeKey);
+						rslt += AddTreeNode(sNodeId, IDS_NODE_PEQPOOL + pool.PoolTypeKey, pool.PoolID, "page");
+						rslt += NoMoreTreeNodes(IDS_NODE_PEQPOOL + pool.PoolTypeKey);
 					}
 				}
 			}
@@ -544,10 +544,10 @@ namespace Welririx.ResourcesManager.Scheduling
 				rslt = lst.Load();
 				if (rslt.IsSuccess)			
 				{
-					foreach (IPoolVehicleType assign in lst)
+					foreach (IPoolVehicleType pool in lst)
 					{
-						rslt += AddTreeNode(sNodeId, IDS_NODE_VEHPOOL + assign.PoolTypeKey, assign.PoolID, "page");
-						rslt += NoMoreTreeNodes(IDS_NODE_VEHPOOL + assign.PoolTypeKey);
+						rslt += AddTreeNode(sNodeId, IDS_NODE_VEHPOOL + pool.PoolTypeKey, pool.PoolID, "page");
+						rslt += NoMoreTreeNodes(IDS_NODE_VEHPOOL + pool.PoolTypeKey);
 					}
 				}
 			}
