@@ -225,9 +225,9 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <returns>Result.Success or Failure</returns>
 		public Result RefreshNodeRule()
 		{
-			TreeSelectionState oTreeList = GetControlValue(IDC_USAGEGROUP_TREE) as TreeSelectionState;
-			if (oTreeList != null)
-				return LoadChildNodes(oTreeList.ActionNodeId);
+			TreeSelectionState oTreeState = GetControlValue(IDC_USAGEGROUP_TREE) as TreeSelectionState;
+			if (oTreeState != null)
+				return LoadChildNodes(oTreeState.ActionNodeId);
 			else
 				return Result.NoDataFound;
 		}
@@ -252,11 +252,11 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result result = Result.Success;
 
-			TreeSelectionState oTreeList = GetControlValue(IDC_USAGEGROUP_TREE) as TreeSelectionState;
+			TreeSelectionState oTreeState = GetControlValue(IDC_USAGEGROUP_TREE) as TreeSelectionState;
 
-			if (oTreeList != null)
+			if (oTreeState != null)
 			{
-				result = UpdateInfoPanel(oTreeList.ActionNodeId);
+				result = UpdateInfoPanel(oTreeState.ActionNodeId);
 			}
 
 			return result;
@@ -393,12 +393,12 @@ namespace Welririx.ResourcesManager.Scheduling
 		public Result LoadChildrenRule()
 		{
 			Result result = Result.Success;
-			TreeSelectionState oTreeList = GetControlValue(IDC_USAGEGROUP_TREE) 
+			TreeSelectionState oTreeState = GetControlValue(IDC_USAGEGROUP_TREE) 
 				as TreeSelectionState;
 
-			if (oTreeList != null)
+			if (oTreeState != null)
 			{
-				result = LoadChildNodes(oTreeList.ActionNodeId);
+				result = LoadChildNodes(oTreeState.ActionNodeId);
 			}
 			return result;
 		}
