@@ -101,7 +101,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// </summary>
 		protected string SessionPopupSource {
 			get
-			{ return ((Context)(this.VContext)).InstanceId+"_SOURCE"; }
+			{ return this.VContext.InstanceId+"_SOURCE"; }
 		}
 		#endregion
 
@@ -225,9 +225,9 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <returns>Result.Success or Failure</returns>
 		public Result RefreshNodeRule()
 		{
-			TreeSelectionState oTreeList = GetControlValue("trUsageGroups") as TreeSelectionState;
-			if (oTreeList != null)
-				return LoadChildNodes(oTreeList.ActionNodeId);
+			TreeSelectionState oTreeState = GetControlValue(IDC_USAGEGROUP_TREE) as TreeSelectionState;
+			if (oTreeState != null)
+				return LoadChildNodes(oTreeState.ActionNodeId);
 			else
 				return Result.NoDataFound;
 		}
@@ -252,11 +252,11 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result result = Result.Success;
 
-			TreeSelectionState oTreeList = GetControlValue("trUsageGroups") as TreeSelectionState;
+			TreeSelectionState oTreeState = GetControlValue(IDC_USAGEGROUP_TREE) as TreeSelectionState;
 
-			if (oTreeList != null)
+			if (oTreeState != null)
 			{
-				result = UpdateInfoPanel(oTreeList.ActionNodeId);
+				result = UpdateInfoPanel(oTreeState.ActionNodeId);
 			}
 
 			return result;
@@ -393,12 +393,12 @@ namespace Welririx.ResourcesManager.Scheduling
 		public Result LoadChildrenRule()
 		{
 			Result result = Result.Success;
-			TreeSelectionState oTreeList = GetControlValue("trUsageGroups") 
+			TreeSelectionState oTreeState = GetControlValue(IDC_USAGEGROUP_TREE) 
 				as TreeSelectionState;
 
-			if (oTreeList != null)
+			if (oTreeState != null)
 			{
-				result = LoadChildNodes(oTreeList.ActionNodeId);
+				result = LoadChildNodes(oTreeState.ActionNodeId);
 			}
 			return result;
 		}
@@ -527,7 +527,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				htAddNodeId(treenode.NodeId);
 			}
 
-			return VContext.Page.AddCommand(new CmdAddTreeNode("trUsageGroups", 
+			return VContext.Page.AddCommand(new CmdAddTreeNode(IDC_USAGEGROUP_TREE, 
 				sNodeId, treenode));
 		}
 
@@ -600,7 +600,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <returns></returns>
 		private Result NoMoreTreeNodes(string sNodeId)
 		{
-			return VContext.Page.AddCommand(new CmdNoMoreTreeNodes("trUsageGroups",
+			return VContext.Page.AddCommand(new CmdNoMoreTreeNodes(IDC_USAGEGROUP_TREE,
 				sNodeId));
 		}
 
@@ -615,7 +615,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			// has no children to clear.
 			if (htHasNodeId(sNodeId))
 			{
-				return VContext.Page.AddCommand(new CmdResetNode("trUsageGroups", sNodeId));
+				return VContext.Page.AddCommand(new CmdResetNode(IDC_USAGEGROUP_TREE, sNodeId));
 			}
 
 			return Result.NoDataFound;
@@ -664,16 +664,16 @@ namespace Welririx.ResourcesManager.Scheduling
 				{
 					foreach (string obKey in obKeys)
 					{
-						IUsageGroupEmployee usageemploy = (IUsageGroupEmployee)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupEmployee");
-						if (usageemploy != null)
+						IUsageGroupEmployee ugemp = (IUsageGroupEmployee)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupEmployee");
+						if (ugemp != null)
 						{
-							usageemploy.EmployeeID.EmployeeID = obKey;
-							usageemploy.UsageGroup.UsageGroupKey = Converter.CastToInt(m_GroupKey);
+							ugemp.EmployeeID.EmployeeID = obKey;
+							ugemp.UsageGroup.UsageGroupKey = Converter.CastToInt(m_GroupKey);
 		
 							// Loading by employee and group acts as a duplicate check: NoDataFound
 							// means the link does not exist yet and may be inserted, anything
 							// found shows a duplicate message.
-							result = usageemploy.Load();
+							result = ugemp.Load();
 
 							if (result.IsSuccess)
 							{
@@ -681,19 +681,19 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									// Clear resets the component after the failed lookup, so both
 									// keys have to be set again before inserting.
-									usageemploy.Clear();
-									usageemploy.UsageGroup.UsageGroupKey = Converter.CastToInt(m_GroupKey);
-									usageemploy.EmployeeID.EmployeeID = obKey;
+									ugemp.Clear();
+									ugemp.UsageGroup.UsageGroupKey = Converter.CastToInt(m_GroupKey);
+									ugemp.EmployeeID.EmployeeID = obKey;
 									// if employee only has one job class, use it as default
-									if (usageemploy.EmployeeID.JobClassifications.Count == 1)
+									if (ugemp.EmployeeID.JobClassifications.Count == 1)
 									{
 										// An employee with exactly one job class gets it as the
 										// default; with none or several, the job class is left for
 										// the job class popup.
-										usageemploy.JobClass = ((IJobClassification)(usageemploy.EmployeeID.JobClassifications[0])).JobClassification;
+										ugemp.JobClass = ((IJobClassification)(ugemp.EmployeeID.JobClassifications[0])).JobClassification;
 									}
 
-									result = usageemploy.AddGroupEmployee();
+									result = ugemp.AddGroupEmployee();
 		
 									if (result.IsSuccess)
 									{
@@ -728,12 +728,12 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result result = Result.Success;
 
-			IUsageGroupEmployeeCollection ugs = 
+			IUsageGroupEmployeeCollection ugemps = 
 				(IUsageGroupEmployeeCollection)CompList.GetByID(m_UGEMPS);
-			if (ugs != null)
+			if (ugemps != null)
 			{
-				ugs.UsageGroup = Converter.CastToInt(m_GroupKey);
-				result += ugs.Load();
+				ugemps.UsageGroup = Converter.CastToInt(m_GroupKey);
+				result += ugemps.Load();
 	
 				if (result.IsSuccess)
 				{
