@@ -209,25 +209,22 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result result = Result.Success;
             // The argument is either a service request object or a request number. Its runtime
             // type name decides which.
-            string sScheduleType = oServiceRequest.GetType().ToString();
+            string sTypeName = oServiceRequest.GetType().ToString();
 			m_CurrentUrl = "/ScheduleRequestInfoPage.aspx";
 			m_Duration = new TimeSpan(0, 0, 0);
 
-			if (sScheduleType == "Welririx.CRM.ServiceRequest")
+			if (sTypeName == "Welririx.CRM.ServiceRequest")
 			{
-                IServiceRequest oServiceRequeset = (IServiceRequest)NewComponent("Welririx.CRM.ServiceRequest");
-                // This replaces the component created on the line above. Only the passed request
-                // is used.
-                oServiceRequeset = (IServiceRequest)oServiceRequest;
+                IServiceRequest oRequest = (IServiceRequest)oServiceRequest;
 
-                m_RequestNumber = oServiceRequeset.ServiceRequestNumber;
+                m_RequestNumber = oRequest.ServiceRequestNumber;
                 // When the request has an inspector, the wizard skips the info page and opens the
                 // pool table for that employee's pool.
-                if (oServiceRequeset.Inspector.EmployeeID != string.Empty)
+                if (oRequest.Inspector.EmployeeID != string.Empty)
 				{
 					m_ScheduleType = "Employee";
 					IPoolEmployee oPool = (IPoolEmployee)NewComponent("Welririx.ResourcesManager.Scheduling.PoolEmployee");
-					oPool.Employee.EmployeeID = oServiceRequeset.Inspector.EmployeeID;
+					oPool.Employee.EmployeeID = oRequest.Inspector.EmployeeID;
 					result = oPool.LoadByID();
 					if (result.IsSuccess)
 					{
@@ -238,21 +235,21 @@ namespace Welririx.ResourcesManager.Scheduling
 					m_CurrentUrl = "/ScheduleRequestPoolTable.aspx";
 					// A start time that is not set counts as today from midnight. A set one is
 					// used as the first search day and time.
-					if (oServiceRequeset.ScheduledStartDateTime == NullDefault.DateTimeDefault)
+					if (oRequest.ScheduledStartDateTime == NullDefault.DateTimeDefault)
 					{
 						m_StartDate = ServerApplication.GetDateToday();
 						m_StartTime = "00:00";
 					}
 					else
 					{
-						m_StartDate = oServiceRequeset.ScheduledStartDateTime;
-						m_StartTime = ServerApplication.SysConfig.FormatToShortTimeString(oServiceRequeset.ScheduledStartDateTime);
+						m_StartDate = oRequest.ScheduledStartDateTime;
+						m_StartTime = ServerApplication.SysConfig.FormatToShortTimeString(oRequest.ScheduledStartDateTime);
 					}
 
-					if (oServiceRequeset.ScheduledStartDateTime != NullDefault.DateTimeDefault && oServiceRequeset.ScheduledDueDateTime != NullDefault.DateTimeDefault)
+					if (oRequest.ScheduledStartDateTime != NullDefault.DateTimeDefault && oRequest.ScheduledDueDateTime != NullDefault.DateTimeDefault)
 					{
-						m_EndDate = oServiceRequeset.ScheduledDueDateTime;
-						m_EndTime = ServerApplication.SysConfig.FormatToShortTimeString(oServiceRequeset.ScheduledDueDateTime);
+						m_EndDate = oRequest.ScheduledDueDateTime;
+						m_EndTime = ServerApplication.SysConfig.FormatToShortTimeString(oRequest.ScheduledDueDateTime);
 					}
 					else
 					{
