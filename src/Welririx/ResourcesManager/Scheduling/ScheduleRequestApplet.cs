@@ -530,9 +530,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							m_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
-								IPoolTypeCode oGroupCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								oGroupCode.Code = m_TypeCode;
-								result = oGroupCode.Load();
+								IPoolTypeCode oPoolCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolCode.Code = m_TypeCode;
+								result = oPoolCode.Load();
 								if (result.IsNoDataFound)
 								{
 									this.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -955,8 +955,8 @@ namespace Welririx.ResourcesManager.Scheduling
 			// it.
 			if (ToDate < FromDate)
 			{
-				string ebToTime = GetDecoratedName("ebFromTime");
-				result += SetValidationMessage(ebToTime, GetLocalString("StartTimeBeforeEndTime"));
+				string sFromTimeName = GetDecoratedName("ebFromTime");
+				result += SetValidationMessage(sFromTimeName, GetLocalString("StartTimeBeforeEndTime"));
 			}	
 			else
 			{
@@ -981,10 +981,10 @@ namespace Welririx.ResourcesManager.Scheduling
 						// times as entered.
 						if (!m_UseNonWorkHours && oEmployeeSchedule.Employee.Availabilities.Count > 0)
 						{
-							System.Collections.IEnumerator Emploienum = oEmployeeSchedule.Employee.Availabilities.GetEnumerator();
-							while (Emploienum.MoveNext())
+							System.Collections.IEnumerator ienAvail = oEmployeeSchedule.Employee.Availabilities.GetEnumerator();
+							while (ienAvail.MoveNext())
 							{
-								IAvailability current = (IAvailability)Emploienum.Current;
+								IAvailability current = (IAvailability)ienAvail.Current;
 
 								// Only availability rows for the weekday of the booking date are
 								// used. DayOfWeek.ToString() gives English names such as "Monday".
@@ -1110,9 +1110,9 @@ namespace Welririx.ResourcesManager.Scheduling
 		public Result OnSchedulePoolRequest()
 		{
 			Result result = Result.Success;
-			DateTime dtTimeSpan = new DateTime();
+			DateTime dtRowDate = new DateTime();
 			string sResourceKey = "";
-			string sValidation = string.Empty;
+			string sEmployeeID = string.Empty;
 
 			GridState oGrid = this.GetControlValue("gPoolSchedules") as GridState;
 			if (oGrid != null)
@@ -1132,7 +1132,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						if (oCell.Column.ID == "gcPDate")
 						{
-							dtTimeSpan = (DateTime)oCell.Value;
+							dtRowDate = (DateTime)oCell.Value;
 						}
 						else if (oCell.Column.ID == "gcPResourceKey")
 						{
@@ -1140,8 +1140,8 @@ namespace Welririx.ResourcesManager.Scheduling
 						}
 					}
 
-					DateTime FromDate = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
-					DateTime ToDate = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
+					DateTime FromDate = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
+					DateTime ToDate = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
 
 					if (ToDate < FromDate)
 					{
@@ -1166,10 +1166,10 @@ namespace Welririx.ResourcesManager.Scheduling
 
 									if (!m_UseNonWorkHours && oEmployeeSchedule.Employee.Availabilities.Count > 0)
 									{
-										System.Collections.IEnumerator Emploienum = oEmployeeSchedule.Employee.Availabilities.GetEnumerator();
-										while (Emploienum.MoveNext())
+										System.Collections.IEnumerator ienAvail = oEmployeeSchedule.Employee.Availabilities.GetEnumerator();
+										while (ienAvail.MoveNext())
 										{
-											IAvailability current = (IAvailability)Emploienum.Current;
+											IAvailability current = (IAvailability)ienAvail.Current;
 											
 											if (current.DayOfWeekString == FromDate.DayOfWeek.ToString())
 											{
@@ -1179,8 +1179,8 @@ namespace Welririx.ResourcesManager.Scheduling
 													{
 														// These times are built on the date of the
 														// pool row, as FromDate is.
-														oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
-														oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
+														oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
+														oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
 
 														if (current.ShiftBeginTime.TimeOfDay <= oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay && current.ShiftEndTime.TimeOfDay >= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay)
 														{
@@ -1188,20 +1188,20 @@ namespace Welririx.ResourcesManager.Scheduling
 														}
 														else if (current.ShiftBeginTime.TimeOfDay >= oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay && current.ShiftEndTime.TimeOfDay <= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay)
 														{
-															oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
-															oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
+															oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
+															oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
 															result += oEmployeeSchedule.AddEmployeeSchedule();
 														}
 														else if (current.ShiftBeginTime.TimeOfDay <= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay && oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay <= current.ShiftEndTime.TimeOfDay)
 														{
 															if ((oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay < current.ShiftBeginTime.TimeOfDay))
 															{
-																oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
+																oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
 																result += oEmployeeSchedule.AddEmployeeSchedule();
 															}		
 															else if (oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay > current.ShiftBeginTime.TimeOfDay)
 															{
-																oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
+																oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
 																result += oEmployeeSchedule.AddEmployeeSchedule();
 															}
 														}
@@ -1217,7 +1217,7 @@ namespace Welririx.ResourcesManager.Scheduling
 										result += oEmployeeSchedule.AddEmployeeSchedule();
 									}
 
-									sValidation = sResourceKey;
+									sEmployeeID = sResourceKey;
 								}
 								break;
 							case "Fleet":
@@ -1267,11 +1267,11 @@ namespace Welririx.ResourcesManager.Scheduling
 
 					if (result.IsSuccess)
 					{
-						// sValidation is set only in the Employee branch, so only employee
+						// sEmployeeID is set only in the Employee branch, so only employee
 						// bookings pass the resource ID to CloseView.
-						if (sValidation != string.Empty)
+						if (sEmployeeID != string.Empty)
 						{
-							result += CloseView(FromDate, ToDate, sValidation);
+							result += CloseView(FromDate, ToDate, sEmployeeID);
 						}
 						else
 						{
@@ -1280,8 +1280,8 @@ namespace Welririx.ResourcesManager.Scheduling
 					}
 					else if (result.Code == 1111)
 					{
-						string ebToTime = GetDecoratedName("ebFromTime");
-						result = SetValidationMessage(ebToTime, GetLocalString("StartTimeBeforeEndTime"));
+						string sFromTimeName = GetDecoratedName("ebFromTime");
+						result = SetValidationMessage(sFromTimeName, GetLocalString("StartTimeBeforeEndTime"));
 					}
 
 				}
@@ -1508,9 +1508,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
-								IPoolTypeCode oGroupCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								oGroupCode.Code = m_Add_TypeCode;
-								result = oGroupCode.Load();
+								IPoolTypeCode oPoolCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolCode.Code = m_Add_TypeCode;
+								result = oPoolCode.Load();
 								if (result.IsNoDataFound)
 								{
 									this.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
