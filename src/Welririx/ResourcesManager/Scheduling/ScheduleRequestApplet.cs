@@ -773,7 +773,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					// from an earlier selection.
 					m_Avail_Date = new DateTime();
 
-					foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcGDate")
 						{
@@ -816,7 +816,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			}
 			else if (oGrid != null)
 			{
-				foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+				foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 				{
 					if (oCell.Column.ID == "gcGDate")
 					{
@@ -858,7 +858,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				{
 					// The loop stops at gcPTimeRange, so gcPDate is read only if that column comes
 					// earlier in the row.
-					foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcPTimeRange")
 						{
@@ -1128,7 +1128,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					// The booking date comes from the gcPDate of the selected row, and the
 					// resource from gcPResourceKey. For an employee that key is the ID, and for an
 					// asset it is the asset key as text.
-					foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcPDate")
 						{
@@ -1703,7 +1703,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			{
 				if (oGrid.SelectedKey != null)
 				{
-					foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcPResourceKey")
 						{
