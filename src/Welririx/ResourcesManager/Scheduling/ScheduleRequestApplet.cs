@@ -2837,13 +2837,12 @@ namespace Welririx.ResourcesManager.Scheduling
 		private Result LoadScheduleViewer(bool bAddMenuCommands, bool ReloadFromDatabase)
 		{
 			Result result = Result.Success;
-			DBOperativeCollection dbCollection = new DBOperativeCollection();
-			DBOperativeCollection subCollection = new DBOperativeCollection();
+			DBOperativeCollection dbCollection;
+			DBOperativeCollection subCollection;
 			result = SwapView("SchedViewerContainer", this.PagePath + "/ScheduleViewer.ascx");
 			ScheduleViewer scheduleViewer = FindControl("SchedViewer") as ScheduleViewer;  
 			if (scheduleViewer != null)
 			{
-				Hashtable htDictionary = new Hashtable();
                 string sBlockKey = "";
 				string Note = "";
 				// The viewer window is the chosen day limited to the selected row's range,
