@@ -2915,8 +2915,8 @@ namespace Welririx.ResourcesManager.Scheduling
 							scheduleViewer.AddResource("EMP_" + Emp.EmployeeID, Emp.EmployeeID, FeatureRowType.EmpSchedule, 0);
 
 							#region Employee Load Schedule.
-							IEmployeeScheduleCollection GroupSchedule = (IEmployeeScheduleCollection)NewComponent("Welririx.ResourcesManager.Scheduling.EmployeeScheduleCollection");
-							if (GroupSchedule != null)
+							IEmployeeScheduleCollection EmpSchedule = (IEmployeeScheduleCollection)NewComponent("Welririx.ResourcesManager.Scheduling.EmployeeScheduleCollection");
+							if (EmpSchedule != null)
 							{
 								dbCollection = new DBOperativeCollection();
 								subCollection = new DBOperativeCollection();
@@ -2927,12 +2927,12 @@ namespace Welririx.ResourcesManager.Scheduling
 
 								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.AND, Concatinator.AND));
 
-								result = GroupSchedule.Load(null, dbCollection);
+								result = EmpSchedule.Load(null, dbCollection);
 								// The block key is the source name followed by the record's keys,
 								// joined with '_'. OnOpenScheduleBlock splits it the same way. If
 								// a source has no case here, the block reuses the key and note of
 								// the previous block.
-								foreach (IEmployeeSchedule ies in GroupSchedule)
+								foreach (IEmployeeSchedule ies in EmpSchedule)
 								{
 									switch (ies.Source)
 									{
