@@ -272,7 +272,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			return result;
 		}
 
-		#region intitial
+		#region initial
 
 		protected override Result InitialLoad()
 		{
@@ -3091,7 +3091,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
 							scheduleViewer.AddResource("VEH_" + Vehicle.AssetKey.ToString(), Vehicle.ID, FeatureRowType.VehicleSchedule, 0);
-							#region Vleet Load Schedule.
+							#region Vehicle Load Schedule.
 							IVehicleScheduleCollection VehSchedule = (IVehicleScheduleCollection)NewComponent("Welririx.ResourcesManager.Scheduling.VehicleScheduleCollection");
 							if (VehSchedule != null)
 							{
