@@ -2685,7 +2685,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		private Result GetTimeForEmployeeResPool(IPoolEmployeeType oPool, DataTable dataTable, DateTime CheckDate)
 		{
 			Result result = Result.Success;
-			bool bSuccess = false;
+			bool bKeep = false;
 
 			Hashtable htPartialTime = new Hashtable();
 			// This splits the time range of the group row picked on the table, for example
@@ -2694,23 +2694,23 @@ namespace Welririx.ResourcesManager.Scheduling
 			string[] sPeriod = m_Avail_TimePeriod.Split('-');
 			foreach (IPoolEmployee emp in oPool.PoolEmployees)
 			{
-				bSuccess = true;
+				bKeep = true;
 				// When a job class was given, an employee is kept only if one of their job
 				// classifications has that code. When no job class was given, every employee in
 				// the pool is kept.
 				if (m_Add_JobClass != null && m_Add_JobClass.Length > 0)
 				{
-					bSuccess = false;
+					bKeep = false;
 					foreach (IJobClassification oJobClass in emp.Employee.JobClassifications)
 					{
 						if (oJobClass.JobClassification.Code == m_Add_JobClass)
 						{
-							bSuccess = true;
+							bKeep = true;
 						}
 					}
 				}
 				// Availability is read only for employees who pass the job-class filter.
-				if (bSuccess)
+				if (bKeep)
 				{
 					result = emp.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], !m_UseNonWorkHours, ref htPartialTime);
 					if (result.IsSuccess && htPartialTime.Count > 0)
