@@ -211,7 +211,7 @@ namespace Welririx.ResourcesManager.Scheduling
             // type name decides which.
             string sTypeName = oServiceRequest.GetType().ToString();
 			m_CurrentUrl = "/ScheduleRequestInfoPage.aspx";
-			m_Duration = new TimeSpan(0, 0, 0);
+			m_Duration = TimeSpan.Zero;
 
 			if (sTypeName == "Welririx.CRM.ServiceRequest")
 			{
@@ -421,7 +421,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				string sTimeSpan = GetControlValue("ebDuration").ToString();
 				if (sTimeSpan == null || sTimeSpan.Length == 0)
 				{
-					m_Duration = new TimeSpan(0, 0, 0);
+					m_Duration = TimeSpan.Zero;
 				}
 				else
 				{
