@@ -209,25 +209,22 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result result = Result.Success;
             // The argument is either a service request object or a request number. Its runtime
             // type name decides which.
-            string sScheduleType = oServiceRequest.GetType().ToString();
+            string sTypeName = oServiceRequest.GetType().ToString();
 			m_CurrentUrl = "/ScheduleRequestInfoPage.aspx";
-			m_Duration = new TimeSpan(0, 0, 0);
+			m_Duration = TimeSpan.Zero;
 
-			if (sScheduleType == "Welririx.CRM.ServiceRequest")
+			if (sTypeName == "Welririx.CRM.ServiceRequest")
 			{
-                IServiceRequest oServiceRequeset = (IServiceRequest)NewComponent("Welririx.CRM.ServiceRequest");
-                // This replaces the component created on the line above. Only the passed request
-                // is used.
-                oServiceRequeset = (IServiceRequest)oServiceRequest;
+                IServiceRequest oRequest = (IServiceRequest)oServiceRequest;
 
-                m_RequestNumber = oServiceRequeset.ServiceRequestNumber;
+                m_RequestNumber = oRequest.ServiceRequestNumber;
                 // When the request has an inspector, the wizard skips the info page and opens the
                 // pool table for that employee's pool.
-                if (oServiceRequeset.Inspector.EmployeeID != string.Empty)
+                if (oRequest.Inspector.EmployeeID != string.Empty)
 				{
 					m_ScheduleType = "Employee";
 					IPoolEmployee oPool = (IPoolEmployee)NewComponent("Welririx.ResourcesManager.Scheduling.PoolEmployee");
-					oPool.Employee.EmployeeID = oServiceRequeset.Inspector.EmployeeID;
+					oPool.Employee.EmployeeID = oRequest.Inspector.EmployeeID;
 					result = oPool.LoadByID();
 					if (result.IsSuccess)
 					{
@@ -238,21 +235,21 @@ namespace Welririx.ResourcesManager.Scheduling
 					m_CurrentUrl = "/ScheduleRequestPoolTable.aspx";
 					// A start time that is not set counts as today from midnight. A set one is
 					// used as the first search day and time.
-					if (oServiceRequeset.ScheduledStartDateTime == NullDefault.DateTimeDefault)
+					if (oRequest.ScheduledStartDateTime == NullDefault.DateTimeDefault)
 					{
 						m_StartDate = ServerApplication.GetDateToday();
 						m_StartTime = "00:00";
 					}
 					else
 					{
-						m_StartDate = oServiceRequeset.ScheduledStartDateTime;
-						m_StartTime = ServerApplication.SysConfig.FormatToShortTimeString(oServiceRequeset.ScheduledStartDateTime);
+						m_StartDate = oRequest.ScheduledStartDateTime;
+						m_StartTime = ServerApplication.SysConfig.FormatToShortTimeString(oRequest.ScheduledStartDateTime);
 					}
 
-					if (oServiceRequeset.ScheduledStartDateTime != NullDefault.DateTimeDefault && oServiceRequeset.ScheduledDueDateTime != NullDefault.DateTimeDefault)
+					if (oRequest.ScheduledStartDateTime != NullDefault.DateTimeDefault && oRequest.ScheduledDueDateTime != NullDefault.DateTimeDefault)
 					{
-						m_EndDate = oServiceRequeset.ScheduledDueDateTime;
-						m_EndTime = ServerApplication.SysConfig.FormatToShortTimeString(oServiceRequeset.ScheduledDueDateTime);
+						m_EndDate = oRequest.ScheduledDueDateTime;
+						m_EndTime = ServerApplication.SysConfig.FormatToShortTimeString(oRequest.ScheduledDueDateTime);
 					}
 					else
 					{
@@ -275,7 +272,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			return result;
 		}
 
-		#region intitial
+		#region initial
 
 		protected override Result InitialLoad()
 		{
@@ -424,7 +421,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				string sTimeSpan = GetControlValue("ebDuration").ToString();
 				if (sTimeSpan == null || sTimeSpan.Length == 0)
 				{
-					m_Duration = new TimeSpan(0, 0, 0);
+					m_Duration = TimeSpan.Zero;
 				}
 				else
 				{
@@ -533,9 +530,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							m_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
-								IPoolTypeCode oGroupCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								oGroupCode.Code = m_TypeCode;
-								result = oGroupCode.Load();
+								IPoolTypeCode oPoolCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolCode.Code = m_TypeCode;
+								result = oPoolCode.Load();
 								if (result.IsNoDataFound)
 								{
 									this.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -776,7 +773,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					// from an earlier selection.
 					m_Avail_Date = new DateTime();
 
-					foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcGDate")
 						{
@@ -819,7 +816,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			}
 			else if (oGrid != null)
 			{
-				foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+				foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 				{
 					if (oCell.Column.ID == "gcGDate")
 					{
@@ -861,7 +858,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				{
 					// The loop stops at gcPTimeRange, so gcPDate is read only if that column comes
 					// earlier in the row.
-					foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcPTimeRange")
 						{
@@ -880,10 +877,10 @@ namespace Welririx.ResourcesManager.Scheduling
 			{
 				// The time range has the form "hh:mm:ss - hh:mm:ss". Only the hour and minute of
 				// each side are copied into the time boxes.
-				string[] timespan = sTimeRange.Split('-');
+				string[] sPeriod = sTimeRange.Split('-');
 				string sFrom = GetControlValue("ebFromTime").ToString();
 
-				string[] fromtime = timespan[0].Split(':');
+				string[] fromtime = sPeriod[0].Split(':');
 				SetControlValue("ebFromTime", fromtime[0] + ":" + fromtime[1]);
 
 				// With no duration, the end of the window fills the end time. Otherwise the end is
@@ -891,7 +888,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (m_Duration == TimeSpan.Zero)
 				{
 					string sTo = GetControlValue("ebToTime").ToString();
-					string[] totime = timespan[1].Split(':');
+					string[] totime = sPeriod[1].Split(':');
 					SetControlValue("ebToTime", totime[0] + ":" + totime[1]);
 				}
 				else
@@ -958,8 +955,8 @@ namespace Welririx.ResourcesManager.Scheduling
 			// it.
 			if (ToDate < FromDate)
 			{
-				string ebToTime = GetDecoratedName("ebFromTime");
-				result += SetValidationMessage(ebToTime, GetLocalString("StartTimeBeforeEndTime"));
+				string sFromTimeName = GetDecoratedName("ebFromTime");
+				result += SetValidationMessage(sFromTimeName, GetLocalString("StartTimeBeforeEndTime"));
 			}	
 			else
 			{
@@ -984,10 +981,10 @@ namespace Welririx.ResourcesManager.Scheduling
 						// times as entered.
 						if (!m_UseNonWorkHours && oEmployeeSchedule.Employee.Availabilities.Count > 0)
 						{
-							System.Collections.IEnumerator Emploienum = oEmployeeSchedule.Employee.Availabilities.GetEnumerator();
-							while (Emploienum.MoveNext())
+							System.Collections.IEnumerator ienAvail = oEmployeeSchedule.Employee.Availabilities.GetEnumerator();
+							while (ienAvail.MoveNext())
 							{
-								IAvailability current = (IAvailability)Emploienum.Current;
+								IAvailability current = (IAvailability)ienAvail.Current;
 
 								// Only availability rows for the weekday of the booking date are
 								// used. DayOfWeek.ToString() gives English names such as "Monday".
@@ -1113,9 +1110,9 @@ namespace Welririx.ResourcesManager.Scheduling
 		public Result OnSchedulePoolRequest()
 		{
 			Result result = Result.Success;
-			DateTime dtTimeSpan = new DateTime();
+			DateTime dtRowDate = new DateTime();
 			string sResourceKey = "";
-			string sValidation = string.Empty;
+			string sEmployeeID = string.Empty;
 
 			GridState oGrid = this.GetControlValue("gPoolSchedules") as GridState;
 			if (oGrid != null)
@@ -1131,11 +1128,11 @@ namespace Welririx.ResourcesManager.Scheduling
 					// The booking date comes from the gcPDate of the selected row, and the
 					// resource from gcPResourceKey. For an employee that key is the ID, and for an
 					// asset it is the asset key as text.
-					foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcPDate")
 						{
-							dtTimeSpan = (DateTime)oCell.Value;
+							dtRowDate = (DateTime)oCell.Value;
 						}
 						else if (oCell.Column.ID == "gcPResourceKey")
 						{
@@ -1143,8 +1140,8 @@ namespace Welririx.ResourcesManager.Scheduling
 						}
 					}
 
-					DateTime FromDate = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
-					DateTime ToDate = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
+					DateTime FromDate = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
+					DateTime ToDate = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
 
 					if (ToDate < FromDate)
 					{
@@ -1169,10 +1166,10 @@ namespace Welririx.ResourcesManager.Scheduling
 
 									if (!m_UseNonWorkHours && oEmployeeSchedule.Employee.Availabilities.Count > 0)
 									{
-										System.Collections.IEnumerator Emploienum = oEmployeeSchedule.Employee.Availabilities.GetEnumerator();
-										while (Emploienum.MoveNext())
+										System.Collections.IEnumerator ienAvail = oEmployeeSchedule.Employee.Availabilities.GetEnumerator();
+										while (ienAvail.MoveNext())
 										{
-											IAvailability current = (IAvailability)Emploienum.Current;
+											IAvailability current = (IAvailability)ienAvail.Current;
 											
 											if (current.DayOfWeekString == FromDate.DayOfWeek.ToString())
 											{
@@ -1182,8 +1179,8 @@ namespace Welririx.ResourcesManager.Scheduling
 													{
 														// These times are built on the date of the
 														// pool row, as FromDate is.
-														oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
-														oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
+														oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
+														oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
 
 														if (current.ShiftBeginTime.TimeOfDay <= oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay && current.ShiftEndTime.TimeOfDay >= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay)
 														{
@@ -1191,20 +1188,20 @@ namespace Welririx.ResourcesManager.Scheduling
 														}
 														else if (current.ShiftBeginTime.TimeOfDay >= oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay && current.ShiftEndTime.TimeOfDay <= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay)
 														{
-															oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
-															oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
+															oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
+															oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
 															result += oEmployeeSchedule.AddEmployeeSchedule();
 														}
 														else if (current.ShiftBeginTime.TimeOfDay <= oEmployeeSchedule.ScheduledCompletionDateTime.TimeOfDay && oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay <= current.ShiftEndTime.TimeOfDay)
 														{
 															if ((oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay < current.ShiftBeginTime.TimeOfDay))
 															{
-																oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
+																oEmployeeSchedule.ScheduledStartDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, current.ShiftBeginTime.Hour, current.ShiftBeginTime.Minute, 0);
 																result += oEmployeeSchedule.AddEmployeeSchedule();
 															}		
 															else if (oEmployeeSchedule.ScheduledStartDateTime.TimeOfDay > current.ShiftBeginTime.TimeOfDay)
 															{
-																oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtTimeSpan.Year, dtTimeSpan.Month, dtTimeSpan.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
+																oEmployeeSchedule.ScheduledCompletionDateTime = new DateTime(dtRowDate.Year, dtRowDate.Month, dtRowDate.Day, current.ShiftEndTime.Hour, current.ShiftEndTime.Minute, 0);
 																result += oEmployeeSchedule.AddEmployeeSchedule();
 															}
 														}
@@ -1220,7 +1217,7 @@ namespace Welririx.ResourcesManager.Scheduling
 										result += oEmployeeSchedule.AddEmployeeSchedule();
 									}
 
-									sValidation = sResourceKey;
+									sEmployeeID = sResourceKey;
 								}
 								break;
 							case "Fleet":
@@ -1270,11 +1267,11 @@ namespace Welririx.ResourcesManager.Scheduling
 
 					if (result.IsSuccess)
 					{
-						// sValidation is set only in the Employee branch, so only employee
+						// sEmployeeID is set only in the Employee branch, so only employee
 						// bookings pass the resource ID to CloseView.
-						if (sValidation != string.Empty)
+						if (sEmployeeID != string.Empty)
 						{
-							result += CloseView(FromDate, ToDate, sValidation);
+							result += CloseView(FromDate, ToDate, sEmployeeID);
 						}
 						else
 						{
@@ -1283,8 +1280,8 @@ namespace Welririx.ResourcesManager.Scheduling
 					}
 					else if (result.Code == 1111)
 					{
-						string ebToTime = GetDecoratedName("ebFromTime");
-						result = SetValidationMessage(ebToTime, GetLocalString("StartTimeBeforeEndTime"));
+						string sFromTimeName = GetDecoratedName("ebFromTime");
+						result = SetValidationMessage(sFromTimeName, GetLocalString("StartTimeBeforeEndTime"));
 					}
 
 				}
@@ -1511,9 +1508,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
-								IPoolTypeCode oGroupCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								oGroupCode.Code = m_Add_TypeCode;
-								result = oGroupCode.Load();
+								IPoolTypeCode oPoolCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolCode.Code = m_Add_TypeCode;
+								result = oPoolCode.Load();
 								if (result.IsNoDataFound)
 								{
 									this.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1706,7 +1703,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			{
 				if (oGrid.SelectedKey != null)
 				{
-					foreach (GridState.GridCell oCell in (GridState.GridCellCollection)oGrid.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in oGrid.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcPResourceKey")
 						{
@@ -2688,34 +2685,34 @@ namespace Welririx.ResourcesManager.Scheduling
 		private Result GetTimeForEmployeeResPool(IPoolEmployeeType oPool, DataTable dataTable, DateTime CheckDate)
 		{
 			Result result = Result.Success;
-			bool bSuccess = false;
+			bool bKeep = false;
 
 			Hashtable htPartialTime = new Hashtable();
 			// This splits the time range of the group row picked on the table, for example
 			// "08:00:00 - 12:00:00", on '-'. The two halves keep their spaces and seconds and are
 			// passed to the availability call as they are.
-			string[] TimeSpan = m_Avail_TimePeriod.Split('-');
+			string[] sPeriod = m_Avail_TimePeriod.Split('-');
 			foreach (IPoolEmployee emp in oPool.PoolEmployees)
 			{
-				bSuccess = true;
+				bKeep = true;
 				// When a job class was given, an employee is kept only if one of their job
 				// classifications has that code. When no job class was given, every employee in
 				// the pool is kept.
 				if (m_Add_JobClass != null && m_Add_JobClass.Length > 0)
 				{
-					bSuccess = false;
+					bKeep = false;
 					foreach (IJobClassification oJobClass in emp.Employee.JobClassifications)
 					{
 						if (oJobClass.JobClassification.Code == m_Add_JobClass)
 						{
-							bSuccess = true;
+							bKeep = true;
 						}
 					}
 				}
 				// Availability is read only for employees who pass the job-class filter.
-				if (bSuccess)
+				if (bKeep)
 				{
-					result = emp.GetResourceAvailability(CheckDate, TimeSpan[0], TimeSpan[1], !m_UseNonWorkHours, ref htPartialTime);
+					result = emp.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], !m_UseNonWorkHours, ref htPartialTime);
 					if (result.IsSuccess && htPartialTime.Count > 0)
 					{
 						result += AddTimeToPoolResDataTable(dataTable, emp.Employee.EmployeeID, emp.Employee.EmployeeID, emp.OrderOfAssignment, htPartialTime, CheckDate);
@@ -2737,11 +2734,11 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htFleetTime = new Hashtable();
 			// The search is limited to the time range of the row picked on the group table, split
 			// on '-', instead of the start and end times typed on the info page.
-			string[] TimeSpan = m_Avail_TimePeriod.Split('-');
+			string[] sPeriod = m_Avail_TimePeriod.Split('-');
 
 			foreach (IPoolFleetEquipment Feq in oPool.PoolFleetEquipments)
 			{
-				result = Feq.GetResourceAvailability(CheckDate, TimeSpan[0], TimeSpan[1], ref htFleetTime);
+				result = Feq.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], ref htFleetTime);
 				if (result.IsSuccess && htFleetTime.Count > 0)
 				{
 					result += AddTimeToPoolResDataTable(dataTable, Feq.Asset.ID, Feq.Asset.AssetKey.ToString(), Feq.OrderOfAssignment, htFleetTime, CheckDate);
@@ -2758,11 +2755,11 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htPlantTime = new Hashtable();
 			// Like the fleet version, this searches only the selected row's time window on the
 			// chosen day.
-			string[] TimeSpan = m_Avail_TimePeriod.Split('-');
+			string[] sPeriod = m_Avail_TimePeriod.Split('-');
 
 			foreach (IPoolPlantEquipment Peq in oPool.PoolPlantEquipments)
 			{
-				result = Peq.GetResourceAvailability(CheckDate, TimeSpan[0], TimeSpan[1], ref htPlantTime);
+				result = Peq.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], ref htPlantTime);
 				if (result.IsSuccess && htPlantTime.Count > 0)
 				{
 					result += AddTimeToPoolResDataTable(dataTable, Peq.Asset.ID, Peq.Asset.AssetKey.ToString(), Peq.OrderOfAssignment, htPlantTime, CheckDate);
@@ -2779,11 +2776,11 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htVehTime = new Hashtable();
 			// Like the fleet version, this searches only the selected row's time window on the
 			// chosen day.
-			string[] TimeSpan = m_Avail_TimePeriod.Split('-');
+			string[] sPeriod = m_Avail_TimePeriod.Split('-');
 
 			foreach (IPoolVehicle Veh in oPool.PoolVehicles)
 			{
-				result = Veh.GetResourceAvailability(CheckDate, TimeSpan[0], TimeSpan[1], ref htVehTime);
+				result = Veh.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], ref htVehTime);
 				if (result.IsSuccess && htVehTime.Count > 0)
 				{
 					result += AddTimeToPoolResDataTable(dataTable, Veh.Asset.ID, Veh.Asset.AssetKey.ToString(), Veh.OrderOfAssignment, htVehTime, CheckDate);
@@ -2840,21 +2837,20 @@ namespace Welririx.ResourcesManager.Scheduling
 		private Result LoadScheduleViewer(bool bAddMenuCommands, bool ReloadFromDatabase)
 		{
 			Result result = Result.Success;
-			DBOperativeCollection dbCollection = new DBOperativeCollection();
-			DBOperativeCollection subCollection = new DBOperativeCollection();
+			DBOperativeCollection dbCollection;
+			DBOperativeCollection subCollection;
 			result = SwapView("SchedViewerContainer", this.PagePath + "/ScheduleViewer.ascx");
 			ScheduleViewer scheduleViewer = FindControl("SchedViewer") as ScheduleViewer;  
 			if (scheduleViewer != null)
 			{
-				Hashtable htDictionary = new Hashtable();
                 string sBlockKey = "";
 				string Note = "";
 				// The viewer window is the chosen day limited to the selected row's range,
 				// "hh:mm:ss - hh:mm:ss". For example, "08:00:00 - 12:30:00" gives 08:00 to 12:30.
 				// Only the hour and minute are used.
-				string[] TimeSpan = m_Avail_TimePeriod.Split('-');
-				string[] FromTime = TimeSpan[0].Split(':');
-				string[] ToTime = TimeSpan[1].Split(':');
+				string[] sPeriod = m_Avail_TimePeriod.Split('-');
+				string[] FromTime = sPeriod[0].Split(':');
+				string[] ToTime = sPeriod[1].Split(':');
 				DateTime dtFromTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
 				DateTime dtToTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
 				scheduleViewer.BeginTime = dtFromTime;
@@ -2919,8 +2915,8 @@ namespace Welririx.ResourcesManager.Scheduling
 							scheduleViewer.AddResource("EMP_" + Emp.EmployeeID, Emp.EmployeeID, FeatureRowType.EmpSchedule, 0);
 
 							#region Employee Load Schedule.
-							IEmployeeScheduleCollection GroupSchedule = (IEmployeeScheduleCollection)NewComponent("Welririx.ResourcesManager.Scheduling.EmployeeScheduleCollection");
-							if (GroupSchedule != null)
+							IEmployeeScheduleCollection EmpSchedule = (IEmployeeScheduleCollection)NewComponent("Welririx.ResourcesManager.Scheduling.EmployeeScheduleCollection");
+							if (EmpSchedule != null)
 							{
 								dbCollection = new DBOperativeCollection();
 								subCollection = new DBOperativeCollection();
@@ -2931,12 +2927,12 @@ namespace Welririx.ResourcesManager.Scheduling
 
 								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.AND, Concatinator.AND));
 
-								result = GroupSchedule.Load(null, dbCollection);
+								result = EmpSchedule.Load(null, dbCollection);
 								// The block key is the source name followed by the record's keys,
 								// joined with '_'. OnOpenScheduleBlock splits it the same way. If
 								// a source has no case here, the block reuses the key and note of
 								// the previous block.
-								foreach (IEmployeeSchedule ies in GroupSchedule)
+								foreach (IEmployeeSchedule ies in EmpSchedule)
 								{
 									switch (ies.Source)
 									{
@@ -3095,7 +3091,7 @@ namespace Welririx.ResourcesManager.Scheduling
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
 							scheduleViewer.AddResource("VEH_" + Vehicle.AssetKey.ToString(), Vehicle.ID, FeatureRowType.VehicleSchedule, 0);
-							#region Vleet Load Schedule.
+							#region Vehicle Load Schedule.
 							IVehicleScheduleCollection VehSchedule = (IVehicleScheduleCollection)NewComponent("Welririx.ResourcesManager.Scheduling.VehicleScheduleCollection");
 							if (VehSchedule != null)
 							{
