@@ -100,29 +100,29 @@ namespace Welririx.ResourcesManager.Scheduling
             m_ScheduleKey = (int)GetStateValue("_ScheduleKey");
             m_GridCount = (int)GetStateValue("_GridCount");
 
-            m_ScheduleType = (GetStateValue("_ScheduleType")).ToString();
-            m_TypeCode = (GetStateValue("_TypeCode")).ToString();
+            m_ScheduleType = GetStateValue("_ScheduleType").ToString();
+            m_TypeCode = GetStateValue("_TypeCode").ToString();
             m_UseNonWorkHours = (bool)GetStateValue("_UseNonWorkHours");
-            m_StartDate = DateTime.Parse((GetStateValue("_StartDate")).ToString());
-            m_EndDate = DateTime.Parse((GetStateValue("_EndDate")).ToString());
-            m_StartTime = (GetStateValue("_StartTime")).ToString();
-            m_EndTime = (GetStateValue("_EndTime")).ToString();
+            m_StartDate = DateTime.Parse(GetStateValue("_StartDate").ToString());
+            m_EndDate = DateTime.Parse(GetStateValue("_EndDate").ToString());
+            m_StartTime = GetStateValue("_StartTime").ToString();
+            m_EndTime = GetStateValue("_EndTime").ToString();
             m_Duration = (TimeSpan)GetStateValue("_Duration");
             m_Avail_Date = (DateTime)GetStateValue("_Avail_Date");
-            m_Avail_GroupID = (GetStateValue("_Avail_GroupID")).ToString();
-            m_Avail_TimePeriod = (GetStateValue("_Avail_TimePeriod")).ToString();
+            m_Avail_GroupID = GetStateValue("_Avail_GroupID").ToString();
+            m_Avail_TimePeriod = GetStateValue("_Avail_TimePeriod").ToString();
             m_EmpList = (ArrayList)GetStateValue("_EmpList");
             m_FeqList = (ArrayList)GetStateValue("_FeqList");
             m_PeqList = (ArrayList)GetStateValue("_PeqList");
             m_VehList = (ArrayList)GetStateValue("_VehList");
 
             m_Add_ScheduleKey = (int)GetStateValue("_Add_ScheduleKey");
-            m_Add_ScheduleType = (GetStateValue("_Add_ScheduleType")).ToString();
-            m_Add_TypeCode = (GetStateValue("_Add_TypeCode")).ToString();
-            m_Add_JobClass = (GetStateValue("_Add_JobClass")).ToString();
-            m_RemoveResource = (GetStateValue("_RemoveResource")).ToString();
+            m_Add_ScheduleType = GetStateValue("_Add_ScheduleType").ToString();
+            m_Add_TypeCode = GetStateValue("_Add_TypeCode").ToString();
+            m_Add_JobClass = GetStateValue("_Add_JobClass").ToString();
+            m_RemoveResource = GetStateValue("_RemoveResource").ToString();
             m_AssetType = (int)GetStateValue("_AssetType");
-            m_InspSource = (GetStateValue("_InspSource")).ToString();
+            m_InspSource = GetStateValue("_InspSource").ToString();
 
             return base.RetrieveStateSettings();
         }
