@@ -49,7 +49,7 @@ namespace Welririx.ResourcesManager.Scheduling
         /// Starts at the smallest possible span, so every block passes the "block length &gt;=
         /// m_Duration" test until the info page sets a real duration.
         /// </summary>
-        private TimeSpan m_Duration = new TimeSpan(TimeSpan.MinValue.Ticks);
+        private TimeSpan m_Duration = TimeSpan.MinValue;
         /// <summary>
         /// Day of the slot picked in a grid. Booking start and end times are combined with this
         /// date, so it must be set before the schedule page or the viewer is loaded.
