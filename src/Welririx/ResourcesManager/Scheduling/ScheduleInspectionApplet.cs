@@ -783,14 +783,14 @@ namespace Welririx.ResourcesManager.Scheduling
                     {
                         // The minutes carry into the hour once. For example, 09:45 plus 1:30 gives
                         // minute 75, which becomes 11:15. Hours are not wrapped past midnight.
-                        int sMinute = Converter.CastToInt(arrTimeFrom[1]) + m_Duration.Minutes;
-                        int sHour = Converter.CastToInt(arrTimeFrom[0]) + m_Duration.Hours;
-                        if (sMinute >= 60)
+                        int iMinute = Converter.CastToInt(arrTimeFrom[1]) + m_Duration.Minutes;
+                        int iHour = Converter.CastToInt(arrTimeFrom[0]) + m_Duration.Hours;
+                        if (iMinute >= 60)
                         {
-                            sHour += 1;
-                            sMinute -= 60;
+                            iHour += 1;
+                            iMinute -= 60;
                         }
-                        SetControlValue("ebToTime", sHour + ":" + sMinute);
+                        SetControlValue("ebToTime", iHour + ":" + iMinute);
                     }
                 }
             }
