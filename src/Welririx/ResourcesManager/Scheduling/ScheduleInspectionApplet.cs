@@ -2095,16 +2095,16 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             Hashtable htTimeBlock = new Hashtable();
 
-            foreach (IPoolEmployee oEmpPool in oPool.PoolEmployees)
+            foreach (IPoolEmployee oPoolEmp in oPool.PoolEmployees)
             {
                 // One hashtable is passed to every member in turn. What it holds between calls
                 // depends on GetResourceAvailability.
-                result = oEmpPool.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htTimeBlock);
+                result = oPoolEmp.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
                     // OrderOfAssignment goes into the sort text, so equal times list in pool
                     // assignment order.
-                    result += AddTimeToPoolDataTable(dataTable, oEmpPool.Employee.EmployeeID, oEmpPool.Employee.EmployeeID, oEmpPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolDataTable(dataTable, oPoolEmp.Employee.EmployeeID, oPoolEmp.Employee.EmployeeID, oPoolEmp.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2120,12 +2120,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             Hashtable htTimeBlock = new Hashtable();
 
-            foreach (IPoolFleetEquipment oFeqPool in oPool.PoolFleetEquipments)
+            foreach (IPoolFleetEquipment oPoolFeq in oPool.PoolFleetEquipments)
             {
-                result = oFeqPool.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
+                result = oPoolFeq.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolDataTable(dataTable, oFeqPool.Asset.ID, oFeqPool.Asset.AssetKey.ToString(), oFeqPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolDataTable(dataTable, oPoolFeq.Asset.ID, oPoolFeq.Asset.AssetKey.ToString(), oPoolFeq.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2137,12 +2137,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             Hashtable htTimeBlock = new Hashtable();
 
-            foreach (IPoolPlantEquipment oPlantPool in oPool.PoolPlantEquipments)
+            foreach (IPoolPlantEquipment oPoolPeq in oPool.PoolPlantEquipments)
             {
-                result = oPlantPool.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
+                result = oPoolPeq.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolDataTable(dataTable, oPlantPool.Asset.ID, oPlantPool.Asset.AssetKey.ToString(), oPlantPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolDataTable(dataTable, oPoolPeq.Asset.ID, oPoolPeq.Asset.AssetKey.ToString(), oPoolPeq.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2154,12 +2154,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             Hashtable htTimeBlock = new Hashtable();
 
-            foreach (IPoolVehicle oVehPool in oPool.PoolVehicles)
+            foreach (IPoolVehicle oPoolVeh in oPool.PoolVehicles)
             {
-                result = oVehPool.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
+                result = oPoolVeh.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolDataTable(dataTable, oVehPool.Asset.ID, oVehPool.Asset.AssetKey.ToString(), oVehPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolDataTable(dataTable, oPoolVeh.Asset.ID, oPoolVeh.Asset.AssetKey.ToString(), oPoolVeh.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2431,7 +2431,7 @@ namespace Welririx.ResourcesManager.Scheduling
             // start and end of the search.
             string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
 
-            foreach (IPoolEmployee oEmpPool in oPool.PoolEmployees)
+            foreach (IPoolEmployee oPoolEmp in oPool.PoolEmployees)
             {
                 // Every employee passes by default. The job-class check can only exclude.
                 bValidated = true;
@@ -2442,7 +2442,7 @@ namespace Welririx.ResourcesManager.Scheduling
                     bValidated = false;
                     // One matching classification is enough. The loop runs on after a match, which
                     // does not change the outcome.
-                    foreach (IJobClassification oclass in oEmpPool.Employee.JobClassifications)
+                    foreach (IJobClassification oclass in oPoolEmp.Employee.JobClassifications)
                     {
                         if (oclass.JobClassification.Code == m_Add_JobClass)
                         {
@@ -2453,10 +2453,10 @@ namespace Welririx.ResourcesManager.Scheduling
 
                 if (bValidated)
                 {
-                    result = oEmpPool.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], !m_UseNonWorkHours, ref htTimeBlock);
+                    result = oPoolEmp.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], !m_UseNonWorkHours, ref htTimeBlock);
                     if (result.IsSuccess && htTimeBlock.Count > 0)
                     {
-                        result += AddTimeToPoolResDataTable(dataTable, oEmpPool.Employee.EmployeeID, oEmpPool.Employee.EmployeeID, oEmpPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                        result += AddTimeToPoolResDataTable(dataTable, oPoolEmp.Employee.EmployeeID, oPoolEmp.Employee.EmployeeID, oPoolEmp.OrderOfAssignment, htTimeBlock, CheckDate);
                     }
                 }
             }
@@ -2470,12 +2470,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Hashtable htTimeBlock = new Hashtable();
             string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
 
-            foreach (IPoolFleetEquipment oFeqPool in oPool.PoolFleetEquipments)
+            foreach (IPoolFleetEquipment oPoolFeq in oPool.PoolFleetEquipments)
             {
-                result = oFeqPool.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
+                result = oPoolFeq.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolResDataTable(dataTable, oFeqPool.Asset.ID, oFeqPool.Asset.AssetKey.ToString(), oFeqPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolResDataTable(dataTable, oPoolFeq.Asset.ID, oPoolFeq.Asset.AssetKey.ToString(), oPoolFeq.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2488,12 +2488,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Hashtable htTimeBlock = new Hashtable();
             string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
 
-            foreach (IPoolPlantEquipment oPlantPool in oPool.PoolPlantEquipments)
+            foreach (IPoolPlantEquipment oPoolPeq in oPool.PoolPlantEquipments)
             {
-                result = oPlantPool.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
+                result = oPoolPeq.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolResDataTable(dataTable, oPlantPool.Asset.ID, oPlantPool.Asset.AssetKey.ToString(), oPlantPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolResDataTable(dataTable, oPoolPeq.Asset.ID, oPoolPeq.Asset.AssetKey.ToString(), oPoolPeq.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2506,12 +2506,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Hashtable htTimeBlock = new Hashtable();
             string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
 
-            foreach (IPoolVehicle oVehPool in oPool.PoolVehicles)
+            foreach (IPoolVehicle oPoolVeh in oPool.PoolVehicles)
             {
-                result = oVehPool.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
+                result = oPoolVeh.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolResDataTable(dataTable, oVehPool.Asset.ID, oVehPool.Asset.AssetKey.ToString(), oVehPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolResDataTable(dataTable, oPoolVeh.Asset.ID, oPoolVeh.Asset.AssetKey.ToString(), oPoolVeh.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
