@@ -2442,9 +2442,9 @@ namespace Welririx.ResourcesManager.Scheduling
                     bValidated = false;
                     // One matching classification is enough. The loop runs on after a match, which
                     // does not change the outcome.
-                    foreach (IJobClassification oclass in oPoolEmp.Employee.JobClassifications)
+                    foreach (IJobClassification oJobClass in oPoolEmp.Employee.JobClassifications)
                     {
-                        if (oclass.JobClassification.Code == m_Add_JobClass)
+                        if (oJobClass.JobClassification.Code == m_Add_JobClass)
                         {
                             bValidated = true;
                         }
