@@ -2570,7 +2570,7 @@ namespace Welririx.ResourcesManager.Scheduling
         {
             Result result = Result.Success;
             DBOperativeCollection pColl = new DBOperativeCollection();
-            DBOperativeCollection oDt = new DBOperativeCollection();
+            DBOperativeCollection oDateRange = new DBOperativeCollection();
             // Loads a fresh viewer into the container before it is looked up by ID.
             result = this.SwapView("SchedViewerContainer", PagePath + "/ScheduleViewer.ascx");
 
@@ -2650,14 +2650,14 @@ namespace Welririx.ResourcesManager.Scheduling
                             if (col != null)
                             {
                                 pColl = new DBOperativeCollection();
-                                oDt = new DBOperativeCollection();
+                                oDateRange = new DBOperativeCollection();
                                 pColl.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.Employee", ComparisonOperator.Equal, oEmployee.EmployeeID));
                                 // Overlap test: a booking is shown if it ends at or after the
                                 // window start and starts at or before the window end. Bookings
                                 // that only touch the window edges are included.
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
-                                pColl.Add(new IDOpNestCollection(oDt, Concatinator.And, Concatinator.And));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
+                                pColl.Add(new IDOpNestCollection(oDateRange, Concatinator.And, Concatinator.And));
                                 result = col.Load(null, pColl);
                                 foreach (IEmployeeSchedule employeeSchedule in col)
                                 {
@@ -2730,11 +2730,11 @@ namespace Welririx.ResourcesManager.Scheduling
                             if (col != null)
                             {
                                 pColl = new DBOperativeCollection();
-                                oDt = new DBOperativeCollection();
+                                oDateRange = new DBOperativeCollection();
                                 pColl.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.Asset", ComparisonOperator.Equal, oFleet.AssetKey));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
-                                pColl.Add(new IDOpNestCollection(oDt, Concatinator.And, Concatinator.And));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
+                                pColl.Add(new IDOpNestCollection(oDateRange, Concatinator.And, Concatinator.And));
                                 result = col.Load(null, pColl);
                                 foreach (IFleetEquipmentSchedule fleetSchedule in col)
                                 {
@@ -2780,11 +2780,11 @@ namespace Welririx.ResourcesManager.Scheduling
                             if (col != null)
                             {
                                 pColl = new DBOperativeCollection();
-                                oDt = new DBOperativeCollection();
+                                oDateRange = new DBOperativeCollection();
                                 pColl.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.Asset", ComparisonOperator.Equal, oPlant.AssetKey));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
-                                pColl.Add(new IDOpNestCollection(oDt, Concatinator.And, Concatinator.And));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
+                                pColl.Add(new IDOpNestCollection(oDateRange, Concatinator.And, Concatinator.And));
                                 result = col.Load(null, pColl);
                                 foreach (IPlantEquipmentSchedule plantSchedule in col)
                                 {
@@ -2828,12 +2828,12 @@ namespace Welririx.ResourcesManager.Scheduling
                             if (col != null)
                             {
                                 pColl = new DBOperativeCollection();
-                                oDt = new DBOperativeCollection();
+                                oDateRange = new DBOperativeCollection();
                                 pColl.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.Asset", ComparisonOperator.Equal, oVehicle.AssetKey));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
 
-                                pColl.Add(new IDOpNestCollection(oDt, Concatinator.And, Concatinator.And));
+                                pColl.Add(new IDOpNestCollection(oDateRange, Concatinator.And, Concatinator.And));
                                 result = col.Load(null, pColl);
                                 foreach (IVehicleSchedule vehSchedule in col)
                                 {
