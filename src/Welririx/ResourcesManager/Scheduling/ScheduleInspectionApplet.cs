@@ -2577,7 +2577,7 @@ namespace Welririx.ResourcesManager.Scheduling
             ScheduleViewer schedView = this.FindControl("SchedViewer") as ScheduleViewer;
             if (schedView != null)
             {
-                Hashtable htAvailability = new Hashtable();
+                Hashtable htUnavailableTime = new Hashtable();
                 string sTooltip = "";
                 string strKey = "";
                 string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
@@ -2700,11 +2700,11 @@ namespace Welririx.ResourcesManager.Scheduling
                                 // what the booking will allow.
                                 if (!m_UseNonWorkHours)
                                 {
-                                    htAvailability = new Hashtable();
-                                    result = oEmployee.GetEmployeeUnavailableTime(dtStart, dtEnd, ref htAvailability);
+                                    htUnavailableTime = new Hashtable();
+                                    result = oEmployee.GetEmployeeUnavailableTime(dtStart, dtEnd, ref htUnavailableTime);
                                     if (result.IsSuccess)
                                     {
-                                        IDictionaryEnumerator Enumerator = htAvailability.GetEnumerator();
+                                        IDictionaryEnumerator Enumerator = htUnavailableTime.GetEnumerator();
                                         while (Enumerator.MoveNext())
                                         {
                                             schedView.AddScheduleBlock("EMP_" + oEmployee.EmployeeID, ScheduleSource.Other.ToString(), (DateTime)Enumerator.Key, (DateTime)Enumerator.Value, GetLocalString("Other"), ScheduleSource.Other);
