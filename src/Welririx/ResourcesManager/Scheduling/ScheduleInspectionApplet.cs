@@ -2569,15 +2569,15 @@ namespace Welririx.ResourcesManager.Scheduling
         private Result LoadScheduleViewer(bool bAddMenuCommands, bool ReloadFromDatabase)
         {
             Result result = Result.Success;
-            DBOperativeCollection pColl = new DBOperativeCollection();
-            DBOperativeCollection oDateRange = new DBOperativeCollection();
+            DBOperativeCollection pColl;
+            DBOperativeCollection oDateRange;
             // Loads a fresh viewer into the container before it is looked up by ID.
             result = this.SwapView("SchedViewerContainer", PagePath + "/ScheduleViewer.ascx");
 
             ScheduleViewer schedView = this.FindControl("SchedViewer") as ScheduleViewer;
             if (schedView != null)
             {
-                Hashtable htUnavailableTime = new Hashtable();
+                Hashtable htUnavailableTime;
                 string sTooltip = "";
                 string strKey = "";
                 string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
