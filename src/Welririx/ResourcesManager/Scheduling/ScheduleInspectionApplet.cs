@@ -2883,9 +2883,7 @@ namespace Welririx.ResourcesManager.Scheduling
         /// </summary>
         private ScheduleSource GetInspectionSource()
         {
-            ScheduleSource source = ScheduleSource.Inspection;
-
-            return source;
+            return ScheduleSource.Inspection;
         }
         #endregion 
 
