@@ -49,7 +49,7 @@ namespace Welririx.ResourcesManager.Scheduling
         /// Starts at the smallest possible span, so every block passes the "block length &gt;=
         /// m_Duration" test until the info page sets a real duration.
         /// </summary>
-        private TimeSpan m_Duration = new TimeSpan(TimeSpan.MinValue.Ticks);
+        private TimeSpan m_Duration = TimeSpan.MinValue;
         /// <summary>
         /// Day of the slot picked in a grid. Booking start and end times are combined with this
         /// date, so it must be set before the schedule page or the viewer is loaded.
@@ -100,29 +100,29 @@ namespace Welririx.ResourcesManager.Scheduling
             m_ScheduleKey = (int)GetStateValue("_ScheduleKey");
             m_GridCount = (int)GetStateValue("_GridCount");
 
-            m_ScheduleType = (GetStateValue("_ScheduleType")).ToString();
-            m_TypeCode = (GetStateValue("_TypeCode")).ToString();
+            m_ScheduleType = GetStateValue("_ScheduleType").ToString();
+            m_TypeCode = GetStateValue("_TypeCode").ToString();
             m_UseNonWorkHours = (bool)GetStateValue("_UseNonWorkHours");
-            m_StartDate = DateTime.Parse((GetStateValue("_StartDate")).ToString());
-            m_EndDate = DateTime.Parse((GetStateValue("_EndDate")).ToString());
-            m_StartTime = (GetStateValue("_StartTime")).ToString();
-            m_EndTime = (GetStateValue("_EndTime")).ToString();
+            m_StartDate = DateTime.Parse(GetStateValue("_StartDate").ToString());
+            m_EndDate = DateTime.Parse(GetStateValue("_EndDate").ToString());
+            m_StartTime = GetStateValue("_StartTime").ToString();
+            m_EndTime = GetStateValue("_EndTime").ToString();
             m_Duration = (TimeSpan)GetStateValue("_Duration");
             m_Avail_Date = (DateTime)GetStateValue("_Avail_Date");
-            m_Avail_GroupID = (GetStateValue("_Avail_GroupID")).ToString();
-            m_Avail_TimePeriod = (GetStateValue("_Avail_TimePeriod")).ToString();
+            m_Avail_GroupID = GetStateValue("_Avail_GroupID").ToString();
+            m_Avail_TimePeriod = GetStateValue("_Avail_TimePeriod").ToString();
             m_EmpList = (ArrayList)GetStateValue("_EmpList");
             m_FeqList = (ArrayList)GetStateValue("_FeqList");
             m_PeqList = (ArrayList)GetStateValue("_PeqList");
             m_VehList = (ArrayList)GetStateValue("_VehList");
 
             m_Add_ScheduleKey = (int)GetStateValue("_Add_ScheduleKey");
-            m_Add_ScheduleType = (GetStateValue("_Add_ScheduleType")).ToString();
-            m_Add_TypeCode = (GetStateValue("_Add_TypeCode")).ToString();
-            m_Add_JobClass = (GetStateValue("_Add_JobClass")).ToString();
-            m_RemoveResource = (GetStateValue("_RemoveResource")).ToString();
+            m_Add_ScheduleType = GetStateValue("_Add_ScheduleType").ToString();
+            m_Add_TypeCode = GetStateValue("_Add_TypeCode").ToString();
+            m_Add_JobClass = GetStateValue("_Add_JobClass").ToString();
+            m_RemoveResource = GetStateValue("_RemoveResource").ToString();
             m_AssetType = (int)GetStateValue("_AssetType");
-            m_InspSource = (GetStateValue("_InspSource")).ToString();
+            m_InspSource = GetStateValue("_InspSource").ToString();
 
             return base.RetrieveStateSettings();
         }
@@ -783,14 +783,14 @@ namespace Welririx.ResourcesManager.Scheduling
                     {
                         // The minutes carry into the hour once. For example, 09:45 plus 1:30 gives
                         // minute 75, which becomes 11:15. Hours are not wrapped past midnight.
-                        int sMinute = Converter.CastToInt(arrTimeFrom[1]) + m_Duration.Minutes;
-                        int sHour = Converter.CastToInt(arrTimeFrom[0]) + m_Duration.Hours;
-                        if (sMinute >= 60)
+                        int iMinute = Converter.CastToInt(arrTimeFrom[1]) + m_Duration.Minutes;
+                        int iHour = Converter.CastToInt(arrTimeFrom[0]) + m_Duration.Hours;
+                        if (iMinute >= 60)
                         {
-                            sHour += 1;
-                            sMinute -= 60;
+                            iHour += 1;
+                            iMinute -= 60;
                         }
-                        SetControlValue("ebToTime", sHour + ":" + sMinute);
+                        SetControlValue("ebToTime", iHour + ":" + iMinute);
                     }
                 }
             }
@@ -2095,16 +2095,16 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             Hashtable htTimeBlock = new Hashtable();
 
-            foreach (IPoolEmployee oEmpPool in oPool.PoolEmployees)
+            foreach (IPoolEmployee oPoolEmp in oPool.PoolEmployees)
             {
                 // One hashtable is passed to every member in turn. What it holds between calls
                 // depends on GetResourceAvailability.
-                result = oEmpPool.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htTimeBlock);
+                result = oPoolEmp.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, !m_UseNonWorkHours, ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
                     // OrderOfAssignment goes into the sort text, so equal times list in pool
                     // assignment order.
-                    result += AddTimeToPoolDataTable(dataTable, oEmpPool.Employee.EmployeeID, oEmpPool.Employee.EmployeeID, oEmpPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolDataTable(dataTable, oPoolEmp.Employee.EmployeeID, oPoolEmp.Employee.EmployeeID, oPoolEmp.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2120,12 +2120,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             Hashtable htTimeBlock = new Hashtable();
 
-            foreach (IPoolFleetEquipment oFeqPool in oPool.PoolFleetEquipments)
+            foreach (IPoolFleetEquipment oPoolFeq in oPool.PoolFleetEquipments)
             {
-                result = oFeqPool.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
+                result = oPoolFeq.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolDataTable(dataTable, oFeqPool.Asset.ID, oFeqPool.Asset.AssetKey.ToString(), oFeqPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolDataTable(dataTable, oPoolFeq.Asset.ID, oPoolFeq.Asset.AssetKey.ToString(), oPoolFeq.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2137,12 +2137,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             Hashtable htTimeBlock = new Hashtable();
 
-            foreach (IPoolPlantEquipment oPlantPool in oPool.PoolPlantEquipments)
+            foreach (IPoolPlantEquipment oPoolPeq in oPool.PoolPlantEquipments)
             {
-                result = oPlantPool.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
+                result = oPoolPeq.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolDataTable(dataTable, oPlantPool.Asset.ID, oPlantPool.Asset.AssetKey.ToString(), oPlantPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolDataTable(dataTable, oPoolPeq.Asset.ID, oPoolPeq.Asset.AssetKey.ToString(), oPoolPeq.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2154,12 +2154,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Result result = Result.Success;
             Hashtable htTimeBlock = new Hashtable();
 
-            foreach (IPoolVehicle oVehPool in oPool.PoolVehicles)
+            foreach (IPoolVehicle oPoolVeh in oPool.PoolVehicles)
             {
-                result = oVehPool.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
+                result = oPoolVeh.GetResourceAvailability(CheckDate, m_StartTime, m_EndTime, ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolDataTable(dataTable, oVehPool.Asset.ID, oVehPool.Asset.AssetKey.ToString(), oVehPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolDataTable(dataTable, oPoolVeh.Asset.ID, oPoolVeh.Asset.AssetKey.ToString(), oPoolVeh.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2431,7 +2431,7 @@ namespace Welririx.ResourcesManager.Scheduling
             // start and end of the search.
             string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
 
-            foreach (IPoolEmployee oEmpPool in oPool.PoolEmployees)
+            foreach (IPoolEmployee oPoolEmp in oPool.PoolEmployees)
             {
                 // Every employee passes by default. The job-class check can only exclude.
                 bValidated = true;
@@ -2442,9 +2442,9 @@ namespace Welririx.ResourcesManager.Scheduling
                     bValidated = false;
                     // One matching classification is enough. The loop runs on after a match, which
                     // does not change the outcome.
-                    foreach (IJobClassification oclass in oEmpPool.Employee.JobClassifications)
+                    foreach (IJobClassification oJobClass in oPoolEmp.Employee.JobClassifications)
                     {
-                        if (oclass.JobClassification.Code == m_Add_JobClass)
+                        if (oJobClass.JobClassification.Code == m_Add_JobClass)
                         {
                             bValidated = true;
                         }
@@ -2453,10 +2453,10 @@ namespace Welririx.ResourcesManager.Scheduling
 
                 if (bValidated)
                 {
-                    result = oEmpPool.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], !m_UseNonWorkHours, ref htTimeBlock);
+                    result = oPoolEmp.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], !m_UseNonWorkHours, ref htTimeBlock);
                     if (result.IsSuccess && htTimeBlock.Count > 0)
                     {
-                        result += AddTimeToPoolResDataTable(dataTable, oEmpPool.Employee.EmployeeID, oEmpPool.Employee.EmployeeID, oEmpPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                        result += AddTimeToPoolResDataTable(dataTable, oPoolEmp.Employee.EmployeeID, oPoolEmp.Employee.EmployeeID, oPoolEmp.OrderOfAssignment, htTimeBlock, CheckDate);
                     }
                 }
             }
@@ -2470,12 +2470,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Hashtable htTimeBlock = new Hashtable();
             string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
 
-            foreach (IPoolFleetEquipment oFeqPool in oPool.PoolFleetEquipments)
+            foreach (IPoolFleetEquipment oPoolFeq in oPool.PoolFleetEquipments)
             {
-                result = oFeqPool.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
+                result = oPoolFeq.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolResDataTable(dataTable, oFeqPool.Asset.ID, oFeqPool.Asset.AssetKey.ToString(), oFeqPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolResDataTable(dataTable, oPoolFeq.Asset.ID, oPoolFeq.Asset.AssetKey.ToString(), oPoolFeq.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2488,12 +2488,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Hashtable htTimeBlock = new Hashtable();
             string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
 
-            foreach (IPoolPlantEquipment oPlantPool in oPool.PoolPlantEquipments)
+            foreach (IPoolPlantEquipment oPoolPeq in oPool.PoolPlantEquipments)
             {
-                result = oPlantPool.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
+                result = oPoolPeq.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolResDataTable(dataTable, oPlantPool.Asset.ID, oPlantPool.Asset.AssetKey.ToString(), oPlantPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolResDataTable(dataTable, oPoolPeq.Asset.ID, oPoolPeq.Asset.AssetKey.ToString(), oPoolPeq.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2506,12 +2506,12 @@ namespace Welririx.ResourcesManager.Scheduling
             Hashtable htTimeBlock = new Hashtable();
             string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
 
-            foreach (IPoolVehicle oVehPool in oPool.PoolVehicles)
+            foreach (IPoolVehicle oPoolVeh in oPool.PoolVehicles)
             {
-                result = oVehPool.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
+                result = oPoolVeh.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htTimeBlock);
                 if (result.IsSuccess && htTimeBlock.Count > 0)
                 {
-                    result += AddTimeToPoolResDataTable(dataTable, oVehPool.Asset.ID, oVehPool.Asset.AssetKey.ToString(), oVehPool.OrderOfAssignment, htTimeBlock, CheckDate);
+                    result += AddTimeToPoolResDataTable(dataTable, oPoolVeh.Asset.ID, oPoolVeh.Asset.AssetKey.ToString(), oPoolVeh.OrderOfAssignment, htTimeBlock, CheckDate);
                 }
             }
 
@@ -2569,15 +2569,15 @@ namespace Welririx.ResourcesManager.Scheduling
         private Result LoadScheduleViewer(bool bAddMenuCommands, bool ReloadFromDatabase)
         {
             Result result = Result.Success;
-            DBOperativeCollection pColl = new DBOperativeCollection();
-            DBOperativeCollection oDt = new DBOperativeCollection();
+            DBOperativeCollection pColl;
+            DBOperativeCollection oDateRange;
             // Loads a fresh viewer into the container before it is looked up by ID.
             result = this.SwapView("SchedViewerContainer", PagePath + "/ScheduleViewer.ascx");
 
             ScheduleViewer schedView = this.FindControl("SchedViewer") as ScheduleViewer;
             if (schedView != null)
             {
-                Hashtable htAvailability = new Hashtable();
+                Hashtable htUnavailableTime;
                 string sTooltip = "";
                 string strKey = "";
                 string[] arrTimePeriod = m_Avail_TimePeriod.Split(new char[] { '-' });
@@ -2650,14 +2650,14 @@ namespace Welririx.ResourcesManager.Scheduling
                             if (col != null)
                             {
                                 pColl = new DBOperativeCollection();
-                                oDt = new DBOperativeCollection();
+                                oDateRange = new DBOperativeCollection();
                                 pColl.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.Employee", ComparisonOperator.Equal, oEmployee.EmployeeID));
                                 // Overlap test: a booking is shown if it ends at or after the
                                 // window start and starts at or before the window end. Bookings
                                 // that only touch the window edges are included.
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
-                                pColl.Add(new IDOpNestCollection(oDt, Concatinator.And, Concatinator.And));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
+                                pColl.Add(new IDOpNestCollection(oDateRange, Concatinator.And, Concatinator.And));
                                 result = col.Load(null, pColl);
                                 foreach (IEmployeeSchedule employeeSchedule in col)
                                 {
@@ -2700,11 +2700,11 @@ namespace Welririx.ResourcesManager.Scheduling
                                 // what the booking will allow.
                                 if (!m_UseNonWorkHours)
                                 {
-                                    htAvailability = new Hashtable();
-                                    result = oEmployee.GetEmployeeUnavailableTime(dtStart, dtEnd, ref htAvailability);
+                                    htUnavailableTime = new Hashtable();
+                                    result = oEmployee.GetEmployeeUnavailableTime(dtStart, dtEnd, ref htUnavailableTime);
                                     if (result.IsSuccess)
                                     {
-                                        IDictionaryEnumerator Enumerator = htAvailability.GetEnumerator();
+                                        IDictionaryEnumerator Enumerator = htUnavailableTime.GetEnumerator();
                                         while (Enumerator.MoveNext())
                                         {
                                             schedView.AddScheduleBlock("EMP_" + oEmployee.EmployeeID, ScheduleSource.Other.ToString(), (DateTime)Enumerator.Key, (DateTime)Enumerator.Value, GetLocalString("Other"), ScheduleSource.Other);
@@ -2730,11 +2730,11 @@ namespace Welririx.ResourcesManager.Scheduling
                             if (col != null)
                             {
                                 pColl = new DBOperativeCollection();
-                                oDt = new DBOperativeCollection();
+                                oDateRange = new DBOperativeCollection();
                                 pColl.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.Asset", ComparisonOperator.Equal, oFleet.AssetKey));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
-                                pColl.Add(new IDOpNestCollection(oDt, Concatinator.And, Concatinator.And));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
+                                pColl.Add(new IDOpNestCollection(oDateRange, Concatinator.And, Concatinator.And));
                                 result = col.Load(null, pColl);
                                 foreach (IFleetEquipmentSchedule fleetSchedule in col)
                                 {
@@ -2780,11 +2780,11 @@ namespace Welririx.ResourcesManager.Scheduling
                             if (col != null)
                             {
                                 pColl = new DBOperativeCollection();
-                                oDt = new DBOperativeCollection();
+                                oDateRange = new DBOperativeCollection();
                                 pColl.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.Asset", ComparisonOperator.Equal, oPlant.AssetKey));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
-                                pColl.Add(new IDOpNestCollection(oDt, Concatinator.And, Concatinator.And));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
+                                pColl.Add(new IDOpNestCollection(oDateRange, Concatinator.And, Concatinator.And));
                                 result = col.Load(null, pColl);
                                 foreach (IPlantEquipmentSchedule plantSchedule in col)
                                 {
@@ -2828,12 +2828,12 @@ namespace Welririx.ResourcesManager.Scheduling
                             if (col != null)
                             {
                                 pColl = new DBOperativeCollection();
-                                oDt = new DBOperativeCollection();
+                                oDateRange = new DBOperativeCollection();
                                 pColl.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.Asset", ComparisonOperator.Equal, oVehicle.AssetKey));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
-                                oDt.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtStart));
+                                oDateRange.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtEnd));
 
-                                pColl.Add(new IDOpNestCollection(oDt, Concatinator.And, Concatinator.And));
+                                pColl.Add(new IDOpNestCollection(oDateRange, Concatinator.And, Concatinator.And));
                                 result = col.Load(null, pColl);
                                 foreach (IVehicleSchedule vehSchedule in col)
                                 {
@@ -2883,9 +2883,7 @@ namespace Welririx.ResourcesManager.Scheduling
         /// </summary>
         private ScheduleSource GetInspectionSource()
         {
-            ScheduleSource source = ScheduleSource.Inspection;
-
-            return source;
+            return ScheduleSource.Inspection;
         }
         #endregion 
 
