@@ -424,7 +424,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			{
 				m_UseNonWorkHours = (bool)GetControlValueContaining("cbNonWorkHour");
 
-				string strDur = ((object)GetControlValueContaining("ebDuration")).ToString();
+				string strDur = GetControlValueContaining("ebDuration").ToString();
 				if (strDur == null || strDur.Length == 0)
 				{
 					m_Duration = new TimeSpan(0, 0, 0);
@@ -436,13 +436,13 @@ namespace Welririx.ResourcesManager.Scheduling
 					m_Duration = new TimeSpan(Converter.CastToInt(strDuration[0]), Converter.CastToInt(strDuration[1]), 0);
 				}
 
-				m_StartTime = ((object)GetControlValueContaining("ebStartTime")).ToString();
+				m_StartTime = GetControlValueContaining("ebStartTime").ToString();
 				if (m_StartTime == "")
 				{
 					m_StartTime = "00:00";
 				}
 
-				m_EndTime = ((object)GetControlValueContaining("ebEndTime")).ToString();
+				m_EndTime = GetControlValueContaining("ebEndTime").ToString();
 				if (m_EndTime == "")
 				{
 					m_EndTime = "23:59";
@@ -488,13 +488,13 @@ namespace Welririx.ResourcesManager.Scheduling
 
 				if (bOperate)
 				{
-					m_ScheduleType = ((object)GetControlValueContaining("ddbType")).ToString();
+					m_ScheduleType = GetControlValueContaining("ddbType").ToString();
 					m_ScheduleKey = m_ScheduleType == "Employee" ? m_AssigneePoolKey : 1;
 					switch (m_ScheduleType)
 					{
 						case "Group":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							// Both lookups are optional. An empty type code or ID skips validation;
 							// with an empty ID every group is searched.
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
@@ -508,7 +508,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strGroup = ((object)GetControlValueContaining("ebID")).ToString();
+							string strGroup = GetControlValueContaining("ebID").ToString();
 							if (strGroup != null && strGroup.Trim().Length > 0)
 							{
 								IUsageGroupType oPoolType = (IUsageGroupType)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
@@ -532,7 +532,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Employee":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -544,7 +544,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPool = ((object)GetControlValueContaining("ebID")).ToString();
+							string strPool = GetControlValueContaining("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolEmployeeType oPoolType = (IPoolEmployeeType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolEmployeeType");
@@ -568,7 +568,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Fleet":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -580,7 +580,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPool = ((object)GetControlValueContaining("ebID")).ToString();
+							string strPool = GetControlValueContaining("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolFleetEquipmentType oPoolType = (IPoolFleetEquipmentType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolFleetEquipmentType");
@@ -604,7 +604,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Plant":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -616,7 +616,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPool = ((object)GetControlValueContaining("ebID")).ToString();
+							string strPool = GetControlValueContaining("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolPlantEquipmentType oPoolType = (IPoolPlantEquipmentType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolPlantEquipmentType");
@@ -640,7 +640,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Vehicle":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -652,7 +652,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPool = ((object)GetControlValueContaining("ebID")).ToString();
+							string strPool = GetControlValueContaining("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolVehicleType oPoolType = (IPoolVehicleType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolVehicleType");
@@ -737,7 +737,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			SetControlValue("ebID", "");
 			SetControlValue("ebTypeCode", "");
 
-			string strType = ((object)GetControlValue("ddbType")).ToString();
+			string strType = GetControlValue("ddbType").ToString();
 			if (strType == "Group")
 			{
 				res += Page.AddCommand(new CmdSetControlAttribute("ebID", "searchProdFam", "ResourcesManager.Scheduling"));
@@ -900,8 +900,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		public Welririx.Core.Result OnScheduleWorkOrder()
 		{
 		    Result res = Result.Success;
-			string strT1 = ((object)GetControlValueContaining("ebFromTime")).ToString();
-			string strT2 = ((object)GetControlValueContaining("ebToTime")).ToString();
+			string strT1 = GetControlValueContaining("ebFromTime").ToString();
+			string strT2 = GetControlValueContaining("ebToTime").ToString();
 			if (strT1 == "" || strT2 == "")
 			{
 				OpenMessageBox("Enter a valid start and end time");
@@ -932,7 +932,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					oEmployeeScheduled.Source = ScheduleSource.WorkOrder;
 					oEmployeeScheduled.ScheduledStartDateTime = dt1;
 					oEmployeeScheduled.ScheduledCompletionDateTime = dt2;
-					oEmployeeScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+					oEmployeeScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 					// Shift clipping applies only when non-work hours are excluded and the
 					// employee has availability rows. In every other case the requested span is
 					// saved as entered.
@@ -1038,7 +1038,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					oFleetEquipmentScheduled.Source = ScheduleSource.WorkOrder;
 					oFleetEquipmentScheduled.ScheduledStartDateTime = dt1;
 					oFleetEquipmentScheduled.ScheduledCompletionDateTime = dt2;
-					oFleetEquipmentScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+					oFleetEquipmentScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 					res += oFleetEquipmentScheduled.AddFleetEquipmentSchedule();
 				}
 			}
@@ -1055,7 +1055,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					oPlantEquipmentScheduled.Source = ScheduleSource.WorkOrder;
 					oPlantEquipmentScheduled.ScheduledStartDateTime = dt1;
 					oPlantEquipmentScheduled.ScheduledCompletionDateTime = dt2;
-					oPlantEquipmentScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+					oPlantEquipmentScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 					res += oPlantEquipmentScheduled.AddPlantEquipmentSchedule();
 				}
 			}
@@ -1070,7 +1070,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					oVehicleScheduled.Source = ScheduleSource.WorkOrder;
 					oVehicleScheduled.ScheduledStartDateTime = dt1;
 					oVehicleScheduled.ScheduledCompletionDateTime = dt2;
-					oVehicleScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+					oVehicleScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 					res += oVehicleScheduled.AddVehicleSchedule();
 				}
 			}
@@ -1114,8 +1114,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		        strType = "gFPVPoolSchedules";
 		    }
 		    gVDP = GetControlValueContaining(strType) as GridState;
-		    string strT1 = ((object)GetControlValueContaining("ebFromTime")).ToString();
-		    string strT2 = ((object)GetControlValueContaining("ebToTime")).ToString();
+		    string strT1 = GetControlValueContaining("ebFromTime").ToString();
+		    string strT2 = GetControlValueContaining("ebToTime").ToString();
 		    string[] strTemp1, strTemp2;
 		    // The split happens before the empty check. An empty string splits into one element,
 		    // but the return comes before any index use.
@@ -1175,7 +1175,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                oEmployeeScheduled.Source = ScheduleSource.WorkOrder;
 		                                oEmployeeScheduled.ScheduledStartDateTime = dt1;
 		                                oEmployeeScheduled.ScheduledCompletionDateTime = dt2;
-		                                oEmployeeScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+		                                oEmployeeScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 		                                // The min and max are widened only for rows actually
 		                                // handed to a save, so the state span covers booked rows
 		                                // only.
@@ -1274,7 +1274,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                oFleetEquipmentScheduled.Source = ScheduleSource.WorkOrder;
 		                                oFleetEquipmentScheduled.ScheduledStartDateTime = dt1;
 		                                oFleetEquipmentScheduled.ScheduledCompletionDateTime = dt2;
-		                                oFleetEquipmentScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+		                                oFleetEquipmentScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 		                                res += oFleetEquipmentScheduled.AddFleetEquipmentSchedule();
 		                            }
 		                        }
@@ -1318,7 +1318,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                oPlantEquipmentScheduled.Source = ScheduleSource.WorkOrder;
 		                                oPlantEquipmentScheduled.ScheduledStartDateTime = dt1;
 		                                oPlantEquipmentScheduled.ScheduledCompletionDateTime = dt2;
-		                                oPlantEquipmentScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+		                                oPlantEquipmentScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 		                                res += oPlantEquipmentScheduled.AddPlantEquipmentSchedule();
 		                            }
 		                        }
@@ -1362,7 +1362,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                oVehicleScheduled.Source = ScheduleSource.WorkOrder;
 		                                oVehicleScheduled.ScheduledStartDateTime = dt1;
 		                                oVehicleScheduled.ScheduledCompletionDateTime = dt2;
-		                                oVehicleScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+		                                oVehicleScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 		                                res += oVehicleScheduled.AddVehicleSchedule();
 		                            }
 		                        }
@@ -1462,7 +1462,7 @@ namespace Welririx.ResourcesManager.Scheduling
                     sKey[0]);
                 if (strAssetInspectionMoniker != null && strAssetInspectionMoniker.Length > 0)
                 {
-                    res += OpenApplet(strAssetInspectionMoniker, new object[] { (object)sKey[1] });
+                    res += OpenApplet(strAssetInspectionMoniker, new object[] { sKey[1] });
                 }
             }
             return res;
@@ -1542,7 +1542,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			SetControlValue("ebTypeCode", "");
 			SetControlValue("ebJobClass", "");
 
-			string strType = ((object)GetControlValue("ddbType")).ToString();
+			string strType = GetControlValue("ddbType").ToString();
 			if (strType == "Employee")
 			{
 				res += Page.AddCommand(new CmdSetControlAttribute("ebID", "searchProdFam", "ResourcesManager.Scheduling"));
@@ -1600,14 +1600,14 @@ namespace Welririx.ResourcesManager.Scheduling
 			{
 				if (bOperate)
 				{
-					m_Add_ScheduleType = ((object)GetControlValue("ddbType")).ToString();
+					m_Add_ScheduleType = GetControlValue("ddbType").ToString();
 					m_Add_ScheduleKey = 1;
 					m_Add_JobClass = "";
 					switch (m_Add_ScheduleType)
 					{
 						case "Employee":
 						{
-							m_Add_TypeCode = ((object)GetControlValue("ebTypeCode")).ToString();
+							m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -1620,7 +1620,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								}
 							}
 
-							string strPool = ((object)GetControlValue("ebID")).ToString();
+							string strPool = GetControlValue("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolEmployeeType oPoolType = (IPoolEmployeeType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolEmployeeType");
@@ -1640,7 +1640,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								}
 							}
 
-							string strJobClass = ((object)GetControlValue("ebJobClass")).ToString();
+							string strJobClass = GetControlValue("ebJobClass").ToString();
 							if (strJobClass != null && strJobClass.Trim().Length > 0)
 							{
 								IJobClass oJobClass = (IJobClass)NewComponent("Welririx.Resources.JobClass");
@@ -1664,7 +1664,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Fleet":
 						{
-							m_Add_TypeCode = ((object)GetControlValue("ebTypeCode")).ToString();
+							m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -1676,7 +1676,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strFEquipPool = ((object)GetControlValue("ebID")).ToString();
+							string strFEquipPool = GetControlValue("ebID").ToString();
 							if (strFEquipPool != null && strFEquipPool.Trim().Length > 0)
 							{
 								IPoolFleetEquipmentType oPoolType = (IPoolFleetEquipmentType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolFleetEquipmentType");
@@ -1700,7 +1700,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Plant":
 						{
-							m_Add_TypeCode = ((object)GetControlValue("ebTypeCode")).ToString();
+							m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -1712,7 +1712,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPEquipPool = ((object)GetControlValue("ebID")).ToString();
+							string strPEquipPool = GetControlValue("ebID").ToString();
 							if (strPEquipPool != null && strPEquipPool.Trim().Length > 0)
 							{
 								IPoolPlantEquipmentType oPoolType = (IPoolPlantEquipmentType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolPlantEquipmentType");
@@ -1736,7 +1736,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Vehicle":
 						{
-							 m_Add_TypeCode = ((object)GetControlValue("ebTypeCode")).ToString();
+							 m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if ( m_Add_TypeCode != null &&  m_Add_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -1748,7 +1748,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strVehiclePool = ((object)GetControlValue("ebID")).ToString();
+							string strVehiclePool = GetControlValue("ebID").ToString();
 							if (strVehiclePool != null && strVehiclePool.Trim().Length > 0)
 							{
 								IPoolVehicleType oPoolType = (IPoolVehicleType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolVehicleType");
