@@ -98,34 +98,34 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <param name="final">Indicates whether this method is called for the final time</param>
 		protected override void SaveStateSettings(bool final)
 		{
-			SaveStateValue("_WorkOrderNumber", (object)m_WorkOrderNumber);
-			SaveStateValue("_ScheduleKey", (object)m_ScheduleKey);
-			SaveStateValue("_AssigneePoolKey", (object)m_AssigneePoolKey);
-			SaveStateValue("_GridCount", (object)m_GridCount);
+			SaveStateValue("_WorkOrderNumber", m_WorkOrderNumber);
+			SaveStateValue("_ScheduleKey", m_ScheduleKey);
+			SaveStateValue("_AssigneePoolKey", m_AssigneePoolKey);
+			SaveStateValue("_GridCount", m_GridCount);
 
-			SaveStateValue("_ScheduleType", (object)m_ScheduleType);
-			SaveStateValue("_TypeCode", (object)m_TypeCode);
-			SaveStateValue("_UseNonWorkHours", (object)m_UseNonWorkHours);
+			SaveStateValue("_ScheduleType", m_ScheduleType);
+			SaveStateValue("_TypeCode", m_TypeCode);
+			SaveStateValue("_UseNonWorkHours", m_UseNonWorkHours);
 			
-			SaveStateValue("_StartDate", (object)m_StartDate);
-			SaveStateValue("_EndDate", (object)m_EndDate);
-			SaveStateValue("_StartTime", (object)m_StartTime);
-			SaveStateValue("_EndTime", (object)m_EndTime);
-			SaveStateValue("_Duration", (object)m_Duration);
-			SaveStateValue("_Avail_Date", (object)m_Avail_Date);
-			SaveStateValue("_Avail_GroupID", (object)m_Avail_GroupID);
-			SaveStateValue("_Avail_TimePeriod", (object)m_Avail_TimePeriod);
+			SaveStateValue("_StartDate", m_StartDate);
+			SaveStateValue("_EndDate", m_EndDate);
+			SaveStateValue("_StartTime", m_StartTime);
+			SaveStateValue("_EndTime", m_EndTime);
+			SaveStateValue("_Duration", m_Duration);
+			SaveStateValue("_Avail_Date", m_Avail_Date);
+			SaveStateValue("_Avail_GroupID", m_Avail_GroupID);
+			SaveStateValue("_Avail_TimePeriod", m_Avail_TimePeriod);
 			
-			SaveStateValue("_EmpList", (object)m_EmpList);
-			SaveStateValue("_FeqList", (object)m_FeqList);
-			SaveStateValue("_PeqList", (object)m_PeqList);
-			SaveStateValue("_VehList", (object)m_VehList);
+			SaveStateValue("_EmpList", m_EmpList);
+			SaveStateValue("_FeqList", m_FeqList);
+			SaveStateValue("_PeqList", m_PeqList);
+			SaveStateValue("_VehList", m_VehList);
 
-			SaveStateValue("_Add_ScheduleKey", (object)m_Add_ScheduleKey);
-			SaveStateValue("_Add_ScheduleType", (object)m_Add_ScheduleType);
-			SaveStateValue("_Add_TypeCode", (object)m_Add_TypeCode);
-			SaveStateValue("_Add_JobClass", (object)m_Add_JobClass);
-			SaveStateValue("_RemoveResource", (object)m_RemoveResource);
+			SaveStateValue("_Add_ScheduleKey", m_Add_ScheduleKey);
+			SaveStateValue("_Add_ScheduleType", m_Add_ScheduleType);
+			SaveStateValue("_Add_TypeCode", m_Add_TypeCode);
+			SaveStateValue("_Add_JobClass", m_Add_JobClass);
+			SaveStateValue("_RemoveResource", m_RemoveResource);
 
 			base.SaveStateSettings(final);
 		}
