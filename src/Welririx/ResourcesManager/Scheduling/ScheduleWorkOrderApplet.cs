@@ -187,8 +187,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
             if (strDataType == "Welririx.WorkManagement.WorkOrder")
             {
-                IWorkOrder workOrder = (IWorkOrder)NewComponent("Welririx.WorkManagement.WorkOrder");
-                workOrder = (IWorkOrder)oWorkOrder;
+                IWorkOrder workOrder = (IWorkOrder)oWorkOrder;
 
                 m_WorkOrderNumber = workOrder.WorkOrderNumber;
 
