@@ -798,15 +798,15 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result res = Result.Success;
 
-			GridState gVDP = GetControlValueContaining("gGroupSchedules") as GridState;
-			if (gVDP != null)
+			GridState gsGroupSchedules = GetControlValueContaining("gGroupSchedules") as GridState;
+			if (gsGroupSchedules != null)
 			{
-				if (gVDP.SelectedKey != null)
+				if (gsGroupSchedules.SelectedKey != null)
 				{
 					m_Avail_Date = new DateTime();
 					// Only the first selected row is read. m_Avail_Date is reset first so a stale
 					// date cannot survive a missing date cell.
-					foreach (GridState.GridCell oCell in gVDP.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in gsGroupSchedules.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcGDate")
 						{
@@ -841,14 +841,14 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result res = Result.Success;
 
 			m_Avail_Date = new DateTime();
-			GridState gVDP = GetControlValueContaining("gGroupSchedules") as GridState;
-			if (gVDP != null && gVDP.SelectedKey == null)
+			GridState gsGroupSchedules = GetControlValueContaining("gGroupSchedules") as GridState;
+			if (gsGroupSchedules != null && gsGroupSchedules.SelectedKey == null)
 			{
 				SetValidationMessage("gGroupSchedules", GetLocalString("SelectItemFromGrid"));
 			}
-			else if (gVDP != null)
+			else if (gsGroupSchedules != null)
 			{
-				foreach (GridState.GridCell oCell in gVDP.SelectedRows[0].Cells)
+				foreach (GridState.GridCell oCell in gsGroupSchedules.SelectedRows[0].Cells)
 				{
 					if (oCell.Column.ID == "gcGDate")
 					{
@@ -1100,19 +1100,19 @@ namespace Welririx.ResourcesManager.Scheduling
 		    DateTime dt = new DateTime();
 		    String AssetKey = "";
 		    String sPoolKey = "";
-		    String strType = "";
-		    GridState gVDP = null;
+		    String strGridID = "";
+		    GridState gsPoolSchedules = null;
 
 		    if (m_ScheduleType == "Employee")
 		    {
-		        strType = "gEmpPoolSchedules";
+		        strGridID = "gEmpPoolSchedules";
 		    }
 		    else
 		    {
 
-		        strType = "gFPVPoolSchedules";
+		        strGridID = "gFPVPoolSchedules";
 		    }
-		    gVDP = GetControlValueContaining(strType) as GridState;
+		    gsPoolSchedules = GetControlValueContaining(strGridID) as GridState;
 		    string strT1 = GetControlValueContaining("ebFromTime").ToString();
 		    string strT2 = GetControlValueContaining("ebToTime").ToString();
 		    string[] strTemp1, strTemp2;
@@ -1126,9 +1126,9 @@ namespace Welririx.ResourcesManager.Scheduling
 		        return res;
 		    }
 
-		    if (gVDP != null)
+		    if (gsPoolSchedules != null)
 		    {
-		        if (gVDP.SelectedRows.Count > 0)
+		        if (gsPoolSchedules.SelectedRows.Count > 0)
 		        {
 		            // get the resource min and max time
 		            DateTime minDateTime = NullDefault.DateTimeDefault;
@@ -1137,7 +1137,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		            switch (m_ScheduleType)
 		            {
 		                case "Employee":
-		                    foreach (GridState.GridRow oRow in gVDP.SelectedRows)
+		                    foreach (GridState.GridRow oRow in gsPoolSchedules.SelectedRows)
 		                    {
 		                        foreach (GridState.GridCell oCell in oRow.Cells)
 		                        {
@@ -1236,7 +1236,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                    break;
 
 		                case "Fleet":
-		                    foreach (GridState.GridRow oRow in gVDP.SelectedRows)
+		                    foreach (GridState.GridRow oRow in gsPoolSchedules.SelectedRows)
 		                    {
 		                        foreach (GridState.GridCell oCell in oRow.Cells)
 		                        {
@@ -1281,7 +1281,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                    break;
 
 		                case "Plant":
-		                    foreach (GridState.GridRow oRow in gVDP.SelectedRows)
+		                    foreach (GridState.GridRow oRow in gsPoolSchedules.SelectedRows)
 		                    {
 		                        foreach (GridState.GridCell oCell in oRow.Cells)
 		                        {
@@ -1326,7 +1326,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                    break;
 
 		                case "Vehicle":
-		                    foreach (GridState.GridRow oRow in gVDP.SelectedRows)
+		                    foreach (GridState.GridRow oRow in gsPoolSchedules.SelectedRows)
 		                    {
 		                        foreach (GridState.GridCell oCell in oRow.Cells)
 		                        {
@@ -1796,12 +1796,12 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result res = Result.Success;
 			String sKey = "";
 
-			GridState gVDP = GetControlValue("gPoolSchedules") as GridState;
-			if (gVDP != null)
+			GridState gsPoolSchedules = GetControlValue("gPoolSchedules") as GridState;
+			if (gsPoolSchedules != null)
 			{
-				if (gVDP.SelectedKey != null)
+				if (gsPoolSchedules.SelectedKey != null)
 				{
-					foreach (GridState.GridCell oCell in gVDP.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in gsPoolSchedules.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcPResourceKey")
 						{
