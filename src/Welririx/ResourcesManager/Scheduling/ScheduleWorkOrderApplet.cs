@@ -398,14 +398,14 @@ namespace Welririx.ResourcesManager.Scheduling
 
 		public Welririx.Core.Result CloseRule()
 		{
-			object oRes = GetStateValue("ScheduledStart");
-			object oRes2 = GetStateValue("ScheduledEnd");
+			object oStart = GetStateValue("ScheduledStart");
+			object oEnd = GetStateValue("ScheduledEnd");
 
 			// The span is returned only when both ends were stored by a successful save.
-			if (oRes != null && oRes2 != null)
+			if (oStart != null && oEnd != null)
 			{
-				DateTime StartD = (DateTime)oRes;
-				DateTime EndD = (DateTime)oRes2;
+				DateTime StartD = (DateTime)oStart;
+				DateTime EndD = (DateTime)oEnd;
 				return CloseModalView(StartD, EndD);
 			}
 			else
