@@ -2192,13 +2192,13 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			htTimeCollection = new Hashtable();
 			string[] strTemp = m_Avail_TimePeriod.Split(new char[] { '-' });
-			foreach (IPoolFleetEquipment oPoolEmp in oPool.PoolFleetEquipments)
+			foreach (IPoolFleetEquipment oPoolFeq in oPool.PoolFleetEquipments)
 			{
-				res = oPoolEmp.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1], ref htTimeCollection);
+				res = oPoolFeq.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1], ref htTimeCollection);
 				if (res.IsSuccess && htTimeCollection.Count > 0)
 				{
-					res += this.AddTimeToPoolResDataTable(dataTable, oPoolEmp.Asset.ID, oPoolEmp.Asset.AssetKey.ToString(),
-						oPoolEmp.OrderOfAssignment, htTimeCollection, CheckDate);
+					res += this.AddTimeToPoolResDataTable(dataTable, oPoolFeq.Asset.ID, oPoolFeq.Asset.AssetKey.ToString(),
+						oPoolFeq.OrderOfAssignment, htTimeCollection, CheckDate);
 				}
 			}
 			return res;
@@ -2210,14 +2210,14 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htTimeCollection;
 			htTimeCollection = new Hashtable();
 			string[] strTemp = m_Avail_TimePeriod.Split(new char[] { '-' });
-			foreach (IPoolPlantEquipment oPoolEmp in oPool.PoolPlantEquipments)
+			foreach (IPoolPlantEquipment oPoolPeq in oPool.PoolPlantEquipments)
 			{
-				res = oPoolEmp.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1],
+				res = oPoolPeq.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1],
 					ref htTimeCollection);
 				if (res.IsSuccess && htTimeCollection.Count > 0)
 				{
-					res += this.AddTimeToPoolResDataTable(dataTable, oPoolEmp.Asset.ID, oPoolEmp.Asset.AssetKey.ToString(),
-						oPoolEmp.OrderOfAssignment, htTimeCollection, CheckDate);
+					res += this.AddTimeToPoolResDataTable(dataTable, oPoolPeq.Asset.ID, oPoolPeq.Asset.AssetKey.ToString(),
+						oPoolPeq.OrderOfAssignment, htTimeCollection, CheckDate);
 				}
 			}
 			return res;
@@ -2229,13 +2229,13 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htTimeCollection;
 			htTimeCollection = new Hashtable();
 			string[] strTemp = m_Avail_TimePeriod.Split(new char[] { '-' });
-			foreach (IPoolVehicle oPoolEmp in oPool.PoolVehicles)
+			foreach (IPoolVehicle oPoolVeh in oPool.PoolVehicles)
 			{
-				res = oPoolEmp.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1], ref htTimeCollection);
+				res = oPoolVeh.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1], ref htTimeCollection);
 				if (res.IsSuccess && htTimeCollection.Count > 0)
 				{
-					res += this.AddTimeToPoolResDataTable(dataTable, oPoolEmp.Asset.ID, oPoolEmp.Asset.AssetKey.ToString(),
-						oPoolEmp.OrderOfAssignment, htTimeCollection, CheckDate);
+					res += this.AddTimeToPoolResDataTable(dataTable, oPoolVeh.Asset.ID, oPoolVeh.Asset.AssetKey.ToString(),
+						oPoolVeh.OrderOfAssignment, htTimeCollection, CheckDate);
 				}
 			}
 			return res;
