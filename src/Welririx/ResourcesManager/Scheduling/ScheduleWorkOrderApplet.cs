@@ -510,14 +510,14 @@ namespace Welririx.ResourcesManager.Scheduling
 							string strGroup = GetControlValueContaining("ebID").ToString();
 							if (strGroup != null && strGroup.Trim().Length > 0)
 							{
-								IUsageGroupType oPoolType = (IUsageGroupType)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
-								if (oPoolType != null)
+								IUsageGroupType oGroupType = (IUsageGroupType)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
+								if (oGroupType != null)
 								{
-									oPoolType.GroupID = strGroup;
-									res = oPoolType.LoadByID();
+									oGroupType.GroupID = strGroup;
+									res = oGroupType.LoadByID();
 									if (res.IsSuccess && !res.IsNoDataFound)
 									{
-										m_ScheduleKey = oPoolType.UsageGroupKey;
+										m_ScheduleKey = oGroupType.UsageGroupKey;
 									}
 									else
 									{
