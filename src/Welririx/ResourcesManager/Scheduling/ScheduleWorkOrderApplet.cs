@@ -1099,7 +1099,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		    Result res = Result.Success;
 		    DateTime dt = new DateTime();
 		    String AssetKey = "";
-		    String sPoolKey = "";
+		    String sEmployeeID = "";
 		    String strGridID = "";
 		    GridState gsPoolSchedules = null;
 
@@ -1147,7 +1147,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            }
 		                            else if (oCell.Column.ID == "gcPResourceKey")
 		                            {
-		                                sPoolKey = oCell.Value.ToString();
+		                                sEmployeeID = oCell.Value.ToString();
 		                            }
 		                        }
 
@@ -1169,7 +1169,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            IEmployeeSchedule oEmployeeScheduled = (IEmployeeSchedule)NewComponent("Welririx.ResourcesManager.Scheduling.EmployeeSchedule");
 		                            if (res.IsSuccess && oEmployeeScheduled != null)
 		                            {
-		                                oEmployeeScheduled.Employee.EmployeeID = sPoolKey;
+		                                oEmployeeScheduled.Employee.EmployeeID = sEmployeeID;
 		                                oEmployeeScheduled.WorkOrder.WorkOrderNumber = m_WorkOrderNumber;
 		                                oEmployeeScheduled.Source = ScheduleSource.WorkOrder;
 		                                oEmployeeScheduled.ScheduledStartDateTime = dt1;
