@@ -899,17 +899,17 @@ namespace Welririx.ResourcesManager.Scheduling
 		public Welririx.Core.Result OnScheduleWorkOrder()
 		{
 		    Result res = Result.Success;
-			string strT1 = GetControlValueContaining("ebFromTime").ToString();
-			string strT2 = GetControlValueContaining("ebToTime").ToString();
-			if (strT1 == "" || strT2 == "")
+			string strFromTime = GetControlValueContaining("ebFromTime").ToString();
+			string strToTime = GetControlValueContaining("ebToTime").ToString();
+			if (strFromTime == "" || strToTime == "")
 			{
 				OpenMessageBox("Enter a valid start and end time");
 				return res;
 			}
 
 			string[] strTemp1, strTemp2;
-			strTemp1 = strT1.Split(':');
-			strTemp2 = strT2.Split(':');
+			strTemp1 = strFromTime.Split(':');
+			strTemp2 = strToTime.Split(':');
 			DateTime dt1 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
 			DateTime dt2 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
 			// Equal times pass this check, so a zero-length booking with From equal to To is
@@ -1113,14 +1113,14 @@ namespace Welririx.ResourcesManager.Scheduling
 		        strGridID = "gFPVPoolSchedules";
 		    }
 		    gsPoolSchedules = GetControlValueContaining(strGridID) as GridState;
-		    string strT1 = GetControlValueContaining("ebFromTime").ToString();
-		    string strT2 = GetControlValueContaining("ebToTime").ToString();
+		    string strFromTime = GetControlValueContaining("ebFromTime").ToString();
+		    string strToTime = GetControlValueContaining("ebToTime").ToString();
 		    string[] strTemp1, strTemp2;
 		    // The split happens before the empty check. An empty string splits into one element,
 		    // but the return comes before any index use.
-		    strTemp1 = strT1.Split(':');
-		    strTemp2 = strT2.Split(':');
-		    if (strT1 == "" || strT2 == "")
+		    strTemp1 = strFromTime.Split(':');
+		    strTemp2 = strToTime.Split(':');
+		    if (strFromTime == "" || strToTime == "")
 		    {
 		        OpenMessageBox("Enter a valid start and end time");
 		        return res;
