@@ -916,8 +916,8 @@ namespace Welririx.ResourcesManager.Scheduling
 			// allowed.
 			if (dt2 < dt1)
 			{
-				string strTimeLang = GetDecoratedName("ebFromTime");
-				res += SetValidationMessage(strTimeLang, GetLocalString("StartTimeBeforeEndTime"));
+				string strFromTimeName = GetDecoratedName("ebFromTime");
+				res += SetValidationMessage(strFromTimeName, GetLocalString("StartTimeBeforeEndTime"));
 				return res;
 			}
 
@@ -1388,8 +1388,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		            {
 		                if (res.Code == 1111)
 		                {
-		                    string strTimeLang = GetDecoratedName("ebFromTime");
-		                    res = SetValidationMessage(strTimeLang, GetLocalString("StartTimeBeforeEndTime"));
+		                    string strFromTimeName = GetDecoratedName("ebFromTime");
+		                    res = SetValidationMessage(strFromTimeName, GetLocalString("StartTimeBeforeEndTime"));
 		                }
 		            }
 		        }
