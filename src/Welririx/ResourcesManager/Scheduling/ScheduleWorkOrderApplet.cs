@@ -273,19 +273,19 @@ namespace Welririx.ResourcesManager.Scheduling
 
                 if (m_StartDate != NullDefault.DateTimeDefault)
                 {
-                    object objSearchRange = FindControl("srStartDate");
-                    if (objSearchRange != null && objSearchRange is EditBox)
+                    object objStartDate = FindControl("srStartDate");
+                    if (objStartDate != null && objStartDate is EditBox)
                     {
-                        EditBox ebStart = (EditBox)objSearchRange;
+                        EditBox ebStart = (EditBox)objStartDate;
                         ebStart.Value = m_StartDate;
                     }
                 }
                 if (m_EndDate != NullDefault.DateTimeDefault)
                 {
-                    object objSearchRange = FindControl("srEndDate");
-                    if (objSearchRange != null && objSearchRange is EditBox)
+                    object objEndDate = FindControl("srEndDate");
+                    if (objEndDate != null && objEndDate is EditBox)
                     {
-                        EditBox ebEnd = (EditBox)objSearchRange;
+                        EditBox ebEnd = (EditBox)objEndDate;
                         ebEnd.Value = m_EndDate;
                     }
                 }
