@@ -447,14 +447,14 @@ namespace Welririx.ResourcesManager.Scheduling
 					m_EndTime = "23:59";
 				}
 
-				string[] strTemp1, strTemp2;
-				strTemp1 = m_StartTime.Split(':');
-				strTemp2 = m_EndTime.Split(':');
+				string[] strStartParts, strEndParts;
+				strStartParts = m_StartTime.Split(':');
+				strEndParts = m_EndTime.Split(':');
 				// End must be strictly after start when hours and minutes are compared. Equal
 				// times are rejected.
-				if (Converter.CastToInt(strTemp1[0]) > Converter.CastToInt(strTemp2[0]) ||
-					(Converter.CastToInt(strTemp1[0]) == Converter.CastToInt(strTemp2[0]) &&
-					Converter.CastToInt(strTemp1[1]) >= Converter.CastToInt(strTemp2[1])))
+				if (Converter.CastToInt(strStartParts[0]) > Converter.CastToInt(strEndParts[0]) ||
+					(Converter.CastToInt(strStartParts[0]) == Converter.CastToInt(strEndParts[0]) &&
+					Converter.CastToInt(strStartParts[1]) >= Converter.CastToInt(strEndParts[1])))
 				{
 					SetValidationMessage("ebStartTime", GetLocalString("StartTimeBeforeEndTime"));
 					bOperate = false;
@@ -907,11 +907,11 @@ namespace Welririx.ResourcesManager.Scheduling
 				return res;
 			}
 
-			string[] strTemp1, strTemp2;
-			strTemp1 = strFromTime.Split(':');
-			strTemp2 = strToTime.Split(':');
-			DateTime dt1 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-			DateTime dt2 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+			string[] strFromParts, strToParts;
+			strFromParts = strFromTime.Split(':');
+			strToParts = strToTime.Split(':');
+			DateTime dt1 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+			DateTime dt2 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 			// Equal times pass this check, so a zero-length booking with From equal to To is
 			// allowed.
 			if (dt2 < dt1)
@@ -955,10 +955,10 @@ namespace Welririx.ResourcesManager.Scheduling
 										// clipping does not carry into the next one.
 										oEmployeeScheduled.ScheduledStartDateTime =
 											new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day,
-											Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
+											Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
 										oEmployeeScheduled.ScheduledCompletionDateTime =
 											new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day,
-											Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+											Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 										// Four cases are checked in order. If the shift covers the
 										// request, it is saved unchanged. If the request covers
 										// the shift, it is clipped to the whole shift. If the
@@ -1115,11 +1115,11 @@ namespace Welririx.ResourcesManager.Scheduling
 		    gsPoolSchedules = GetControlValueContaining(strGridID) as GridState;
 		    string strFromTime = GetControlValueContaining("ebFromTime").ToString();
 		    string strToTime = GetControlValueContaining("ebToTime").ToString();
-		    string[] strTemp1, strTemp2;
+		    string[] strFromParts, strToParts;
 		    // The split happens before the empty check. An empty string splits into one element,
 		    // but the return comes before any index use.
-		    strTemp1 = strFromTime.Split(':');
-		    strTemp2 = strToTime.Split(':');
+		    strFromParts = strFromTime.Split(':');
+		    strToParts = strToTime.Split(':');
 		    if (strFromTime == "" || strToTime == "")
 		    {
 		        OpenMessageBox("Enter a valid start and end time");
@@ -1153,8 +1153,8 @@ namespace Welririx.ResourcesManager.Scheduling
 
 		                        // Each selected row gives its own date from gcPDate, and the same
 		                        // From/To times are applied to that day.
-		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 
 		                        // Code 1111 is an internal marker. The else branch below turns it
 		                        // into a localized field validation message. The break leaves only
@@ -1195,8 +1195,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                                if (oAv.ExpireDate == NullDefault.DateTimeDefault ||
 		                                                    oAv.ExpireDate > dt1.Date)
 		                                                {
-		                                                    oEmployeeScheduled.ScheduledStartDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                                                    oEmployeeScheduled.ScheduledCompletionDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                                                    oEmployeeScheduled.ScheduledStartDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                                                    oEmployeeScheduled.ScheduledCompletionDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 		                                                    if (oAv.ShiftBeginTime.TimeOfDay <= oEmployeeScheduled.ScheduledStartDateTime.TimeOfDay && oAv.ShiftEndTime.TimeOfDay >= oEmployeeScheduled.ScheduledCompletionDateTime.TimeOfDay)
 		                                                    {
 		                                                        res += oEmployeeScheduled.AddEmployeeSchedule();
@@ -1250,8 +1250,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            }
 		                        }
 
-		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 		                        if (dt2 < dt1)
 		                        {
 		                            res += new Result(1111, ResultSeverity.Error, "Error");
@@ -1295,8 +1295,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            }
 		                        }
 
-		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 		                        if (dt2 < dt1)
 		                        {
 		                            res += new Result(1111, ResultSeverity.Error, "Error");
@@ -1340,8 +1340,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            }
 		                        }
 
-		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 		                        if (dt2 < dt1)
 		                        {
 		                            res += new Result(1111, ResultSeverity.Error, "Error");
