@@ -2246,7 +2246,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result res = Result.Success;
 
-			DateTime dt2 = new DateTime(CheckDate.Year, CheckDate.Month, CheckDate.Day);
+			DateTime dtCheckDay = new DateTime(CheckDate.Year, CheckDate.Month, CheckDate.Day);
 			// Columns are created on the first slot added. A table with no slots stays without
 			// columns when it is passed to the grid.
 			if (dataTable.Columns.Count <= 0)
@@ -2269,11 +2269,11 @@ namespace Welririx.ResourcesManager.Scheduling
 				{
 					// gcPDate, gcPTimeRange, gcPResource, gcPResourceKey,
 					//		gcPKey, gcPSort
-					dataTable.Rows.Add(new Object[] { dt2, ((DateTime)ie.Key).TimeOfDay.ToString() +
+					dataTable.Rows.Add(new Object[] { dtCheckDay, ((DateTime)ie.Key).TimeOfDay.ToString() +
 							" - " + ((DateTime)ie.Value).TimeOfDay.ToString(),
 							ResourceID, ResourceKey, m_GridCount = m_GridCount + 1,
-							dt2.Year.ToString() +  dt2.Month.ToString().PadLeft(2, '0') +
-							dt2.Day.ToString().PadLeft(2, '0') + ((DateTime)ie.Key).Hour.ToString().PadLeft(2, '0') +
+							dtCheckDay.Year.ToString() +  dtCheckDay.Month.ToString().PadLeft(2, '0') +
+							dtCheckDay.Day.ToString().PadLeft(2, '0') + ((DateTime)ie.Key).Hour.ToString().PadLeft(2, '0') +
 							((DateTime)ie.Key).Minute.ToString().PadLeft(2, '0') + Order.ToString() }
 					);
 				}
