@@ -2291,8 +2291,6 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result res = Result.Success;
 			Welririx.Core.Data.DBOperativeCollection collMatchAny;
 			Welririx.Core.Data.DBOperativeCollection collMatchAll;
-			collMatchAny = new Welririx.Core.Data.DBOperativeCollection();
-			collMatchAll = new Welririx.Core.Data.DBOperativeCollection();
 
 			res = SwapView("SchedViewerContainer", this.PagePath + "/ScheduleViewer.ascx");
 			ScheduleViewer sv = this.FindControl("SchedViewer") as ScheduleViewer;
