@@ -98,34 +98,34 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// <param name="final">Indicates whether this method is called for the final time</param>
 		protected override void SaveStateSettings(bool final)
 		{
-			SaveStateValue("_WorkOrderNumber", (object)m_WorkOrderNumber);
-			SaveStateValue("_ScheduleKey", (object)m_ScheduleKey);
-			SaveStateValue("_AssigneePoolKey", (object)m_AssigneePoolKey);
-			SaveStateValue("_GridCount", (object)m_GridCount);
+			SaveStateValue("_WorkOrderNumber", m_WorkOrderNumber);
+			SaveStateValue("_ScheduleKey", m_ScheduleKey);
+			SaveStateValue("_AssigneePoolKey", m_AssigneePoolKey);
+			SaveStateValue("_GridCount", m_GridCount);
 
-			SaveStateValue("_ScheduleType", (object)m_ScheduleType);
-			SaveStateValue("_TypeCode", (object)m_TypeCode);
-			SaveStateValue("_UseNonWorkHours", (object)m_UseNonWorkHours);
+			SaveStateValue("_ScheduleType", m_ScheduleType);
+			SaveStateValue("_TypeCode", m_TypeCode);
+			SaveStateValue("_UseNonWorkHours", m_UseNonWorkHours);
 			
-			SaveStateValue("_StartDate", (object)m_StartDate);
-			SaveStateValue("_EndDate", (object)m_EndDate);
-			SaveStateValue("_StartTime", (object)m_StartTime);
-			SaveStateValue("_EndTime", (object)m_EndTime);
-			SaveStateValue("_Duration", (object)m_Duration);
-			SaveStateValue("_Avail_Date", (object)m_Avail_Date);
-			SaveStateValue("_Avail_GroupID", (object)m_Avail_GroupID);
-			SaveStateValue("_Avail_TimePeriod", (object)m_Avail_TimePeriod);
+			SaveStateValue("_StartDate", m_StartDate);
+			SaveStateValue("_EndDate", m_EndDate);
+			SaveStateValue("_StartTime", m_StartTime);
+			SaveStateValue("_EndTime", m_EndTime);
+			SaveStateValue("_Duration", m_Duration);
+			SaveStateValue("_Avail_Date", m_Avail_Date);
+			SaveStateValue("_Avail_GroupID", m_Avail_GroupID);
+			SaveStateValue("_Avail_TimePeriod", m_Avail_TimePeriod);
 			
-			SaveStateValue("_EmpList", (object)m_EmpList);
-			SaveStateValue("_FeqList", (object)m_FeqList);
-			SaveStateValue("_PeqList", (object)m_PeqList);
-			SaveStateValue("_VehList", (object)m_VehList);
+			SaveStateValue("_EmpList", m_EmpList);
+			SaveStateValue("_FeqList", m_FeqList);
+			SaveStateValue("_PeqList", m_PeqList);
+			SaveStateValue("_VehList", m_VehList);
 
-			SaveStateValue("_Add_ScheduleKey", (object)m_Add_ScheduleKey);
-			SaveStateValue("_Add_ScheduleType", (object)m_Add_ScheduleType);
-			SaveStateValue("_Add_TypeCode", (object)m_Add_TypeCode);
-			SaveStateValue("_Add_JobClass", (object)m_Add_JobClass);
-			SaveStateValue("_RemoveResource", (object)m_RemoveResource);
+			SaveStateValue("_Add_ScheduleKey", m_Add_ScheduleKey);
+			SaveStateValue("_Add_ScheduleType", m_Add_ScheduleType);
+			SaveStateValue("_Add_TypeCode", m_Add_TypeCode);
+			SaveStateValue("_Add_JobClass", m_Add_JobClass);
+			SaveStateValue("_RemoveResource", m_RemoveResource);
 
 			base.SaveStateSettings(final);
 		}
@@ -187,8 +187,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
             if (strDataType == "Welririx.WorkManagement.WorkOrder")
             {
-                IWorkOrder workOrder = (IWorkOrder)NewComponent("Welririx.WorkManagement.WorkOrder");
-                workOrder = (IWorkOrder)oWorkOrder;
+                IWorkOrder workOrder = (IWorkOrder)oWorkOrder;
 
                 m_WorkOrderNumber = workOrder.WorkOrderNumber;
 
@@ -274,19 +273,19 @@ namespace Welririx.ResourcesManager.Scheduling
 
                 if (m_StartDate != NullDefault.DateTimeDefault)
                 {
-                    object objSearchRange = FindControl("srStartDate");
-                    if (objSearchRange != null && objSearchRange is EditBox)
+                    object objStartDate = FindControl("srStartDate");
+                    if (objStartDate != null && objStartDate is EditBox)
                     {
-                        EditBox ebStart = (EditBox)objSearchRange;
+                        EditBox ebStart = (EditBox)objStartDate;
                         ebStart.Value = m_StartDate;
                     }
                 }
                 if (m_EndDate != NullDefault.DateTimeDefault)
                 {
-                    object objSearchRange = FindControl("srEndDate");
-                    if (objSearchRange != null && objSearchRange is EditBox)
+                    object objEndDate = FindControl("srEndDate");
+                    if (objEndDate != null && objEndDate is EditBox)
                     {
-                        EditBox ebEnd = (EditBox)objSearchRange;
+                        EditBox ebEnd = (EditBox)objEndDate;
                         ebEnd.Value = m_EndDate;
                     }
                 }
@@ -399,14 +398,14 @@ namespace Welririx.ResourcesManager.Scheduling
 
 		public Welririx.Core.Result CloseRule()
 		{
-			object oRes = GetStateValue("ScheduledStart");
-			object oRes2 = GetStateValue("ScheduledEnd");
+			object oStart = GetStateValue("ScheduledStart");
+			object oEnd = GetStateValue("ScheduledEnd");
 
 			// The span is returned only when both ends were stored by a successful save.
-			if (oRes != null && oRes2 != null)
+			if (oStart != null && oEnd != null)
 			{
-				DateTime StartD = (DateTime)oRes;
-				DateTime EndD = (DateTime)oRes2;
+				DateTime StartD = (DateTime)oStart;
+				DateTime EndD = (DateTime)oEnd;
 				return CloseModalView(StartD, EndD);
 			}
 			else
@@ -424,7 +423,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			{
 				m_UseNonWorkHours = (bool)GetControlValueContaining("cbNonWorkHour");
 
-				string strDur = ((object)GetControlValueContaining("ebDuration")).ToString();
+				string strDur = GetControlValueContaining("ebDuration").ToString();
 				if (strDur == null || strDur.Length == 0)
 				{
 					m_Duration = new TimeSpan(0, 0, 0);
@@ -436,26 +435,26 @@ namespace Welririx.ResourcesManager.Scheduling
 					m_Duration = new TimeSpan(Converter.CastToInt(strDuration[0]), Converter.CastToInt(strDuration[1]), 0);
 				}
 
-				m_StartTime = ((object)GetControlValueContaining("ebStartTime")).ToString();
+				m_StartTime = GetControlValueContaining("ebStartTime").ToString();
 				if (m_StartTime == "")
 				{
 					m_StartTime = "00:00";
 				}
 
-				m_EndTime = ((object)GetControlValueContaining("ebEndTime")).ToString();
+				m_EndTime = GetControlValueContaining("ebEndTime").ToString();
 				if (m_EndTime == "")
 				{
 					m_EndTime = "23:59";
 				}
 
-				string[] strTemp1, strTemp2;
-				strTemp1 = m_StartTime.Split(':');
-				strTemp2 = m_EndTime.Split(':');
+				string[] strStartParts, strEndParts;
+				strStartParts = m_StartTime.Split(':');
+				strEndParts = m_EndTime.Split(':');
 				// End must be strictly after start when hours and minutes are compared. Equal
 				// times are rejected.
-				if (Converter.CastToInt(strTemp1[0]) > Converter.CastToInt(strTemp2[0]) ||
-					(Converter.CastToInt(strTemp1[0]) == Converter.CastToInt(strTemp2[0]) &&
-					Converter.CastToInt(strTemp1[1]) >= Converter.CastToInt(strTemp2[1])))
+				if (Converter.CastToInt(strStartParts[0]) > Converter.CastToInt(strEndParts[0]) ||
+					(Converter.CastToInt(strStartParts[0]) == Converter.CastToInt(strEndParts[0]) &&
+					Converter.CastToInt(strStartParts[1]) >= Converter.CastToInt(strEndParts[1])))
 				{
 					SetValidationMessage("ebStartTime", GetLocalString("StartTimeBeforeEndTime"));
 					bOperate = false;
@@ -488,13 +487,13 @@ namespace Welririx.ResourcesManager.Scheduling
 
 				if (bOperate)
 				{
-					m_ScheduleType = ((object)GetControlValueContaining("ddbType")).ToString();
+					m_ScheduleType = GetControlValueContaining("ddbType").ToString();
 					m_ScheduleKey = m_ScheduleType == "Employee" ? m_AssigneePoolKey : 1;
 					switch (m_ScheduleType)
 					{
 						case "Group":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							// Both lookups are optional. An empty type code or ID skips validation;
 							// with an empty ID every group is searched.
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
@@ -508,17 +507,17 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strGroup = ((object)GetControlValueContaining("ebID")).ToString();
+							string strGroup = GetControlValueContaining("ebID").ToString();
 							if (strGroup != null && strGroup.Trim().Length > 0)
 							{
-								IUsageGroupType oPoolType = (IUsageGroupType)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
-								if (oPoolType != null)
+								IUsageGroupType oGroupType = (IUsageGroupType)NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
+								if (oGroupType != null)
 								{
-									oPoolType.GroupID = strGroup;
-									res = oPoolType.LoadByID();
+									oGroupType.GroupID = strGroup;
+									res = oGroupType.LoadByID();
 									if (res.IsSuccess && !res.IsNoDataFound)
 									{
-										m_ScheduleKey = oPoolType.UsageGroupKey;
+										m_ScheduleKey = oGroupType.UsageGroupKey;
 									}
 									else
 									{
@@ -532,7 +531,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Employee":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -544,7 +543,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPool = ((object)GetControlValueContaining("ebID")).ToString();
+							string strPool = GetControlValueContaining("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolEmployeeType oPoolType = (IPoolEmployeeType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolEmployeeType");
@@ -568,7 +567,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Fleet":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -580,7 +579,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPool = ((object)GetControlValueContaining("ebID")).ToString();
+							string strPool = GetControlValueContaining("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolFleetEquipmentType oPoolType = (IPoolFleetEquipmentType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolFleetEquipmentType");
@@ -604,7 +603,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Plant":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -616,7 +615,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPool = ((object)GetControlValueContaining("ebID")).ToString();
+							string strPool = GetControlValueContaining("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolPlantEquipmentType oPoolType = (IPoolPlantEquipmentType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolPlantEquipmentType");
@@ -640,7 +639,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Vehicle":
 						{
-							m_TypeCode = ((object)GetControlValueContaining("ebTypeCode")).ToString();
+							m_TypeCode = GetControlValueContaining("ebTypeCode").ToString();
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -652,7 +651,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPool = ((object)GetControlValueContaining("ebID")).ToString();
+							string strPool = GetControlValueContaining("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolVehicleType oPoolType = (IPoolVehicleType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolVehicleType");
@@ -737,7 +736,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			SetControlValue("ebID", "");
 			SetControlValue("ebTypeCode", "");
 
-			string strType = ((object)GetControlValue("ddbType")).ToString();
+			string strType = GetControlValue("ddbType").ToString();
 			if (strType == "Group")
 			{
 				res += Page.AddCommand(new CmdSetControlAttribute("ebID", "searchProdFam", "ResourcesManager.Scheduling"));
@@ -799,15 +798,15 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result res = Result.Success;
 
-			GridState gVDP = GetControlValueContaining("gGroupSchedules") as GridState;
-			if (gVDP != null)
+			GridState gsGroupSchedules = GetControlValueContaining("gGroupSchedules") as GridState;
+			if (gsGroupSchedules != null)
 			{
-				if (gVDP.SelectedKey != null)
+				if (gsGroupSchedules.SelectedKey != null)
 				{
 					m_Avail_Date = new DateTime();
 					// Only the first selected row is read. m_Avail_Date is reset first so a stale
 					// date cannot survive a missing date cell.
-					foreach (GridState.GridCell oCell in gVDP.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in gsGroupSchedules.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcGDate")
 						{
@@ -842,14 +841,14 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result res = Result.Success;
 
 			m_Avail_Date = new DateTime();
-			GridState gVDP = GetControlValueContaining("gGroupSchedules") as GridState;
-			if (gVDP != null && gVDP.SelectedKey == null)
+			GridState gsGroupSchedules = GetControlValueContaining("gGroupSchedules") as GridState;
+			if (gsGroupSchedules != null && gsGroupSchedules.SelectedKey == null)
 			{
 				SetValidationMessage("gGroupSchedules", GetLocalString("SelectItemFromGrid"));
 			}
-			else if (gVDP != null)
+			else if (gsGroupSchedules != null)
 			{
-				foreach (GridState.GridCell oCell in gVDP.SelectedRows[0].Cells)
+				foreach (GridState.GridCell oCell in gsGroupSchedules.SelectedRows[0].Cells)
 				{
 					if (oCell.Column.ID == "gcGDate")
 					{
@@ -900,25 +899,25 @@ namespace Welririx.ResourcesManager.Scheduling
 		public Welririx.Core.Result OnScheduleWorkOrder()
 		{
 		    Result res = Result.Success;
-			string strT1 = ((object)GetControlValueContaining("ebFromTime")).ToString();
-			string strT2 = ((object)GetControlValueContaining("ebToTime")).ToString();
-			if (strT1 == "" || strT2 == "")
+			string strFromTime = GetControlValueContaining("ebFromTime").ToString();
+			string strToTime = GetControlValueContaining("ebToTime").ToString();
+			if (strFromTime == "" || strToTime == "")
 			{
 				OpenMessageBox("Enter a valid start and end time");
 				return res;
 			}
 
-			string[] strTemp1, strTemp2;
-			strTemp1 = strT1.Split(':');
-			strTemp2 = strT2.Split(':');
-			DateTime dt1 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-			DateTime dt2 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+			string[] strFromParts, strToParts;
+			strFromParts = strFromTime.Split(':');
+			strToParts = strToTime.Split(':');
+			DateTime dt1 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+			DateTime dt2 = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 			// Equal times pass this check, so a zero-length booking with From equal to To is
 			// allowed.
 			if (dt2 < dt1)
 			{
-				string strTimeLang = GetDecoratedName("ebFromTime");
-				res += SetValidationMessage(strTimeLang, GetLocalString("StartTimeBeforeEndTime"));
+				string strFromTimeName = GetDecoratedName("ebFromTime");
+				res += SetValidationMessage(strFromTimeName, GetLocalString("StartTimeBeforeEndTime"));
 				return res;
 			}
 
@@ -932,7 +931,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					oEmployeeScheduled.Source = ScheduleSource.WorkOrder;
 					oEmployeeScheduled.ScheduledStartDateTime = dt1;
 					oEmployeeScheduled.ScheduledCompletionDateTime = dt2;
-					oEmployeeScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+					oEmployeeScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 					// Shift clipping applies only when non-work hours are excluded and the
 					// employee has availability rows. In every other case the requested span is
 					// saved as entered.
@@ -956,10 +955,10 @@ namespace Welririx.ResourcesManager.Scheduling
 										// clipping does not carry into the next one.
 										oEmployeeScheduled.ScheduledStartDateTime =
 											new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day,
-											Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
+											Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
 										oEmployeeScheduled.ScheduledCompletionDateTime =
 											new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day,
-											Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+											Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 										// Four cases are checked in order. If the shift covers the
 										// request, it is saved unchanged. If the request covers
 										// the shift, it is clipped to the whole shift. If the
@@ -1038,7 +1037,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					oFleetEquipmentScheduled.Source = ScheduleSource.WorkOrder;
 					oFleetEquipmentScheduled.ScheduledStartDateTime = dt1;
 					oFleetEquipmentScheduled.ScheduledCompletionDateTime = dt2;
-					oFleetEquipmentScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+					oFleetEquipmentScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 					res += oFleetEquipmentScheduled.AddFleetEquipmentSchedule();
 				}
 			}
@@ -1055,7 +1054,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					oPlantEquipmentScheduled.Source = ScheduleSource.WorkOrder;
 					oPlantEquipmentScheduled.ScheduledStartDateTime = dt1;
 					oPlantEquipmentScheduled.ScheduledCompletionDateTime = dt2;
-					oPlantEquipmentScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+					oPlantEquipmentScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 					res += oPlantEquipmentScheduled.AddPlantEquipmentSchedule();
 				}
 			}
@@ -1070,7 +1069,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					oVehicleScheduled.Source = ScheduleSource.WorkOrder;
 					oVehicleScheduled.ScheduledStartDateTime = dt1;
 					oVehicleScheduled.ScheduledCompletionDateTime = dt2;
-					oVehicleScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+					oVehicleScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 					res += oVehicleScheduled.AddVehicleSchedule();
 				}
 			}
@@ -1100,36 +1099,36 @@ namespace Welririx.ResourcesManager.Scheduling
 		    Result res = Result.Success;
 		    DateTime dt = new DateTime();
 		    String AssetKey = "";
-		    String sPoolKey = "";
-		    String strType = "";
-		    GridState gVDP = null;
+		    String sEmployeeID = "";
+		    String strGridID = "";
+		    GridState gsPoolSchedules = null;
 
 		    if (m_ScheduleType == "Employee")
 		    {
-		        strType = "gEmpPoolSchedules";
+		        strGridID = "gEmpPoolSchedules";
 		    }
 		    else
 		    {
 
-		        strType = "gFPVPoolSchedules";
+		        strGridID = "gFPVPoolSchedules";
 		    }
-		    gVDP = GetControlValueContaining(strType) as GridState;
-		    string strT1 = ((object)GetControlValueContaining("ebFromTime")).ToString();
-		    string strT2 = ((object)GetControlValueContaining("ebToTime")).ToString();
-		    string[] strTemp1, strTemp2;
+		    gsPoolSchedules = GetControlValueContaining(strGridID) as GridState;
+		    string strFromTime = GetControlValueContaining("ebFromTime").ToString();
+		    string strToTime = GetControlValueContaining("ebToTime").ToString();
+		    string[] strFromParts, strToParts;
 		    // The split happens before the empty check. An empty string splits into one element,
 		    // but the return comes before any index use.
-		    strTemp1 = strT1.Split(':');
-		    strTemp2 = strT2.Split(':');
-		    if (strT1 == "" || strT2 == "")
+		    strFromParts = strFromTime.Split(':');
+		    strToParts = strToTime.Split(':');
+		    if (strFromTime == "" || strToTime == "")
 		    {
 		        OpenMessageBox("Enter a valid start and end time");
 		        return res;
 		    }
 
-		    if (gVDP != null)
+		    if (gsPoolSchedules != null)
 		    {
-		        if (gVDP.SelectedRows.Count > 0)
+		        if (gsPoolSchedules.SelectedRows.Count > 0)
 		        {
 		            // get the resource min and max time
 		            DateTime minDateTime = NullDefault.DateTimeDefault;
@@ -1138,7 +1137,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		            switch (m_ScheduleType)
 		            {
 		                case "Employee":
-		                    foreach (GridState.GridRow oRow in gVDP.SelectedRows)
+		                    foreach (GridState.GridRow oRow in gsPoolSchedules.SelectedRows)
 		                    {
 		                        foreach (GridState.GridCell oCell in oRow.Cells)
 		                        {
@@ -1148,14 +1147,14 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            }
 		                            else if (oCell.Column.ID == "gcPResourceKey")
 		                            {
-		                                sPoolKey = oCell.Value.ToString();
+		                                sEmployeeID = oCell.Value.ToString();
 		                            }
 		                        }
 
 		                        // Each selected row gives its own date from gcPDate, and the same
 		                        // From/To times are applied to that day.
-		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 
 		                        // Code 1111 is an internal marker. The else branch below turns it
 		                        // into a localized field validation message. The break leaves only
@@ -1170,12 +1169,12 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            IEmployeeSchedule oEmployeeScheduled = (IEmployeeSchedule)NewComponent("Welririx.ResourcesManager.Scheduling.EmployeeSchedule");
 		                            if (res.IsSuccess && oEmployeeScheduled != null)
 		                            {
-		                                oEmployeeScheduled.Employee.EmployeeID = sPoolKey;
+		                                oEmployeeScheduled.Employee.EmployeeID = sEmployeeID;
 		                                oEmployeeScheduled.WorkOrder.WorkOrderNumber = m_WorkOrderNumber;
 		                                oEmployeeScheduled.Source = ScheduleSource.WorkOrder;
 		                                oEmployeeScheduled.ScheduledStartDateTime = dt1;
 		                                oEmployeeScheduled.ScheduledCompletionDateTime = dt2;
-		                                oEmployeeScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+		                                oEmployeeScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 		                                // The min and max are widened only for rows actually
 		                                // handed to a save, so the state span covers booked rows
 		                                // only.
@@ -1196,8 +1195,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                                if (oAv.ExpireDate == NullDefault.DateTimeDefault ||
 		                                                    oAv.ExpireDate > dt1.Date)
 		                                                {
-		                                                    oEmployeeScheduled.ScheduledStartDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                                                    oEmployeeScheduled.ScheduledCompletionDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                                                    oEmployeeScheduled.ScheduledStartDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                                                    oEmployeeScheduled.ScheduledCompletionDateTime = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 		                                                    if (oAv.ShiftBeginTime.TimeOfDay <= oEmployeeScheduled.ScheduledStartDateTime.TimeOfDay && oAv.ShiftEndTime.TimeOfDay >= oEmployeeScheduled.ScheduledCompletionDateTime.TimeOfDay)
 		                                                    {
 		                                                        res += oEmployeeScheduled.AddEmployeeSchedule();
@@ -1237,7 +1236,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                    break;
 
 		                case "Fleet":
-		                    foreach (GridState.GridRow oRow in gVDP.SelectedRows)
+		                    foreach (GridState.GridRow oRow in gsPoolSchedules.SelectedRows)
 		                    {
 		                        foreach (GridState.GridCell oCell in oRow.Cells)
 		                        {
@@ -1251,8 +1250,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            }
 		                        }
 
-		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 		                        if (dt2 < dt1)
 		                        {
 		                            res += new Result(1111, ResultSeverity.Error, "Error");
@@ -1274,7 +1273,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                oFleetEquipmentScheduled.Source = ScheduleSource.WorkOrder;
 		                                oFleetEquipmentScheduled.ScheduledStartDateTime = dt1;
 		                                oFleetEquipmentScheduled.ScheduledCompletionDateTime = dt2;
-		                                oFleetEquipmentScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+		                                oFleetEquipmentScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 		                                res += oFleetEquipmentScheduled.AddFleetEquipmentSchedule();
 		                            }
 		                        }
@@ -1282,7 +1281,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                    break;
 
 		                case "Plant":
-		                    foreach (GridState.GridRow oRow in gVDP.SelectedRows)
+		                    foreach (GridState.GridRow oRow in gsPoolSchedules.SelectedRows)
 		                    {
 		                        foreach (GridState.GridCell oCell in oRow.Cells)
 		                        {
@@ -1296,8 +1295,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            }
 		                        }
 
-		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 		                        if (dt2 < dt1)
 		                        {
 		                            res += new Result(1111, ResultSeverity.Error, "Error");
@@ -1318,7 +1317,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                oPlantEquipmentScheduled.Source = ScheduleSource.WorkOrder;
 		                                oPlantEquipmentScheduled.ScheduledStartDateTime = dt1;
 		                                oPlantEquipmentScheduled.ScheduledCompletionDateTime = dt2;
-		                                oPlantEquipmentScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+		                                oPlantEquipmentScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 		                                res += oPlantEquipmentScheduled.AddPlantEquipmentSchedule();
 		                            }
 		                        }
@@ -1327,7 +1326,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                    break;
 
 		                case "Vehicle":
-		                    foreach (GridState.GridRow oRow in gVDP.SelectedRows)
+		                    foreach (GridState.GridRow oRow in gsPoolSchedules.SelectedRows)
 		                    {
 		                        foreach (GridState.GridCell oCell in oRow.Cells)
 		                        {
@@ -1341,8 +1340,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		                            }
 		                        }
 
-		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp1[0]), Converter.CastToInt(strTemp1[1]), 0);
-		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strTemp2[0]), Converter.CastToInt(strTemp2[1]), 0);
+		                        DateTime dt1 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strFromParts[0]), Converter.CastToInt(strFromParts[1]), 0);
+		                        DateTime dt2 = new DateTime(dt.Year, dt.Month, dt.Day, Converter.CastToInt(strToParts[0]), Converter.CastToInt(strToParts[1]), 0);
 		                        if (dt2 < dt1)
 		                        {
 		                            res += new Result(1111, ResultSeverity.Error, "Error");
@@ -1362,7 +1361,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		                                oVehicleScheduled.Source = ScheduleSource.WorkOrder;
 		                                oVehicleScheduled.ScheduledStartDateTime = dt1;
 		                                oVehicleScheduled.ScheduledCompletionDateTime = dt2;
-		                                oVehicleScheduled.WorkDescription = ((object)GetControlValueContaining("htmlWorkDesc")).ToString();
+		                                oVehicleScheduled.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 		                                res += oVehicleScheduled.AddVehicleSchedule();
 		                            }
 		                        }
@@ -1389,8 +1388,8 @@ namespace Welririx.ResourcesManager.Scheduling
 		            {
 		                if (res.Code == 1111)
 		                {
-		                    string strTimeLang = GetDecoratedName("ebFromTime");
-		                    res = SetValidationMessage(strTimeLang, GetLocalString("StartTimeBeforeEndTime"));
+		                    string strFromTimeName = GetDecoratedName("ebFromTime");
+		                    res = SetValidationMessage(strFromTimeName, GetLocalString("StartTimeBeforeEndTime"));
 		                }
 		            }
 		        }
@@ -1462,7 +1461,7 @@ namespace Welririx.ResourcesManager.Scheduling
                     sKey[0]);
                 if (strAssetInspectionMoniker != null && strAssetInspectionMoniker.Length > 0)
                 {
-                    res += OpenApplet(strAssetInspectionMoniker, new object[] { (object)sKey[1] });
+                    res += OpenApplet(strAssetInspectionMoniker, new object[] { sKey[1] });
                 }
             }
             return res;
@@ -1542,7 +1541,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			SetControlValue("ebTypeCode", "");
 			SetControlValue("ebJobClass", "");
 
-			string strType = ((object)GetControlValue("ddbType")).ToString();
+			string strType = GetControlValue("ddbType").ToString();
 			if (strType == "Employee")
 			{
 				res += Page.AddCommand(new CmdSetControlAttribute("ebID", "searchProdFam", "ResourcesManager.Scheduling"));
@@ -1600,14 +1599,14 @@ namespace Welririx.ResourcesManager.Scheduling
 			{
 				if (bOperate)
 				{
-					m_Add_ScheduleType = ((object)GetControlValue("ddbType")).ToString();
+					m_Add_ScheduleType = GetControlValue("ddbType").ToString();
 					m_Add_ScheduleKey = 1;
 					m_Add_JobClass = "";
 					switch (m_Add_ScheduleType)
 					{
 						case "Employee":
 						{
-							m_Add_TypeCode = ((object)GetControlValue("ebTypeCode")).ToString();
+							m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -1620,7 +1619,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								}
 							}
 
-							string strPool = ((object)GetControlValue("ebID")).ToString();
+							string strPool = GetControlValue("ebID").ToString();
 							if (strPool != null && strPool.Trim().Length > 0)
 							{
 								IPoolEmployeeType oPoolType = (IPoolEmployeeType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolEmployeeType");
@@ -1640,7 +1639,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								}
 							}
 
-							string strJobClass = ((object)GetControlValue("ebJobClass")).ToString();
+							string strJobClass = GetControlValue("ebJobClass").ToString();
 							if (strJobClass != null && strJobClass.Trim().Length > 0)
 							{
 								IJobClass oJobClass = (IJobClass)NewComponent("Welririx.Resources.JobClass");
@@ -1664,7 +1663,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Fleet":
 						{
-							m_Add_TypeCode = ((object)GetControlValue("ebTypeCode")).ToString();
+							m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -1676,7 +1675,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strFEquipPool = ((object)GetControlValue("ebID")).ToString();
+							string strFEquipPool = GetControlValue("ebID").ToString();
 							if (strFEquipPool != null && strFEquipPool.Trim().Length > 0)
 							{
 								IPoolFleetEquipmentType oPoolType = (IPoolFleetEquipmentType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolFleetEquipmentType");
@@ -1700,7 +1699,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Plant":
 						{
-							m_Add_TypeCode = ((object)GetControlValue("ebTypeCode")).ToString();
+							m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -1712,7 +1711,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strPEquipPool = ((object)GetControlValue("ebID")).ToString();
+							string strPEquipPool = GetControlValue("ebID").ToString();
 							if (strPEquipPool != null && strPEquipPool.Trim().Length > 0)
 							{
 								IPoolPlantEquipmentType oPoolType = (IPoolPlantEquipmentType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolPlantEquipmentType");
@@ -1736,7 +1735,7 @@ namespace Welririx.ResourcesManager.Scheduling
 
 						case "Vehicle":
 						{
-							 m_Add_TypeCode = ((object)GetControlValue("ebTypeCode")).ToString();
+							 m_Add_TypeCode = GetControlValue("ebTypeCode").ToString();
 							if ( m_Add_TypeCode != null &&  m_Add_TypeCode.Trim().Length > 0)
 							{
 								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
@@ -1748,7 +1747,7 @@ namespace Welririx.ResourcesManager.Scheduling
 									bOperate = false;
 								}
 							}
-							string strVehiclePool = ((object)GetControlValue("ebID")).ToString();
+							string strVehiclePool = GetControlValue("ebID").ToString();
 							if (strVehiclePool != null && strVehiclePool.Trim().Length > 0)
 							{
 								IPoolVehicleType oPoolType = (IPoolVehicleType)NewComponent("Welririx.ResourcesManager.Scheduling.PoolVehicleType");
@@ -1797,12 +1796,12 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result res = Result.Success;
 			String sKey = "";
 
-			GridState gVDP = GetControlValue("gPoolSchedules") as GridState;
-			if (gVDP != null)
+			GridState gsPoolSchedules = GetControlValue("gPoolSchedules") as GridState;
+			if (gsPoolSchedules != null)
 			{
-				if (gVDP.SelectedKey != null)
+				if (gsPoolSchedules.SelectedKey != null)
 				{
-					foreach (GridState.GridCell oCell in gVDP.SelectedRows[0].Cells)
+					foreach (GridState.GridCell oCell in gsPoolSchedules.SelectedRows[0].Cells)
 					{
 						if (oCell.Column.ID == "gcPResourceKey")
 						{
@@ -2193,13 +2192,13 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			htTimeCollection = new Hashtable();
 			string[] strTemp = m_Avail_TimePeriod.Split(new char[] { '-' });
-			foreach (IPoolFleetEquipment oPoolEmp in oPool.PoolFleetEquipments)
+			foreach (IPoolFleetEquipment oPoolFeq in oPool.PoolFleetEquipments)
 			{
-				res = oPoolEmp.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1], ref htTimeCollection);
+				res = oPoolFeq.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1], ref htTimeCollection);
 				if (res.IsSuccess && htTimeCollection.Count > 0)
 				{
-					res += this.AddTimeToPoolResDataTable(dataTable, oPoolEmp.Asset.ID, oPoolEmp.Asset.AssetKey.ToString(),
-						oPoolEmp.OrderOfAssignment, htTimeCollection, CheckDate);
+					res += this.AddTimeToPoolResDataTable(dataTable, oPoolFeq.Asset.ID, oPoolFeq.Asset.AssetKey.ToString(),
+						oPoolFeq.OrderOfAssignment, htTimeCollection, CheckDate);
 				}
 			}
 			return res;
@@ -2211,14 +2210,14 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htTimeCollection;
 			htTimeCollection = new Hashtable();
 			string[] strTemp = m_Avail_TimePeriod.Split(new char[] { '-' });
-			foreach (IPoolPlantEquipment oPoolEmp in oPool.PoolPlantEquipments)
+			foreach (IPoolPlantEquipment oPoolPeq in oPool.PoolPlantEquipments)
 			{
-				res = oPoolEmp.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1],
+				res = oPoolPeq.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1],
 					ref htTimeCollection);
 				if (res.IsSuccess && htTimeCollection.Count > 0)
 				{
-					res += this.AddTimeToPoolResDataTable(dataTable, oPoolEmp.Asset.ID, oPoolEmp.Asset.AssetKey.ToString(),
-						oPoolEmp.OrderOfAssignment, htTimeCollection, CheckDate);
+					res += this.AddTimeToPoolResDataTable(dataTable, oPoolPeq.Asset.ID, oPoolPeq.Asset.AssetKey.ToString(),
+						oPoolPeq.OrderOfAssignment, htTimeCollection, CheckDate);
 				}
 			}
 			return res;
@@ -2230,13 +2229,13 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htTimeCollection;
 			htTimeCollection = new Hashtable();
 			string[] strTemp = m_Avail_TimePeriod.Split(new char[] { '-' });
-			foreach (IPoolVehicle oPoolEmp in oPool.PoolVehicles)
+			foreach (IPoolVehicle oPoolVeh in oPool.PoolVehicles)
 			{
-				res = oPoolEmp.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1], ref htTimeCollection);
+				res = oPoolVeh.GetResourceAvailability(CheckDate, strTemp[0], strTemp[1], ref htTimeCollection);
 				if (res.IsSuccess && htTimeCollection.Count > 0)
 				{
-					res += this.AddTimeToPoolResDataTable(dataTable, oPoolEmp.Asset.ID, oPoolEmp.Asset.AssetKey.ToString(),
-						oPoolEmp.OrderOfAssignment, htTimeCollection, CheckDate);
+					res += this.AddTimeToPoolResDataTable(dataTable, oPoolVeh.Asset.ID, oPoolVeh.Asset.AssetKey.ToString(),
+						oPoolVeh.OrderOfAssignment, htTimeCollection, CheckDate);
 				}
 			}
 			return res;
@@ -2247,7 +2246,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		{
 			Result res = Result.Success;
 
-			DateTime dt2 = new DateTime(CheckDate.Year, CheckDate.Month, CheckDate.Day);
+			DateTime dtCheckDay = new DateTime(CheckDate.Year, CheckDate.Month, CheckDate.Day);
 			// Columns are created on the first slot added. A table with no slots stays without
 			// columns when it is passed to the grid.
 			if (dataTable.Columns.Count <= 0)
@@ -2270,11 +2269,11 @@ namespace Welririx.ResourcesManager.Scheduling
 				{
 					// gcPDate, gcPTimeRange, gcPResource, gcPResourceKey,
 					//		gcPKey, gcPSort
-					dataTable.Rows.Add(new Object[] { dt2, ((DateTime)ie.Key).TimeOfDay.ToString() +
+					dataTable.Rows.Add(new Object[] { dtCheckDay, ((DateTime)ie.Key).TimeOfDay.ToString() +
 							" - " + ((DateTime)ie.Value).TimeOfDay.ToString(),
 							ResourceID, ResourceKey, m_GridCount = m_GridCount + 1,
-							dt2.Year.ToString() +  dt2.Month.ToString().PadLeft(2, '0') +
-							dt2.Day.ToString().PadLeft(2, '0') + ((DateTime)ie.Key).Hour.ToString().PadLeft(2, '0') +
+							dtCheckDay.Year.ToString() +  dtCheckDay.Month.ToString().PadLeft(2, '0') +
+							dtCheckDay.Day.ToString().PadLeft(2, '0') + ((DateTime)ie.Key).Hour.ToString().PadLeft(2, '0') +
 							((DateTime)ie.Key).Minute.ToString().PadLeft(2, '0') + Order.ToString() }
 					);
 				}
@@ -2292,8 +2291,6 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result res = Result.Success;
 			Welririx.Core.Data.DBOperativeCollection collMatchAny;
 			Welririx.Core.Data.DBOperativeCollection collMatchAll;
-			collMatchAny = new Welririx.Core.Data.DBOperativeCollection();
-			collMatchAll = new Welririx.Core.Data.DBOperativeCollection();
 
 			res = SwapView("SchedViewerContainer", this.PagePath + "/ScheduleViewer.ascx");
 			ScheduleViewer sv = this.FindControl("SchedViewer") as ScheduleViewer;
