@@ -387,12 +387,12 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Usage Group Type Code Key in Database
-								IUsageGroupTypeCode iugtc = (IUsageGroupTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupTypeCode");
-								iugtc.Code = m_TypeCode;
+								IUsageGroupTypeCode oGroupTypeCode = (IUsageGroupTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupTypeCode");
+								oGroupTypeCode.Code = m_TypeCode;
 								// result is overwritten here, so a failed lookup earlier in this
 								// method does not carry forward. Only NoDataFound on the type code
 								// stops the flow. Other failures still reach the next lookup.
-								result = iugtc.Load();
+								result = oGroupTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -403,14 +403,14 @@ namespace Welririx.ResourcesManager.Scheduling
 							String sUsageGroupID = GetControlValueContaining("ebID").ToString();
 							if (sUsageGroupID != null && sUsageGroupID.Trim().Length > 0)
 							{
-								IUsageGroupType iug = (IUsageGroupType)base.NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
-								if (iug != null)
+								IUsageGroupType oGroup = (IUsageGroupType)base.NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
+								if (oGroup != null)
 								{
-									iug.GroupID = sUsageGroupID;
-									result = iug.LoadByID();
+									oGroup.GroupID = sUsageGroupID;
+									result = oGroup.LoadByID();
 									if (result.IsSuccess && !result.IsNoDataFound)
 									{
-										m_ScheduleKey = iug.UsageGroupKey;
+										m_ScheduleKey = oGroup.UsageGroupKey;
 									}
 									else
 									{
@@ -425,9 +425,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -460,9 +460,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -495,9 +495,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -530,9 +530,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1440,9 +1440,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_Add_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_Add_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1496,9 +1496,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_Add_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_Add_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1532,9 +1532,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_Add_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_Add_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1568,9 +1568,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_Add_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_Add_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
