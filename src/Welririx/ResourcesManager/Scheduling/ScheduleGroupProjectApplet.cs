@@ -1473,14 +1473,14 @@ namespace Welririx.ResourcesManager.Scheduling
 							String sJobClassID = GetControlValue("ebJobClass").ToString();
 							if (sJobClassID != null && sJobClassID.Trim().Length > 0)
 							{
-								IJobClass emp = (IJobClass)base.NewComponent("Welririx.Resources.JobClass");
-								if (emp != null)
+								IJobClass oJobClass = (IJobClass)base.NewComponent("Welririx.Resources.JobClass");
+								if (oJobClass != null)
 								{
-									emp.Code = sJobClassID;
-									result = emp.Load();
+									oJobClass.Code = sJobClassID;
+									result = oJobClass.Load();
 									if (result.IsSuccess && !result.IsNoDataFound)
 									{
-										m_Add_JobClass = emp.Code;
+										m_Add_JobClass = oJobClass.Code;
 									}
 									else
 									{
@@ -1995,9 +1995,9 @@ namespace Welririx.ResourcesManager.Scheduling
 				if(m_Add_JobClass != null && m_Add_JobClass.Length > 0)
 				{
 					Continue = false;
-					foreach (IJobClassification ajob in aEmp.Employee.JobClassifications)
+					foreach (IJobClassification aJobClass in aEmp.Employee.JobClassifications)
 					{
-						if (ajob.JobClassification.Code == m_Add_JobClass)
+						if (aJobClass.JobClassification.Code == m_Add_JobClass)
 						{
 							Continue = true;
 						}
