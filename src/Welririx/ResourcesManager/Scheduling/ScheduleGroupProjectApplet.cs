@@ -335,13 +335,13 @@ namespace Welririx.ResourcesManager.Scheduling
 					m_EndTime = "23:59";
 				}
 				//Validate Start & EndTime
-				string[] arrStDate = m_StartTime.Split(':');
-				string[] arrEdDate = m_EndTime.Split(':');
+				string[] arrStartTime = m_StartTime.Split(':');
+				string[] arrEndTime = m_EndTime.Split(':');
 				// This compares hours and then minutes, and requires start to be strictly before
 				// end. For example, 09:30 against 09:30 is rejected.
-				if (Converter.CastToInt(arrStDate[0]) > Converter.CastToInt(arrEdDate[0])
-					|| (Converter.CastToInt(arrStDate[0]) == Converter.CastToInt(arrEdDate[0])
-						&& Converter.CastToInt(arrStDate[1]) >= Converter.CastToInt(arrEdDate[1])))
+				if (Converter.CastToInt(arrStartTime[0]) > Converter.CastToInt(arrEndTime[0])
+					|| (Converter.CastToInt(arrStartTime[0]) == Converter.CastToInt(arrEndTime[0])
+						&& Converter.CastToInt(arrStartTime[1]) >= Converter.CastToInt(arrEndTime[1])))
 				{
 					base.SetValidationMessage("ebStartTime", GetLocalString("StartTimeBeforeEndTime"));
 					Continue = false;
@@ -793,12 +793,12 @@ namespace Welririx.ResourcesManager.Scheduling
 				return result;
 			}
 
-			string[] arrSch = sFromTime.Split(':');
-			string[] arrAva = sToTime.Split(':');
+			string[] arrFromTime = sFromTime.Split(':');
+			string[] arrToTime = sToTime.Split(':');
 
 			// The times are "HH:mm" from the edit boxes, placed on the chosen availability date.
-			DateTime dtFromTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-			DateTime dtToTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+			DateTime dtFromTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+			DateTime dtToTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 			// An equal start and end passes this check. OnInfoPageNext applies a stricter rule and
 			// rejects start >= end.
@@ -841,8 +841,8 @@ namespace Welririx.ResourcesManager.Scheduling
 										// Clamping from an earlier matching row therefore does not
 										// carry over. If several rows match the day, each one can
 										// add a booking.
-										job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-										job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+										job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+										job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 
 										// This checks the requested time against the employee's
@@ -987,8 +987,8 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			// The times are split before the empty check. An empty value then gives a single
 			// element, and the method returns before indexing it.
-			string[] arrSch = sFromTime.Split(':');
-			string[] arrAva = sToTime.Split(':');
+			string[] arrFromTime = sFromTime.Split(':');
+			string[] arrToTime = sToTime.Split(':');
 
 			if (sFromTime == "" || sToTime == "")
 			{
@@ -1025,8 +1025,8 @@ namespace Welririx.ResourcesManager.Scheduling
 								}
 
 								//get start and end time
-								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 								// Code 1111 marks a reversed time range. It is turned into a field
 								// validation message after the switch, and it stops the remaining
@@ -1058,8 +1058,8 @@ namespace Welririx.ResourcesManager.Scheduling
 													&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > dtStartTime.Date))
 												{
 
-													job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-													job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+													job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+													job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 													if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
 														&& aav.ShiftEndTime.TimeOfDay >=job.ScheduledCompletionDateTime.TimeOfDay)
@@ -1123,8 +1123,8 @@ namespace Welririx.ResourcesManager.Scheduling
 									}
 								}
 								//get start and end time
-								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 								if (dtEndTime < dtStartTime)
 								{
@@ -1162,8 +1162,8 @@ namespace Welririx.ResourcesManager.Scheduling
 									}
 								}
 								//get start and end time
-								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 								if (dtEndTime < dtStartTime)
 								{
@@ -1200,8 +1200,8 @@ namespace Welririx.ResourcesManager.Scheduling
 									}
 								}
 								//get start and end time
-								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 								if (dtEndTime < dtStartTime)
 								{
