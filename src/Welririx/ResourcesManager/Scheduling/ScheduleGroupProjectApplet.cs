@@ -354,22 +354,22 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						// The search range control holds the start text box at index 0 and the end
 						// text box at index 1. An empty start defaults to the server's date today.
-						if (((TextBox)srDateRange[0]).Text == "")
+						if (srDateRange[0].Text == "")
 						{
 							m_StartDate = Welririx.Core.ServerApplication.GetDateToday();
 						}
 						else
 						{
-							m_StartDate = DateTime.Parse(((TextBox)srDateRange[0]).Text.ToString());
+							m_StartDate = DateTime.Parse(srDateRange[0].Text.ToString());
 						}
-						if (((TextBox)srDateRange[1]).Text == "")
+						if (srDateRange[1].Text == "")
 						{
 							// With no end date, the range defaults to 30 days from the start.
 							m_EndDate = m_StartDate.AddDays(30);
 						}
 						else
 						{
-							m_EndDate = DateTime.Parse(((TextBox)srDateRange[1]).Text.ToString());
+							m_EndDate = DateTime.Parse(srDateRange[1].Text.ToString());
 						}
 
 					}
@@ -819,7 +819,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						job.Employee.EmployeeID = sEmpId;
 						job.GroupProject.GroupProjectKey = m_ProjectNumber;
-						job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+						job.Source = ScheduleSource.GroupProject;
 						job.ScheduledStartDateTime = dtFromTime;
 						job.ScheduledCompletionDateTime = dtToTime;
 						job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -911,7 +911,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						job.Asset.AssetKey = iFeqKey;
 						job.GroupProject.GroupProjectKey = m_ProjectNumber;
-						job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+						job.Source = ScheduleSource.GroupProject;
 						job.ScheduledStartDateTime = dtFromTime;
 						job.ScheduledCompletionDateTime = dtToTime;
 						job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -928,7 +928,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						job.Asset.AssetKey = iPeqKey;
 						job.GroupProject.GroupProjectKey = m_ProjectNumber;
-						job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+						job.Source = ScheduleSource.GroupProject;
 						job.ScheduledStartDateTime = dtFromTime;
 						job.ScheduledCompletionDateTime = dtToTime;
 						job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -944,7 +944,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						job.Asset.AssetKey = iVehKey;
 						job.GroupProject.GroupProjectKey = m_ProjectNumber;
-						job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+						job.Source = ScheduleSource.GroupProject;
 						job.ScheduledStartDateTime = dtFromTime;
 						job.ScheduledCompletionDateTime = dtToTime;
 						job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -1042,7 +1042,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									job.Employee.EmployeeID = sResKey;
 									job.GroupProject.GroupProjectKey = m_ProjectNumber;
-									job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+									job.Source = ScheduleSource.GroupProject;
 									job.ScheduledStartDateTime = dtStartTime;
 									job.ScheduledCompletionDateTime = dtEndTime;
 									job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -1137,7 +1137,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									job.Asset.AssetKey = Converter.CastToInt(sResKey);
 									job.GroupProject.GroupProjectKey = m_ProjectNumber;
-									job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+									job.Source = ScheduleSource.GroupProject;
 									job.ScheduledStartDateTime = dtStartTime;
 									job.ScheduledCompletionDateTime = dtEndTime;
 									job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -1176,7 +1176,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									job.Asset.AssetKey = Converter.CastToInt(sResKey);
 									job.GroupProject.GroupProjectKey = m_ProjectNumber;
-									job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+									job.Source = ScheduleSource.GroupProject;
 									job.ScheduledStartDateTime = dtStartTime;
 									job.ScheduledCompletionDateTime = dtEndTime;
 									job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -1214,7 +1214,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									job.Asset.AssetKey = Converter.CastToInt(sResKey);
 									job.GroupProject.GroupProjectKey = m_ProjectNumber;
-									job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+									job.Source = ScheduleSource.GroupProject;
 									job.ScheduledStartDateTime = dtStartTime;
 									job.ScheduledCompletionDateTime = dtEndTime;
 									job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
