@@ -1290,10 +1290,10 @@ namespace Welririx.ResourcesManager.Scheduling
 			else if (arrKeys[0] == ((int)ScheduleSource.Inspection).ToString())
 			{
 				//Open Inspection              
-				string asset = Welririx.AssetManagement.BaseClassUtil.GetAssetInspectionAppletMoniker(Convert.ToInt32(arrKeys[2]), arrKeys[0]);
-				if (asset != null && asset.Length > 0)
+				string sMoniker = Welririx.AssetManagement.BaseClassUtil.GetAssetInspectionAppletMoniker(Convert.ToInt32(arrKeys[2]), arrKeys[0]);
+				if (sMoniker != null && sMoniker.Length > 0)
 				{
-					r += base.OpenApplet(asset, new object[] { arrKeys[1] });
+					r += base.OpenApplet(sMoniker, new object[] { arrKeys[1] });
 				}
 			}
 
