@@ -2084,7 +2084,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result result = Result.Success;
 			// This is the check date with the time set to midnight. Every row gets the same
 			// gcPDate, whatever the time block holds.
-			DateTime angular = new DateTime(CheckDate.Year, CheckDate.Month, CheckDate.Day);
+			DateTime dtCheckDate = new DateTime(CheckDate.Year, CheckDate.Month, CheckDate.Day);
 
 			// The columns are added only on the first call. Later calls for other resources or
 			// pools add rows to the same table, so the column names and order must match what the
@@ -2103,10 +2103,9 @@ namespace Welririx.ResourcesManager.Scheduling
 			foreach (DictionaryEntry Entry in htTimeBlock)
 			{
 				TimeSpan ts;
-				ts = new TimeSpan();
 
-				DateTime thedate = (DateTime)Entry.Value;
-				ts = thedate.TimeOfDay - ((DateTime)Entry.Key).TimeOfDay;
+				DateTime dtBlockEnd = (DateTime)Entry.Value;
+				ts = dtBlockEnd.TimeOfDay - ((DateTime)Entry.Key).TimeOfDay;
 
 				if (ts >= m_Duration)
 				{
@@ -2114,8 +2113,8 @@ namespace Welririx.ResourcesManager.Scheduling
 					// Example: a block from 08:00 to 10:30 gives 2:30, which passes a 2:00
 					// duration and fails a 3:00 one. The span uses TimeOfDay only, so the key and
 					// value are treated as times within one day.
-					dataTable.Rows.Add(new Object[] { angular, ((DateTime)Entry.Key).TimeOfDay.ToString() + " - " + ((DateTime)Entry.Value).TimeOfDay.ToString(),
-										 ResourceID, ResourceKey,++m_GridCount,angular.Year.ToString() + angular.Month.ToString().PadLeft(2,'0') + angular.Day.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()  });
+					dataTable.Rows.Add(new Object[] { dtCheckDate, ((DateTime)Entry.Key).TimeOfDay.ToString() + " - " + ((DateTime)Entry.Value).TimeOfDay.ToString(),
+										 ResourceID, ResourceKey,++m_GridCount,dtCheckDate.Year.ToString() + dtCheckDate.Month.ToString().PadLeft(2,'0') + dtCheckDate.Day.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()  });
 				}
 			}
 
