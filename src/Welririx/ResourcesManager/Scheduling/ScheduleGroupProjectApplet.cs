@@ -1790,9 +1790,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						result += oPoolCol.Load();
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
-							foreach (IPoolEmployeeType poolex in oPoolCol)
+							foreach (IPoolEmployeeType aPool in oPoolCol)
 							{
-								result += this.GetTimeForEmployeeResPool(poolex, dataTable, m_Avail_Date);
+								result += this.GetTimeForEmployeeResPool(aPool, dataTable, m_Avail_Date);
 							}
 						}
 					}
@@ -1845,9 +1845,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						result += oPoolCol.Load();
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
-							foreach (IPoolFleetEquipmentType poolex in oPoolCol)
+							foreach (IPoolFleetEquipmentType aPool in oPoolCol)
 							{
-								result += this.GetTimeForFleetResPool(poolex, dataTable, m_Avail_Date);
+								result += this.GetTimeForFleetResPool(aPool, dataTable, m_Avail_Date);
 							}
 						}
 					}
@@ -1900,9 +1900,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						result += oPoolCol.Load();
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
-							foreach (IPoolPlantEquipmentType poolex in oPoolCol)
+							foreach (IPoolPlantEquipmentType aPool in oPoolCol)
 							{
-								result += this.GetTimeForPlantResPool(poolex, dataTable, m_Avail_Date);
+								result += this.GetTimeForPlantResPool(aPool, dataTable, m_Avail_Date);
 							}
 						}
 					}
@@ -1955,9 +1955,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						result += oPoolCol.Load();
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
-							foreach (IPoolVehicleType poolex in oPoolCol)
+							foreach (IPoolVehicleType aPool in oPoolCol)
 							{
-								result += this.GetTimeForVehicleResPool(poolex, dataTable, m_Avail_Date);
+								result += this.GetTimeForVehicleResPool(aPool, dataTable, m_Avail_Date);
 							}
 						}
 					}
