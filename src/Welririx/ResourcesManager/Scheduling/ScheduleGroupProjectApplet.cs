@@ -826,15 +826,15 @@ namespace Welririx.ResourcesManager.Scheduling
 						//Validate work hour available
 						if (!m_UseNonWorkHours && job.Employee.Availabilities.Count > 0)
 						{
-							foreach (IAvailability aav in job.Employee.Availabilities)
+							foreach (IAvailability anAvail in job.Employee.Availabilities)
 							{
-								if (aav.DayOfWeekString == dtFromTime.DayOfWeek.ToString())
+								if (anAvail.DayOfWeekString == dtFromTime.DayOfWeek.ToString())
 								{
 									// An availability counts only if its effective date is before
 									// the booked date and its expiry date is after it. A
 									// DateTimeDefault value means the date is open-ended.
-									if ((aav.EffectiveDate == NullDefault.DateTimeDefault || aav.EffectiveDate < dtFromTime.Date)
-										&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > dtFromTime.Date))
+									if ((anAvail.EffectiveDate == NullDefault.DateTimeDefault || anAvail.EffectiveDate < dtFromTime.Date)
+										&& (anAvail.ExpireDate == NullDefault.DateTimeDefault || anAvail.ExpireDate > dtFromTime.Date))
 									{
 
 										// The start and end are reset for each availability row.
@@ -853,36 +853,36 @@ namespace Welririx.ResourcesManager.Scheduling
 										// 16:00, a request from 07:00 to 12:00 is saved as 08:00
 										// to 12:00. A request that lies fully outside the shift
 										// matches no branch and is not saved.
-										if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
-											&& aav.ShiftEndTime.TimeOfDay >= job.ScheduledCompletionDateTime.TimeOfDay)
+										if (anAvail.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
+											&& anAvail.ShiftEndTime.TimeOfDay >= job.ScheduledCompletionDateTime.TimeOfDay)
 										{
 											//Begin Work
 											result += job.AddEmployeeSchedule();
 										}
-										else if (aav.ShiftBeginTime.TimeOfDay >= job.ScheduledStartDateTime.TimeOfDay
-											&& aav.ShiftEndTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay)
+										else if (anAvail.ShiftBeginTime.TimeOfDay >= job.ScheduledStartDateTime.TimeOfDay
+											&& anAvail.ShiftEndTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay)
 										{
 											//Work in the same time range of shift time
-											job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, aav.ShiftBeginTime.Hour, aav.ShiftBeginTime.Minute, 0);
-											job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, aav.ShiftEndTime.Hour, aav.ShiftEndTime.Minute, 0);
+											job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, anAvail.ShiftBeginTime.Hour, anAvail.ShiftBeginTime.Minute, 0);
+											job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, anAvail.ShiftEndTime.Hour, anAvail.ShiftEndTime.Minute, 0);
 											result += job.AddEmployeeSchedule();
 										}
-										else if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay
-											&& job.ScheduledStartDateTime.TimeOfDay <= aav.ShiftEndTime.TimeOfDay)
+										else if (anAvail.ShiftBeginTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay
+											&& job.ScheduledStartDateTime.TimeOfDay <= anAvail.ShiftEndTime.TimeOfDay)
 										{
 											//Work in the Time Range of shift time
-											if (job.ScheduledStartDateTime.TimeOfDay < aav.ShiftBeginTime.TimeOfDay)
+											if (job.ScheduledStartDateTime.TimeOfDay < anAvail.ShiftBeginTime.TimeOfDay)
 											{
 												//work after shift begin
 
-												job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, aav.ShiftBeginTime.Hour, aav.ShiftBeginTime.Minute, 0);
+												job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, anAvail.ShiftBeginTime.Hour, anAvail.ShiftBeginTime.Minute, 0);
 												result += job.AddEmployeeSchedule();
 
 											}
-											else if (job.ScheduledStartDateTime.TimeOfDay > aav.ShiftBeginTime.TimeOfDay)
+											else if (job.ScheduledStartDateTime.TimeOfDay > anAvail.ShiftBeginTime.TimeOfDay)
 											{
 												//work before shift end
-												job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, aav.ShiftEndTime.Hour, aav.ShiftEndTime.Minute, 0);
+												job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, anAvail.ShiftEndTime.Hour, anAvail.ShiftEndTime.Minute, 0);
 												result += job.AddEmployeeSchedule();
 											}
 										}
@@ -1050,46 +1050,46 @@ namespace Welririx.ResourcesManager.Scheduling
 									//Validate work hour available
 									if (!m_UseNonWorkHours && job.Employee.Availabilities.Count > 0)
 									{
-										foreach (IAvailability aav in job.Employee.Availabilities)
+										foreach (IAvailability anAvail in job.Employee.Availabilities)
 										{
-											if (aav.DayOfWeekString == dtStartTime.DayOfWeek.ToString())
+											if (anAvail.DayOfWeekString == dtStartTime.DayOfWeek.ToString())
 											{
-												if ((aav.EffectiveDate == NullDefault.DateTimeDefault || aav.EffectiveDate < dtStartTime.Date)
-													&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > dtStartTime.Date))
+												if ((anAvail.EffectiveDate == NullDefault.DateTimeDefault || anAvail.EffectiveDate < dtStartTime.Date)
+													&& (anAvail.ExpireDate == NullDefault.DateTimeDefault || anAvail.ExpireDate > dtStartTime.Date))
 												{
 
 													job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
 													job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
-													if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
-														&& aav.ShiftEndTime.TimeOfDay >=job.ScheduledCompletionDateTime.TimeOfDay)
+													if (anAvail.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
+														&& anAvail.ShiftEndTime.TimeOfDay >=job.ScheduledCompletionDateTime.TimeOfDay)
 													{
 														//Within shift time, do nothing
 														result += job.AddEmployeeSchedule();
 													}
-													else if (aav.ShiftBeginTime.TimeOfDay >= job.ScheduledStartDateTime.TimeOfDay
-														&& aav.ShiftEndTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay)
+													else if (anAvail.ShiftBeginTime.TimeOfDay >= job.ScheduledStartDateTime.TimeOfDay
+														&& anAvail.ShiftEndTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay)
 													{
 														//cover the shift time range
-														job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, aav.ShiftBeginTime.Hour, aav.ShiftBeginTime.Minute, 0);
-														job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, aav.ShiftEndTime.Hour, aav.ShiftEndTime.Minute, 0);
+														job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, anAvail.ShiftBeginTime.Hour, anAvail.ShiftBeginTime.Minute, 0);
+														job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, anAvail.ShiftEndTime.Hour, anAvail.ShiftEndTime.Minute, 0);
 														result += job.AddEmployeeSchedule();
 
 													}
-													else if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay
-														&& job.ScheduledStartDateTime.TimeOfDay <= aav.ShiftEndTime.TimeOfDay)
+													else if (anAvail.ShiftBeginTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay
+														&& job.ScheduledStartDateTime.TimeOfDay <= anAvail.ShiftEndTime.TimeOfDay)
 													{
 														//Overlap the Shift Time
-														if (job.ScheduledStartDateTime.TimeOfDay < aav.ShiftBeginTime.TimeOfDay)
+														if (job.ScheduledStartDateTime.TimeOfDay < anAvail.ShiftBeginTime.TimeOfDay)
 														{
 															//overlap beginning of the shift
-															job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, aav.ShiftBeginTime.Hour, aav.ShiftBeginTime.Minute, 0);
+															job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, anAvail.ShiftBeginTime.Hour, anAvail.ShiftBeginTime.Minute, 0);
 															result += job.AddEmployeeSchedule();
 														}
-														else if(job.ScheduledStartDateTime.TimeOfDay > aav.ShiftBeginTime.TimeOfDay)
+														else if(job.ScheduledStartDateTime.TimeOfDay > anAvail.ShiftBeginTime.TimeOfDay)
 														{
 															//overlap ending of the shift
-															job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, aav.ShiftEndTime.Hour, aav.ShiftEndTime.Minute, 0);
+															job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, anAvail.ShiftEndTime.Hour, anAvail.ShiftEndTime.Minute, 0);
 															result += job.AddEmployeeSchedule();
 														}
 													}
