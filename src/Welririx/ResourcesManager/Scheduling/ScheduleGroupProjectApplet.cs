@@ -2139,7 +2139,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				Hashtable TimeBlock = new Hashtable();
 
 				string sDescription = "";
-				string sOtherResKey = "";
+				string sBlockKey = "";
 				string[] arrTimes = this.m_Avail_TimePeriod.Split('-');
 				string[] arrFrom = arrTimes[0].Split(':') ;
 				string[] arrTo = arrTimes[1].Split(':');
@@ -2224,36 +2224,36 @@ namespace Welririx.ResourcesManager.Scheduling
 									switch (job.Source)
 									{
 										case ScheduleSource.GroupProject:
-											sOtherResKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
+											sBlockKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
 											sDescription = GetLocalString("GroupProjectAbbrev") + job.GroupProject.GroupProjectKey.ToString();
 											break;
 										case ScheduleSource.LeaveRequest:
-											sOtherResKey = ((int)ScheduleSource.LeaveRequest).ToString();
+											sBlockKey = ((int)ScheduleSource.LeaveRequest).ToString();
 											sDescription = GetLocalString("EmployeeLeave");
 											break;
 										case ScheduleSource.Other:
-											sOtherResKey = ((int)ScheduleSource.Other).ToString();
+											sBlockKey = ((int)ScheduleSource.Other).ToString();
 											sDescription = GetLocalString("Other");
 											break;
 
 										case ScheduleSource.ServiceRequest:
-											sOtherResKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
+											sBlockKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
 											sDescription = GetLocalString("ServiceRequestAbbrev") + job.ServiceRequestNumber.ServiceRequestNumber;
 											break;
 										case ScheduleSource.WorkOrder:
-											sOtherResKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
+											sBlockKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
 											sDescription = GetLocalString("WorkOrderAbbrev") + job.WorkOrder.WorkOrderNumber;
 											break;
 										case ScheduleSource.Inspection:
 											// Inspection block keys also carry the asset type,
 											// which OnOpenScheduleBlock passes on when it looks up
 											// the inspection applet.
-											sOtherResKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
+											sBlockKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
 											sDescription = GetLocalString("InspectionAbbrev") + job.Inspection.ToString();
 											break;
 									}
 
-									theSchedViewer.AddScheduleBlock("EMP_" + oEmp.EmployeeID, sOtherResKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
+									theSchedViewer.AddScheduleBlock("EMP_" + oEmp.EmployeeID, sBlockKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
 								}
 
 								//Unavailable Employees
@@ -2305,25 +2305,25 @@ namespace Welririx.ResourcesManager.Scheduling
 										// Equipment and vehicle bookings do not handle
 										// LeaveRequest or Other. For those sources the key and
 										// description keep their previous values.
-										sOtherResKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
+										sBlockKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
 											sDescription = GetLocalString("GroupProjectAbbrev") + job.GroupProject.GroupProjectKey.ToString();
 											break;
 
 										case ScheduleSource.ServiceRequest:
-											sOtherResKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
+											sBlockKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
 											sDescription = GetLocalString("ServiceRequestAbbrev") + job.ServiceRequestNumber.ServiceRequestNumber;
 											break;
 										case ScheduleSource.WorkOrder:
-										sOtherResKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
 											sDescription = GetLocalString("WorkOrderAbbrev") + job.WorkOrder.WorkOrderNumber;
 											break;
 										case ScheduleSource.Inspection:
-										sOtherResKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
+										sBlockKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
 											sDescription = GetLocalString("InspectionAbbrev") + job.Inspection.ToString();
 											break;
 									}
 
-									theSchedViewer.AddScheduleBlock("FEQ_" + oFeq.AssetKey.ToString(), sOtherResKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
+									theSchedViewer.AddScheduleBlock("FEQ_" + oFeq.AssetKey.ToString(), sBlockKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
 								}
 							}
 						}
@@ -2356,25 +2356,25 @@ namespace Welririx.ResourcesManager.Scheduling
 									switch (job.Source)
 									{
 										case ScheduleSource.GroupProject:
-										sOtherResKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
+										sBlockKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
 											sDescription = GetLocalString("GroupProjectAbbrev") + job.GroupProject.GroupProjectKey.ToString();
 											break;
 
 										case ScheduleSource.ServiceRequest:
-										sOtherResKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
 											sDescription = GetLocalString("ServiceRequestAbbrev") + job.ServiceRequestNumber.ServiceRequestNumber;
 											break;
 										case ScheduleSource.WorkOrder:
-										sOtherResKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
 											sDescription = GetLocalString("WorkOrderAbbrev") + job.WorkOrder.WorkOrderNumber;
 											break;
 										case ScheduleSource.Inspection:
-										sOtherResKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
+										sBlockKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
 											sDescription = GetLocalString("InspectionAbbrev") + job.Inspection.ToString();
 											break;
 									}
 
-									theSchedViewer.AddScheduleBlock("PEQ_" + oPeq.AssetKey.ToString(), sOtherResKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
+									theSchedViewer.AddScheduleBlock("PEQ_" + oPeq.AssetKey.ToString(), sBlockKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
 								}
 							}
 						}
@@ -2407,25 +2407,25 @@ namespace Welririx.ResourcesManager.Scheduling
 									switch (job.Source)
 									{
 										case ScheduleSource.GroupProject:
-										sOtherResKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
+										sBlockKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
 											sDescription = GetLocalString("GroupProjectAbbrev") + job.GroupProject.GroupProjectKey.ToString();
 											break;
 
 										case ScheduleSource.ServiceRequest:
-										sOtherResKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
 											sDescription = GetLocalString("ServiceRequestAbbrev") + job.ServiceRequestNumber.ServiceRequestNumber;
 											break;
 										case ScheduleSource.WorkOrder:
-										sOtherResKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
 											sDescription = GetLocalString("WorkOrderAbbrev") + job.WorkOrder.WorkOrderNumber;
 											break;
 										case ScheduleSource.Inspection:
-										sOtherResKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
+										sBlockKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
 											sDescription = GetLocalString("InspectionAbbrev") + job.Inspection.ToString();
 											break;
 									}
 
-									theSchedViewer.AddScheduleBlock("VEH_" + oVeh.AssetKey.ToString(), sOtherResKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
+									theSchedViewer.AddScheduleBlock("VEH_" + oVeh.AssetKey.ToString(), sBlockKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
 								}
 							}
 						}
