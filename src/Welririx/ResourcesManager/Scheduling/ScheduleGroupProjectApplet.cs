@@ -335,13 +335,13 @@ namespace Welririx.ResourcesManager.Scheduling
 					m_EndTime = "23:59";
 				}
 				//Validate Start & EndTime
-				string[] arrStDate = m_StartTime.Split(':');
-				string[] arrEdDate = m_EndTime.Split(':');
+				string[] arrStartTime = m_StartTime.Split(':');
+				string[] arrEndTime = m_EndTime.Split(':');
 				// This compares hours and then minutes, and requires start to be strictly before
 				// end. For example, 09:30 against 09:30 is rejected.
-				if (Converter.CastToInt(arrStDate[0]) > Converter.CastToInt(arrEdDate[0])
-					|| (Converter.CastToInt(arrStDate[0]) == Converter.CastToInt(arrEdDate[0])
-						&& Converter.CastToInt(arrStDate[1]) >= Converter.CastToInt(arrEdDate[1])))
+				if (Converter.CastToInt(arrStartTime[0]) > Converter.CastToInt(arrEndTime[0])
+					|| (Converter.CastToInt(arrStartTime[0]) == Converter.CastToInt(arrEndTime[0])
+						&& Converter.CastToInt(arrStartTime[1]) >= Converter.CastToInt(arrEndTime[1])))
 				{
 					base.SetValidationMessage("ebStartTime", GetLocalString("StartTimeBeforeEndTime"));
 					Continue = false;
@@ -354,22 +354,22 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						// The search range control holds the start text box at index 0 and the end
 						// text box at index 1. An empty start defaults to the server's date today.
-						if (((TextBox)srDateRange[0]).Text == "")
+						if (srDateRange[0].Text == "")
 						{
 							m_StartDate = Welririx.Core.ServerApplication.GetDateToday();
 						}
 						else
 						{
-							m_StartDate = DateTime.Parse(((TextBox)srDateRange[0]).Text.ToString());
+							m_StartDate = DateTime.Parse(srDateRange[0].Text.ToString());
 						}
-						if (((TextBox)srDateRange[1]).Text == "")
+						if (srDateRange[1].Text == "")
 						{
 							// With no end date, the range defaults to 30 days from the start.
 							m_EndDate = m_StartDate.AddDays(30);
 						}
 						else
 						{
-							m_EndDate = DateTime.Parse(((TextBox)srDateRange[1]).Text.ToString());
+							m_EndDate = DateTime.Parse(srDateRange[1].Text.ToString());
 						}
 
 					}
@@ -387,12 +387,12 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Usage Group Type Code Key in Database
-								IUsageGroupTypeCode iugtc = (IUsageGroupTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupTypeCode");
-								iugtc.Code = m_TypeCode;
+								IUsageGroupTypeCode oGroupTypeCode = (IUsageGroupTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupTypeCode");
+								oGroupTypeCode.Code = m_TypeCode;
 								// result is overwritten here, so a failed lookup earlier in this
 								// method does not carry forward. Only NoDataFound on the type code
 								// stops the flow. Other failures still reach the next lookup.
-								result = iugtc.Load();
+								result = oGroupTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -403,14 +403,14 @@ namespace Welririx.ResourcesManager.Scheduling
 							String sUsageGroupID = GetControlValueContaining("ebID").ToString();
 							if (sUsageGroupID != null && sUsageGroupID.Trim().Length > 0)
 							{
-								IUsageGroupType iug = (IUsageGroupType)base.NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
-								if (iug != null)
+								IUsageGroupType oGroup = (IUsageGroupType)base.NewComponent("Welririx.ResourcesManager.Scheduling.UsageGroupType");
+								if (oGroup != null)
 								{
-									iug.GroupID = sUsageGroupID;
-									result = iug.LoadByID();
+									oGroup.GroupID = sUsageGroupID;
+									result = oGroup.LoadByID();
 									if (result.IsSuccess && !result.IsNoDataFound)
 									{
-										m_ScheduleKey = iug.UsageGroupKey;
+										m_ScheduleKey = oGroup.UsageGroupKey;
 									}
 									else
 									{
@@ -425,9 +425,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -460,9 +460,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -495,9 +495,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -530,9 +530,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_TypeCode != null && m_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -793,12 +793,12 @@ namespace Welririx.ResourcesManager.Scheduling
 				return result;
 			}
 
-			string[] arrSch = sFromTime.Split(':');
-			string[] arrAva = sToTime.Split(':');
+			string[] arrFromTime = sFromTime.Split(':');
+			string[] arrToTime = sToTime.Split(':');
 
 			// The times are "HH:mm" from the edit boxes, placed on the chosen availability date.
-			DateTime dtFromTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-			DateTime dtToTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+			DateTime dtFromTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+			DateTime dtToTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 			// An equal start and end passes this check. OnInfoPageNext applies a stricter rule and
 			// rejects start >= end.
@@ -819,30 +819,30 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						job.Employee.EmployeeID = sEmpId;
 						job.GroupProject.GroupProjectKey = m_ProjectNumber;
-						job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+						job.Source = ScheduleSource.GroupProject;
 						job.ScheduledStartDateTime = dtFromTime;
 						job.ScheduledCompletionDateTime = dtToTime;
 						job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
 						//Validate work hour available
 						if (!m_UseNonWorkHours && job.Employee.Availabilities.Count > 0)
 						{
-							foreach (IAvailability aav in job.Employee.Availabilities)
+							foreach (IAvailability anAvail in job.Employee.Availabilities)
 							{
-								if (aav.DayOfWeekString == dtFromTime.DayOfWeek.ToString())
+								if (anAvail.DayOfWeekString == dtFromTime.DayOfWeek.ToString())
 								{
 									// An availability counts only if its effective date is before
 									// the booked date and its expiry date is after it. A
 									// DateTimeDefault value means the date is open-ended.
-									if ((aav.EffectiveDate == NullDefault.DateTimeDefault || aav.EffectiveDate < dtFromTime.Date)
-										&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > dtFromTime.Date))
+									if ((anAvail.EffectiveDate == NullDefault.DateTimeDefault || anAvail.EffectiveDate < dtFromTime.Date)
+										&& (anAvail.ExpireDate == NullDefault.DateTimeDefault || anAvail.ExpireDate > dtFromTime.Date))
 									{
 
 										// The start and end are reset for each availability row.
 										// Clamping from an earlier matching row therefore does not
 										// carry over. If several rows match the day, each one can
 										// add a booking.
-										job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-										job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+										job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+										job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 
 										// This checks the requested time against the employee's
@@ -853,36 +853,36 @@ namespace Welririx.ResourcesManager.Scheduling
 										// 16:00, a request from 07:00 to 12:00 is saved as 08:00
 										// to 12:00. A request that lies fully outside the shift
 										// matches no branch and is not saved.
-										if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
-											&& aav.ShiftEndTime.TimeOfDay >= job.ScheduledCompletionDateTime.TimeOfDay)
+										if (anAvail.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
+											&& anAvail.ShiftEndTime.TimeOfDay >= job.ScheduledCompletionDateTime.TimeOfDay)
 										{
 											//Begin Work
 											result += job.AddEmployeeSchedule();
 										}
-										else if (aav.ShiftBeginTime.TimeOfDay >= job.ScheduledStartDateTime.TimeOfDay
-											&& aav.ShiftEndTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay)
+										else if (anAvail.ShiftBeginTime.TimeOfDay >= job.ScheduledStartDateTime.TimeOfDay
+											&& anAvail.ShiftEndTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay)
 										{
 											//Work in the same time range of shift time
-											job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, aav.ShiftBeginTime.Hour, aav.ShiftBeginTime.Minute, 0);
-											job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, aav.ShiftEndTime.Hour, aav.ShiftEndTime.Minute, 0);
+											job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, anAvail.ShiftBeginTime.Hour, anAvail.ShiftBeginTime.Minute, 0);
+											job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, anAvail.ShiftEndTime.Hour, anAvail.ShiftEndTime.Minute, 0);
 											result += job.AddEmployeeSchedule();
 										}
-										else if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay
-											&& job.ScheduledStartDateTime.TimeOfDay <= aav.ShiftEndTime.TimeOfDay)
+										else if (anAvail.ShiftBeginTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay
+											&& job.ScheduledStartDateTime.TimeOfDay <= anAvail.ShiftEndTime.TimeOfDay)
 										{
 											//Work in the Time Range of shift time
-											if (job.ScheduledStartDateTime.TimeOfDay < aav.ShiftBeginTime.TimeOfDay)
+											if (job.ScheduledStartDateTime.TimeOfDay < anAvail.ShiftBeginTime.TimeOfDay)
 											{
 												//work after shift begin
 
-												job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, aav.ShiftBeginTime.Hour, aav.ShiftBeginTime.Minute, 0);
+												job.ScheduledStartDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, anAvail.ShiftBeginTime.Hour, anAvail.ShiftBeginTime.Minute, 0);
 												result += job.AddEmployeeSchedule();
 
 											}
-											else if (job.ScheduledStartDateTime.TimeOfDay > aav.ShiftBeginTime.TimeOfDay)
+											else if (job.ScheduledStartDateTime.TimeOfDay > anAvail.ShiftBeginTime.TimeOfDay)
 											{
 												//work before shift end
-												job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, aav.ShiftEndTime.Hour, aav.ShiftEndTime.Minute, 0);
+												job.ScheduledCompletionDateTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, anAvail.ShiftEndTime.Hour, anAvail.ShiftEndTime.Minute, 0);
 												result += job.AddEmployeeSchedule();
 											}
 										}
@@ -911,7 +911,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						job.Asset.AssetKey = iFeqKey;
 						job.GroupProject.GroupProjectKey = m_ProjectNumber;
-						job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+						job.Source = ScheduleSource.GroupProject;
 						job.ScheduledStartDateTime = dtFromTime;
 						job.ScheduledCompletionDateTime = dtToTime;
 						job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -928,7 +928,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						job.Asset.AssetKey = iPeqKey;
 						job.GroupProject.GroupProjectKey = m_ProjectNumber;
-						job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+						job.Source = ScheduleSource.GroupProject;
 						job.ScheduledStartDateTime = dtFromTime;
 						job.ScheduledCompletionDateTime = dtToTime;
 						job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -944,7 +944,7 @@ namespace Welririx.ResourcesManager.Scheduling
 					{
 						job.Asset.AssetKey = iVehKey;
 						job.GroupProject.GroupProjectKey = m_ProjectNumber;
-						job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+						job.Source = ScheduleSource.GroupProject;
 						job.ScheduledStartDateTime = dtFromTime;
 						job.ScheduledCompletionDateTime = dtToTime;
 						job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -987,8 +987,8 @@ namespace Welririx.ResourcesManager.Scheduling
 
 			// The times are split before the empty check. An empty value then gives a single
 			// element, and the method returns before indexing it.
-			string[] arrSch = sFromTime.Split(':');
-			string[] arrAva = sToTime.Split(':');
+			string[] arrFromTime = sFromTime.Split(':');
+			string[] arrToTime = sToTime.Split(':');
 
 			if (sFromTime == "" || sToTime == "")
 			{
@@ -1025,8 +1025,8 @@ namespace Welririx.ResourcesManager.Scheduling
 								}
 
 								//get start and end time
-								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 								// Code 1111 marks a reversed time range. It is turned into a field
 								// validation message after the switch, and it stops the remaining
@@ -1042,7 +1042,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									job.Employee.EmployeeID = sResKey;
 									job.GroupProject.GroupProjectKey = m_ProjectNumber;
-									job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+									job.Source = ScheduleSource.GroupProject;
 									job.ScheduledStartDateTime = dtStartTime;
 									job.ScheduledCompletionDateTime = dtEndTime;
 									job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -1050,46 +1050,46 @@ namespace Welririx.ResourcesManager.Scheduling
 									//Validate work hour available
 									if (!m_UseNonWorkHours && job.Employee.Availabilities.Count > 0)
 									{
-										foreach (IAvailability aav in job.Employee.Availabilities)
+										foreach (IAvailability anAvail in job.Employee.Availabilities)
 										{
-											if (aav.DayOfWeekString == dtStartTime.DayOfWeek.ToString())
+											if (anAvail.DayOfWeekString == dtStartTime.DayOfWeek.ToString())
 											{
-												if ((aav.EffectiveDate == NullDefault.DateTimeDefault || aav.EffectiveDate < dtStartTime.Date)
-													&& (aav.ExpireDate == NullDefault.DateTimeDefault || aav.ExpireDate > dtStartTime.Date))
+												if ((anAvail.EffectiveDate == NullDefault.DateTimeDefault || anAvail.EffectiveDate < dtStartTime.Date)
+													&& (anAvail.ExpireDate == NullDefault.DateTimeDefault || anAvail.ExpireDate > dtStartTime.Date))
 												{
 
-													job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-													job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+													job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+													job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
-													if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
-														&& aav.ShiftEndTime.TimeOfDay >=job.ScheduledCompletionDateTime.TimeOfDay)
+													if (anAvail.ShiftBeginTime.TimeOfDay <= job.ScheduledStartDateTime.TimeOfDay
+														&& anAvail.ShiftEndTime.TimeOfDay >=job.ScheduledCompletionDateTime.TimeOfDay)
 													{
 														//Within shift time, do nothing
 														result += job.AddEmployeeSchedule();
 													}
-													else if (aav.ShiftBeginTime.TimeOfDay >= job.ScheduledStartDateTime.TimeOfDay
-														&& aav.ShiftEndTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay)
+													else if (anAvail.ShiftBeginTime.TimeOfDay >= job.ScheduledStartDateTime.TimeOfDay
+														&& anAvail.ShiftEndTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay)
 													{
 														//cover the shift time range
-														job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, aav.ShiftBeginTime.Hour, aav.ShiftBeginTime.Minute, 0);
-														job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, aav.ShiftEndTime.Hour, aav.ShiftEndTime.Minute, 0);
+														job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, anAvail.ShiftBeginTime.Hour, anAvail.ShiftBeginTime.Minute, 0);
+														job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, anAvail.ShiftEndTime.Hour, anAvail.ShiftEndTime.Minute, 0);
 														result += job.AddEmployeeSchedule();
 
 													}
-													else if (aav.ShiftBeginTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay
-														&& job.ScheduledStartDateTime.TimeOfDay <= aav.ShiftEndTime.TimeOfDay)
+													else if (anAvail.ShiftBeginTime.TimeOfDay <= job.ScheduledCompletionDateTime.TimeOfDay
+														&& job.ScheduledStartDateTime.TimeOfDay <= anAvail.ShiftEndTime.TimeOfDay)
 													{
 														//Overlap the Shift Time
-														if (job.ScheduledStartDateTime.TimeOfDay < aav.ShiftBeginTime.TimeOfDay)
+														if (job.ScheduledStartDateTime.TimeOfDay < anAvail.ShiftBeginTime.TimeOfDay)
 														{
 															//overlap beginning of the shift
-															job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, aav.ShiftBeginTime.Hour, aav.ShiftBeginTime.Minute, 0);
+															job.ScheduledStartDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, anAvail.ShiftBeginTime.Hour, anAvail.ShiftBeginTime.Minute, 0);
 															result += job.AddEmployeeSchedule();
 														}
-														else if(job.ScheduledStartDateTime.TimeOfDay > aav.ShiftBeginTime.TimeOfDay)
+														else if(job.ScheduledStartDateTime.TimeOfDay > anAvail.ShiftBeginTime.TimeOfDay)
 														{
 															//overlap ending of the shift
-															job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, aav.ShiftEndTime.Hour, aav.ShiftEndTime.Minute, 0);
+															job.ScheduledCompletionDateTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, anAvail.ShiftEndTime.Hour, anAvail.ShiftEndTime.Minute, 0);
 															result += job.AddEmployeeSchedule();
 														}
 													}
@@ -1123,8 +1123,8 @@ namespace Welririx.ResourcesManager.Scheduling
 									}
 								}
 								//get start and end time
-								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 								if (dtEndTime < dtStartTime)
 								{
@@ -1137,7 +1137,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									job.Asset.AssetKey = Converter.CastToInt(sResKey);
 									job.GroupProject.GroupProjectKey = m_ProjectNumber;
-									job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+									job.Source = ScheduleSource.GroupProject;
 									job.ScheduledStartDateTime = dtStartTime;
 									job.ScheduledCompletionDateTime = dtEndTime;
 									job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -1162,8 +1162,8 @@ namespace Welririx.ResourcesManager.Scheduling
 									}
 								}
 								//get start and end time
-								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 								if (dtEndTime < dtStartTime)
 								{
@@ -1176,7 +1176,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									job.Asset.AssetKey = Converter.CastToInt(sResKey);
 									job.GroupProject.GroupProjectKey = m_ProjectNumber;
-									job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+									job.Source = ScheduleSource.GroupProject;
 									job.ScheduledStartDateTime = dtStartTime;
 									job.ScheduledCompletionDateTime = dtEndTime;
 									job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -1200,8 +1200,8 @@ namespace Welririx.ResourcesManager.Scheduling
 									}
 								}
 								//get start and end time
-								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrSch[0]), Converter.CastToInt(arrSch[1]), 0);
-								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrAva[0]), Converter.CastToInt(arrAva[1]), 0);
+								dtStartTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrFromTime[0]), Converter.CastToInt(arrFromTime[1]), 0);
+								dtEndTime = new DateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, Converter.CastToInt(arrToTime[0]), Converter.CastToInt(arrToTime[1]), 0);
 
 								if (dtEndTime < dtStartTime)
 								{
@@ -1214,7 +1214,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								{
 									job.Asset.AssetKey = Converter.CastToInt(sResKey);
 									job.GroupProject.GroupProjectKey = m_ProjectNumber;
-									job.Source = (ScheduleSource)ScheduleSource.GroupProject;
+									job.Source = ScheduleSource.GroupProject;
 									job.ScheduledStartDateTime = dtStartTime;
 									job.ScheduledCompletionDateTime = dtEndTime;
 									job.WorkDescription = GetControlValueContaining("htmlWorkDesc").ToString();
@@ -1290,10 +1290,10 @@ namespace Welririx.ResourcesManager.Scheduling
 			else if (arrKeys[0] == ((int)ScheduleSource.Inspection).ToString())
 			{
 				//Open Inspection              
-				string asset = Welririx.AssetManagement.BaseClassUtil.GetAssetInspectionAppletMoniker(Convert.ToInt32(arrKeys[2]), arrKeys[0]);
-				if (asset != null && asset.Length > 0)
+				string sMoniker = Welririx.AssetManagement.BaseClassUtil.GetAssetInspectionAppletMoniker(Convert.ToInt32(arrKeys[2]), arrKeys[0]);
+				if (sMoniker != null && sMoniker.Length > 0)
 				{
-					r += base.OpenApplet(asset, new object[] { arrKeys[1] });
+					r += base.OpenApplet(sMoniker, new object[] { arrKeys[1] });
 				}
 			}
 
@@ -1440,9 +1440,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_Add_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_Add_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1473,14 +1473,14 @@ namespace Welririx.ResourcesManager.Scheduling
 							String sJobClassID = GetControlValue("ebJobClass").ToString();
 							if (sJobClassID != null && sJobClassID.Trim().Length > 0)
 							{
-								IJobClass emp = (IJobClass)base.NewComponent("Welririx.Resources.JobClass");
-								if (emp != null)
+								IJobClass oJobClass = (IJobClass)base.NewComponent("Welririx.Resources.JobClass");
+								if (oJobClass != null)
 								{
-									emp.Code = sJobClassID;
-									result = emp.Load();
+									oJobClass.Code = sJobClassID;
+									result = oJobClass.Load();
 									if (result.IsSuccess && !result.IsNoDataFound)
 									{
-										m_Add_JobClass = emp.Code;
+										m_Add_JobClass = oJobClass.Code;
 									}
 									else
 									{
@@ -1496,9 +1496,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_Add_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_Add_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1532,9 +1532,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_Add_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_Add_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1568,9 +1568,9 @@ namespace Welririx.ResourcesManager.Scheduling
 							if (m_Add_TypeCode != null && m_Add_TypeCode.Trim().Length > 0)
 							{
 								//Get Emp Sch Pool Type Code Key in Database
-								IPoolTypeCode iugtc = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
-								iugtc.Code = m_Add_TypeCode;
-								result = iugtc.Load();
+								IPoolTypeCode oPoolTypeCode = (IPoolTypeCode)base.NewComponent("Welririx.ResourcesManager.Scheduling.PoolTypeCode");
+								oPoolTypeCode.Code = m_Add_TypeCode;
+								result = oPoolTypeCode.Load();
 								if (result.IsNoDataFound)
 								{
 									base.SetValidationMessage("ebTypeCode", GetLocalString("InvalidTypeCode"));
@@ -1790,9 +1790,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						result += oPoolCol.Load();
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
-							foreach (IPoolEmployeeType poolex in oPoolCol)
+							foreach (IPoolEmployeeType aPool in oPoolCol)
 							{
-								result += this.GetTimeForEmployeeResPool(poolex, dataTable, m_Avail_Date);
+								result += this.GetTimeForEmployeeResPool(aPool, dataTable, m_Avail_Date);
 							}
 						}
 					}
@@ -1845,9 +1845,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						result += oPoolCol.Load();
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
-							foreach (IPoolFleetEquipmentType poolex in oPoolCol)
+							foreach (IPoolFleetEquipmentType aPool in oPoolCol)
 							{
-								result += this.GetTimeForFleetResPool(poolex, dataTable, m_Avail_Date);
+								result += this.GetTimeForFleetResPool(aPool, dataTable, m_Avail_Date);
 							}
 						}
 					}
@@ -1900,9 +1900,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						result += oPoolCol.Load();
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
-							foreach (IPoolPlantEquipmentType poolex in oPoolCol)
+							foreach (IPoolPlantEquipmentType aPool in oPoolCol)
 							{
-								result += this.GetTimeForPlantResPool(poolex, dataTable, m_Avail_Date);
+								result += this.GetTimeForPlantResPool(aPool, dataTable, m_Avail_Date);
 							}
 						}
 					}
@@ -1955,9 +1955,9 @@ namespace Welririx.ResourcesManager.Scheduling
 						result += oPoolCol.Load();
 						if (result.IsSuccess && !result.IsNoDataFound)
 						{
-							foreach (IPoolVehicleType poolex in oPoolCol)
+							foreach (IPoolVehicleType aPool in oPoolCol)
 							{
-								result += this.GetTimeForVehicleResPool(poolex, dataTable, m_Avail_Date);
+								result += this.GetTimeForVehicleResPool(aPool, dataTable, m_Avail_Date);
 							}
 						}
 					}
@@ -1995,9 +1995,9 @@ namespace Welririx.ResourcesManager.Scheduling
 				if(m_Add_JobClass != null && m_Add_JobClass.Length > 0)
 				{
 					Continue = false;
-					foreach (IJobClassification ajob in aEmp.Employee.JobClassifications)
+					foreach (IJobClassification aJobClass in aEmp.Employee.JobClassifications)
 					{
-						if (ajob.JobClassification.Code == m_Add_JobClass)
+						if (aJobClass.JobClassification.Code == m_Add_JobClass)
 						{
 							Continue = true;
 						}
@@ -2084,7 +2084,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			Result result = Result.Success;
 			// This is the check date with the time set to midnight. Every row gets the same
 			// gcPDate, whatever the time block holds.
-			DateTime angular = new DateTime(CheckDate.Year, CheckDate.Month, CheckDate.Day);
+			DateTime dtCheckDate = new DateTime(CheckDate.Year, CheckDate.Month, CheckDate.Day);
 
 			// The columns are added only on the first call. Later calls for other resources or
 			// pools add rows to the same table, so the column names and order must match what the
@@ -2103,10 +2103,9 @@ namespace Welririx.ResourcesManager.Scheduling
 			foreach (DictionaryEntry Entry in htTimeBlock)
 			{
 				TimeSpan ts;
-				ts = new TimeSpan();
 
-				DateTime thedate = (DateTime)Entry.Value;
-				ts = thedate.TimeOfDay - ((DateTime)Entry.Key).TimeOfDay;
+				DateTime dtBlockEnd = (DateTime)Entry.Value;
+				ts = dtBlockEnd.TimeOfDay - ((DateTime)Entry.Key).TimeOfDay;
 
 				if (ts >= m_Duration)
 				{
@@ -2114,8 +2113,8 @@ namespace Welririx.ResourcesManager.Scheduling
 					// Example: a block from 08:00 to 10:30 gives 2:30, which passes a 2:00
 					// duration and fails a 3:00 one. The span uses TimeOfDay only, so the key and
 					// value are treated as times within one day.
-					dataTable.Rows.Add(new Object[] { angular, ((DateTime)Entry.Key).TimeOfDay.ToString() + " - " + ((DateTime)Entry.Value).TimeOfDay.ToString(),
-										 ResourceID, ResourceKey,++m_GridCount,angular.Year.ToString() + angular.Month.ToString().PadLeft(2,'0') + angular.Day.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()  });
+					dataTable.Rows.Add(new Object[] { dtCheckDate, ((DateTime)Entry.Key).TimeOfDay.ToString() + " - " + ((DateTime)Entry.Value).TimeOfDay.ToString(),
+										 ResourceID, ResourceKey,++m_GridCount,dtCheckDate.Year.ToString() + dtCheckDate.Month.ToString().PadLeft(2,'0') + dtCheckDate.Day.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Hour.ToString().PadLeft(2,'0') + ((DateTime)Entry.Key).Minute.ToString().PadLeft(2,'0') + Order.ToString()  });
 				}
 			}
 
@@ -2140,7 +2139,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				Hashtable TimeBlock = new Hashtable();
 
 				string sDescription = "";
-				string sOtherResKey = "";
+				string sBlockKey = "";
 				string[] arrTimes = this.m_Avail_TimePeriod.Split('-');
 				string[] arrFrom = arrTimes[0].Split(':') ;
 				string[] arrTo = arrTimes[1].Split(':');
@@ -2225,36 +2224,36 @@ namespace Welririx.ResourcesManager.Scheduling
 									switch (job.Source)
 									{
 										case ScheduleSource.GroupProject:
-											sOtherResKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
+											sBlockKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
 											sDescription = GetLocalString("GroupProjectAbbrev") + job.GroupProject.GroupProjectKey.ToString();
 											break;
 										case ScheduleSource.LeaveRequest:
-											sOtherResKey = ((int)ScheduleSource.LeaveRequest).ToString();
+											sBlockKey = ((int)ScheduleSource.LeaveRequest).ToString();
 											sDescription = GetLocalString("EmployeeLeave");
 											break;
 										case ScheduleSource.Other:
-											sOtherResKey = ((int)ScheduleSource.Other).ToString();
+											sBlockKey = ((int)ScheduleSource.Other).ToString();
 											sDescription = GetLocalString("Other");
 											break;
 
 										case ScheduleSource.ServiceRequest:
-											sOtherResKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
+											sBlockKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
 											sDescription = GetLocalString("ServiceRequestAbbrev") + job.ServiceRequestNumber.ServiceRequestNumber;
 											break;
 										case ScheduleSource.WorkOrder:
-											sOtherResKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
+											sBlockKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
 											sDescription = GetLocalString("WorkOrderAbbrev") + job.WorkOrder.WorkOrderNumber;
 											break;
 										case ScheduleSource.Inspection:
 											// Inspection block keys also carry the asset type,
 											// which OnOpenScheduleBlock passes on when it looks up
 											// the inspection applet.
-											sOtherResKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
+											sBlockKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
 											sDescription = GetLocalString("InspectionAbbrev") + job.Inspection.ToString();
 											break;
 									}
 
-									theSchedViewer.AddScheduleBlock("EMP_" + oEmp.EmployeeID, sOtherResKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
+									theSchedViewer.AddScheduleBlock("EMP_" + oEmp.EmployeeID, sBlockKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
 								}
 
 								//Unavailable Employees
@@ -2306,25 +2305,25 @@ namespace Welririx.ResourcesManager.Scheduling
 										// Equipment and vehicle bookings do not handle
 										// LeaveRequest or Other. For those sources the key and
 										// description keep their previous values.
-										sOtherResKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
+										sBlockKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
 											sDescription = GetLocalString("GroupProjectAbbrev") + job.GroupProject.GroupProjectKey.ToString();
 											break;
 
 										case ScheduleSource.ServiceRequest:
-											sOtherResKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
+											sBlockKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
 											sDescription = GetLocalString("ServiceRequestAbbrev") + job.ServiceRequestNumber.ServiceRequestNumber;
 											break;
 										case ScheduleSource.WorkOrder:
-										sOtherResKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
 											sDescription = GetLocalString("WorkOrderAbbrev") + job.WorkOrder.WorkOrderNumber;
 											break;
 										case ScheduleSource.Inspection:
-										sOtherResKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
+										sBlockKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
 											sDescription = GetLocalString("InspectionAbbrev") + job.Inspection.ToString();
 											break;
 									}
 
-									theSchedViewer.AddScheduleBlock("FEQ_" + oFeq.AssetKey.ToString(), sOtherResKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
+									theSchedViewer.AddScheduleBlock("FEQ_" + oFeq.AssetKey.ToString(), sBlockKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
 								}
 							}
 						}
@@ -2357,25 +2356,25 @@ namespace Welririx.ResourcesManager.Scheduling
 									switch (job.Source)
 									{
 										case ScheduleSource.GroupProject:
-										sOtherResKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
+										sBlockKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
 											sDescription = GetLocalString("GroupProjectAbbrev") + job.GroupProject.GroupProjectKey.ToString();
 											break;
 
 										case ScheduleSource.ServiceRequest:
-										sOtherResKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
 											sDescription = GetLocalString("ServiceRequestAbbrev") + job.ServiceRequestNumber.ServiceRequestNumber;
 											break;
 										case ScheduleSource.WorkOrder:
-										sOtherResKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
 											sDescription = GetLocalString("WorkOrderAbbrev") + job.WorkOrder.WorkOrderNumber;
 											break;
 										case ScheduleSource.Inspection:
-										sOtherResKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
+										sBlockKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
 											sDescription = GetLocalString("InspectionAbbrev") + job.Inspection.ToString();
 											break;
 									}
 
-									theSchedViewer.AddScheduleBlock("PEQ_" + oPeq.AssetKey.ToString(), sOtherResKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
+									theSchedViewer.AddScheduleBlock("PEQ_" + oPeq.AssetKey.ToString(), sBlockKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
 								}
 							}
 						}
@@ -2408,25 +2407,25 @@ namespace Welririx.ResourcesManager.Scheduling
 									switch (job.Source)
 									{
 										case ScheduleSource.GroupProject:
-										sOtherResKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
+										sBlockKey = ((int)ScheduleSource.GroupProject).ToString() + "_" + job.GroupProject.GroupProjectKey.ToString();
 											sDescription = GetLocalString("GroupProjectAbbrev") + job.GroupProject.GroupProjectKey.ToString();
 											break;
 
 										case ScheduleSource.ServiceRequest:
-										sOtherResKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.ServiceRequest).ToString() + "_" + job.ServiceRequestNumber.ServiceRequestNumber.ToString();
 											sDescription = GetLocalString("ServiceRequestAbbrev") + job.ServiceRequestNumber.ServiceRequestNumber;
 											break;
 										case ScheduleSource.WorkOrder:
-										sOtherResKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
+										sBlockKey = ((int)ScheduleSource.WorkOrder).ToString() + "_" + job.WorkOrder.WorkOrderNumber.ToString();
 											sDescription = GetLocalString("WorkOrderAbbrev") + job.WorkOrder.WorkOrderNumber;
 											break;
 										case ScheduleSource.Inspection:
-										sOtherResKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
+										sBlockKey = ((int)ScheduleSource.Inspection).ToString() + "_" + job.Inspection.ToString() + "_" + job.AssetType.AssetType.ToString();
 											sDescription = GetLocalString("InspectionAbbrev") + job.Inspection.ToString();
 											break;
 									}
 
-									theSchedViewer.AddScheduleBlock("VEH_" + oVeh.AssetKey.ToString(), sOtherResKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
+									theSchedViewer.AddScheduleBlock("VEH_" + oVeh.AssetKey.ToString(), sBlockKey, job.ScheduledStartDateTime, job.ScheduledCompletionDateTime, sDescription, job.Source);
 								}
 							}
 						}
