@@ -316,7 +316,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				// pool table is built. An empty value means zero, so every block is shown.
 				if (sDuration == null || sDuration.Length == 0)
 				{
-					m_Duration = new TimeSpan(0, 0, 0);
+					m_Duration = TimeSpan.Zero;
 				}
 				else
 				{

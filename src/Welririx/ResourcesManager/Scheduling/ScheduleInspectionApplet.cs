@@ -370,7 +370,7 @@ namespace Welririx.ResourcesManager.Scheduling
                 // minutes.
                 string sDuration = GetControlValue("ebDuration").ToString(); // get duration time ( type=TimeSpan )
                 if (sDuration == null || sDuration.Length == 0)
-                    m_Duration = new TimeSpan(0, 0, 0);
+                    m_Duration = TimeSpan.Zero;
                 else
                 {
                     string[] arrDuration = sDuration.Split(new char[] { ':' });

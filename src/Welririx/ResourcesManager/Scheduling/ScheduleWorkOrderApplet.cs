@@ -183,7 +183,7 @@ namespace Welririx.ResourcesManager.Scheduling
             string strDataType = oWorkOrder.GetType().ToString();
 
             m_CurrentUrl = "/ScheduleWorkOrderInfoPage.aspx";
-            m_Duration = new TimeSpan(0, 0, 0);
+            m_Duration = TimeSpan.Zero;
 
             if (strDataType == "Welririx.WorkManagement.WorkOrder")
             {
@@ -426,7 +426,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				string strDur = GetControlValueContaining("ebDuration").ToString();
 				if (strDur == null || strDur.Length == 0)
 				{
-					m_Duration = new TimeSpan(0, 0, 0);
+					m_Duration = TimeSpan.Zero;
 				}
 				else
 				{
