@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Caching;
 using System.Xml.Serialization;
-using TextBox = System.Web.UI.WebControls.TextBox;
 
 using Welririx.Core;
 using Welririx.Core.Business;

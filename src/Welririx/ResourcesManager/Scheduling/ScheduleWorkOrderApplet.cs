@@ -465,22 +465,22 @@ namespace Welririx.ResourcesManager.Scheduling
 					SearchRange sr = GetControlValueContaining("srDateRange") as SearchRange;
 					if (sr != null)
 					{
-						if (((System.Web.UI.WebControls.TextBox)sr[0]).Text == "")
+						if (sr[0].Text == "")
 						{
 							m_StartDate = ServerApplication.GetDateToday();
 						}
 						else
 						{
 							// Dates typed in the search range are parsed with the server culture.
-							m_StartDate = DateTime.Parse(((System.Web.UI.WebControls.TextBox)sr[0]).Text.ToString());
+							m_StartDate = DateTime.Parse(sr[0].Text.ToString());
 						}
-						if (((System.Web.UI.WebControls.TextBox)sr[1]).Text == "")
+						if (sr[1].Text == "")
 						{
 							m_EndDate = m_StartDate.AddDays(30);
 						}
 						else
 						{
-							m_EndDate = DateTime.Parse(((System.Web.UI.WebControls.TextBox)sr[1]).Text.ToString());
+							m_EndDate = DateTime.Parse(sr[1].Text.ToString());
 						}
 					}
 				}
