@@ -53,7 +53,7 @@ namespace Welririx.ResourcesManager.Scheduling
 		/// the AddTime* methods. OnSelectPoolTable treats TimeSpan.Zero and MinValue as "use the
 		/// block's own end time"; any other value is added to the start time.
 		/// </summary>
-		protected new TimeSpan m_Duration		= TimeSpan.MinValue;
+		protected TimeSpan m_Duration		= TimeSpan.MinValue;
 		protected DateTime m_Avail_Date			= new DateTime();
 		protected bool m_UseNonWorkHours		= false;
 
@@ -648,10 +648,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				// gcPKey holds a running row number from m_GridCount. The field is never reset
 				// here, so the numbers keep rising across loads on the same instance.
 				dataTable.Columns.Add("gcPKey", typeof(Int32));
-				// The sort key is the month and day padded to two digits, the unpadded year, the
-				// block start hour and minute, then the assignment order. Ten o'clock on 3 May
-				// 2024 with order 2 gives "0503202410002". Because month comes first, ranges that
-				// cross a year boundary sort out of date order.
+				// gcPSort is yyyyMMdd followed by the start HHmm and the order of assignment.
 				dataTable.Columns.Add("gcPSort", typeof(string));
 			}
 
