@@ -6,32 +6,23 @@ using System.Globalization;
 
 namespace Welririx.Core.Data
 {
-	/// <summary>
-	/// How a criterion compares a field with its value. The applets spell the same operator in several
-	/// ways; every spelling they use is here, and spellings of one operator behave alike.
-	/// </summary>
+	/// <summary>How a criterion compares a field with its value.</summary>
 	public enum ComparisonOperator
 	{
 		Equal,
-		EqualsTo,
-		Equals,
 		GreaterThan,
 		GreaterThanEqual,
-		MoreThanOrEqual,
 		LessThan,
-		LessThanEqual,
-		LessThanOrEqual
+		LessThanEqual
 	}
 
 	/// <summary>
 	/// How a criterion joins the criteria around it. <c>None</c> means the default, AND.
-	/// <c>And</c> and <c>AND</c> are two spellings of AND.
 	/// </summary>
 	public enum Concatinator
 	{
 		None,
 		And,
-		AND,
 		Or
 	}
 
@@ -178,7 +169,7 @@ namespace Welririx.Core.Data
 			bool bFieldNull = oField == null || oField == DBNull.Value;
 			bool bValueNull = m_Value == null || m_Value == DBNull.Value;
 			if (bFieldNull || bValueNull)
-				return IsEquality(m_Operator) && bFieldNull && bValueNull;
+				return m_Operator == ComparisonOperator.Equal && bFieldNull && bValueNull;
 
 			int iCompare;
 			if (!TryCompare(oField, m_Value, out iCompare))
@@ -187,27 +178,18 @@ namespace Welririx.Core.Data
 			switch (m_Operator)
 			{
 				case ComparisonOperator.Equal:
-				case ComparisonOperator.EqualsTo:
-				case ComparisonOperator.Equals:
 					return iCompare == 0;
 				case ComparisonOperator.GreaterThan:
 					return iCompare > 0;
 				case ComparisonOperator.GreaterThanEqual:
-				case ComparisonOperator.MoreThanOrEqual:
 					return iCompare >= 0;
 				case ComparisonOperator.LessThan:
 					return iCompare < 0;
 				case ComparisonOperator.LessThanEqual:
-				case ComparisonOperator.LessThanOrEqual:
 					return iCompare <= 0;
 				default:
 					return false;
 			}
-		}
-
-		private static bool IsEquality(ComparisonOperator op)
-		{
-			return op == ComparisonOperator.Equal || op == ComparisonOperator.EqualsTo || op == ComparisonOperator.Equals;
 		}
 
 		/// <summary>

@@ -53,7 +53,7 @@ namespace Welririx.ResourcesManager.Scheduling
             string typecode = GetStateValue("PARENTTYPECODE").ToString();
             // Limits results to assets whose type equals the chosen type; this is added on every
             // search, including substituted ones.
-            wheres.Add(new Welririx.Core.Data.IDOperativeByCommonID("AssetManagement", "Asset.AssetType.AssetType", Welririx.Core.Data.ComparisonOperator.EqualsTo, int.Parse(typecode)));
+            wheres.Add(new Welririx.Core.Data.IDOperativeByCommonID("AssetManagement", "Asset.AssetType.AssetType", Welririx.Core.Data.ComparisonOperator.Equal, int.Parse(typecode)));
             result += base.PerformSearch(wheres, substitute);
 
             return result;

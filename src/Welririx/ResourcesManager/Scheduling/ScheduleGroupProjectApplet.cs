@@ -2211,9 +2211,9 @@ namespace Welririx.ResourcesManager.Scheduling
 								nested = new DBOperativeCollection();
 								second = new DBOperativeCollection();
 
-								nested.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.Employee", ComparisonOperator.Equals, oEmp.EmployeeID));
+								nested.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.Employee", ComparisonOperator.Equal, oEmp.EmployeeID));
 								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThan, FromDate));
-								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanOrEqual, ToDate));
+								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, ToDate));
 								nested.Add(new IDOpNestCollection(second, Concatinator.None, Concatinator.And));
 								// The result is overwritten for each resource, so the return value
 								// reflects only the last load.
@@ -2291,9 +2291,9 @@ namespace Welririx.ResourcesManager.Scheduling
 								nested = new DBOperativeCollection();
 								second = new DBOperativeCollection();
 
-								nested.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.Asset", ComparisonOperator.Equals, oFeq.AssetKey));
+								nested.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.Asset", ComparisonOperator.Equal, oFeq.AssetKey));
 								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThan, FromDate));
-								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanOrEqual, ToDate));
+								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, ToDate));
 								nested.Add(new IDOpNestCollection(second, Concatinator.None, Concatinator.And));
 								result = oFeqScheds.Load(null, nested);
 								foreach (IFleetEquipmentSchedule job in oFeqScheds)
@@ -2345,9 +2345,9 @@ namespace Welririx.ResourcesManager.Scheduling
 								nested = new DBOperativeCollection();
 								second = new DBOperativeCollection();
 
-								nested.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.Asset", ComparisonOperator.Equals, oPeq.AssetKey));
+								nested.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.Asset", ComparisonOperator.Equal, oPeq.AssetKey));
 								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThan, FromDate));
-								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanOrEqual, ToDate));
+								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, ToDate));
 								nested.Add(new IDOpNestCollection(second, Concatinator.None, Concatinator.And));
 								result = oPeqScheds.Load(null, nested);
 								foreach (IPlantEquipmentSchedule job in oPeqScheds)
@@ -2396,9 +2396,9 @@ namespace Welririx.ResourcesManager.Scheduling
 								nested = new DBOperativeCollection();
 								second = new DBOperativeCollection();
 
-								nested.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.Asset", ComparisonOperator.Equals, oVeh.AssetKey));
+								nested.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.Asset", ComparisonOperator.Equal, oVeh.AssetKey));
 								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThan, FromDate));
-								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanOrEqual, ToDate));
+								second.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, ToDate));
 								nested.Add(new IDOpNestCollection(second, Concatinator.None, Concatinator.And));
 								result = oVehScheds.Load(null, nested);
 								foreach (IVehicleSchedule job in oVehScheds)

@@ -2925,7 +2925,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								subCollection.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThan, dtFromTime));
 								subCollection.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThan, dtToTime));
 
-								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.AND, Concatinator.AND));
+								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.And, Concatinator.And));
 
 								result = EmpSchedule.Load(null, dbCollection);
 								// The block key is the source name followed by the record's keys,
@@ -3002,7 +3002,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								subCollection.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThan, dtFromTime));
 								subCollection.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThan, dtToTime));
 
-								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.AND, Concatinator.AND));
+								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.And, Concatinator.And));
 
 								result = FeqSchedule.Load(null, dbCollection);
 								foreach (IFleetEquipmentSchedule ies in FeqSchedule)
@@ -3052,7 +3052,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								subCollection.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThan, dtFromTime));
 								subCollection.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "PlantEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThan, dtToTime));
 
-								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.AND, Concatinator.AND));
+								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.And, Concatinator.And));
 
 								result = PlantSchedule.Load(null, dbCollection);
 								foreach (IPlantEquipmentSchedule ies in PlantSchedule)
@@ -3102,7 +3102,7 @@ namespace Welririx.ResourcesManager.Scheduling
 								subCollection.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThan, dtFromTime));
 								subCollection.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling", "VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThan, dtToTime));
 
-								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.AND, Concatinator.AND));
+								dbCollection.Add(new IDOpNestCollection(subCollection, Concatinator.And, Concatinator.And));
 
 								result = VehSchedule.Load(null, dbCollection);
 								foreach (IVehicleSchedule ies in VehSchedule)

@@ -2340,9 +2340,9 @@ namespace Welririx.ResourcesManager.Scheduling
 								collMatchAny.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
 									"EmployeeSchedule.Employee", ComparisonOperator.Equal, oEmployee.EmployeeID));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
-									"EmployeeSchedule.ScheduledCompletionDateTime", ComparisonOperator.MoreThanOrEqual, dtLow));
+									"EmployeeSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual, dtLow));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
-									"EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanOrEqual, dtHigh));
+									"EmployeeSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtHigh));
 								collMatchAny.Add(new IDOpNestCollection(collMatchAll));
 								res = oEmployeeScheduleList.Load(null, collMatchAny);
 								foreach (IEmployeeSchedule oSchedule in oEmployeeScheduleList)
@@ -2425,10 +2425,10 @@ namespace Welririx.ResourcesManager.Scheduling
 								collMatchAny.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
 									"FleetEquipmentSchedule.Asset", ComparisonOperator.Equal, oFleetEquipment.AssetKey));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
-									"FleetEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.MoreThanOrEqual,
+									"FleetEquipmentSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual,
 									dtLow));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
-									"FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanOrEqual,
+									"FleetEquipmentSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual,
 									dtHigh));
 								collMatchAny.Add(new IDOpNestCollection(collMatchAll));
 								res = oFleetEquipmentScheduleList.Load(null, collMatchAny);
@@ -2486,10 +2486,10 @@ namespace Welririx.ResourcesManager.Scheduling
 									oPlantEquipment.AssetKey));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
 									"PlantEquipmentSchedule.ScheduledCompletionDateTime",
-									ComparisonOperator.MoreThanOrEqual, dtLow));
+									ComparisonOperator.GreaterThanEqual, dtLow));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
 									"PlantEquipmentSchedule.ScheduledStartDateTime",
-									ComparisonOperator.LessThanOrEqual, dtHigh));
+									ComparisonOperator.LessThanEqual, dtHigh));
 								collMatchAny.Add(new IDOpNestCollection(collMatchAll));
 								res = oPlantEquipmentScheduleList.Load(null, collMatchAny);
 								foreach (IPlantEquipmentSchedule oSchedule in oPlantEquipmentScheduleList)
@@ -2544,10 +2544,10 @@ namespace Welririx.ResourcesManager.Scheduling
 								collMatchAny.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
 									"VehicleSchedule.Asset", ComparisonOperator.Equal, oVehicle.AssetKey));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
-									"VehicleSchedule.ScheduledCompletionDateTime", ComparisonOperator.MoreThanOrEqual,
+									"VehicleSchedule.ScheduledCompletionDateTime", ComparisonOperator.GreaterThanEqual,
 									dtLow));
 								collMatchAll.Add(new IDOperativeByCommonID("ResourcesManager.Scheduling",
-									"VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanOrEqual, dtHigh));
+									"VehicleSchedule.ScheduledStartDateTime", ComparisonOperator.LessThanEqual, dtHigh));
 								collMatchAny.Add(new IDOpNestCollection(collMatchAll));
 								res = oVehicleScheduleList.Load(null, collMatchAny);
 								foreach (IVehicleSchedule oSchedule in oVehicleScheduleList)
