@@ -2286,7 +2286,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			return LoadScheduleViewer(bAddMenuCommands, true);
 		}
 
-		private Result LoadScheduleViewer(bool bAddMenuCommands, bool refreshUserGroup)
+		private Result LoadScheduleViewer(bool bAddMenuCommands, bool refreshUsageGroup)
 		{
 			Result res = Result.Success;
 			Welririx.Core.Data.DBOperativeCollection collMatchAny;
@@ -2311,10 +2311,10 @@ namespace Welririx.ResourcesManager.Scheduling
 				sv.BeginTime = dtLow;
 				sv.EndTime = dtHigh;
 
-				// When refreshUserGroup is true, the four resource lists are rebuilt from the
+				// When refreshUsageGroup is true, the four resource lists are rebuilt from the
 				// usage group and any add, remove or replace changes are discarded. Callers after
 				// those edits pass false.
-				if (refreshUserGroup)
+				if (refreshUsageGroup)
 					res += RefreshUsageGroup();
 				if (res.IsSuccess)
 				{
