@@ -286,7 +286,7 @@ namespace Welririx.UI.Web
 			return CurrentWindow == null || CurrentWindow.ValidateControls();
 		}
 
-		/// <summary>Rebuilds the grids of the current view from their bound components; nothing to do here, as bound grids read them live.</summary>
+		/// <summary>Would rebuild the current view's grids from their bound components; it has nothing to do, as bound grids read them live.</summary>
 		public Result UpdateGridStates()
 		{
 			return Result.Success;
