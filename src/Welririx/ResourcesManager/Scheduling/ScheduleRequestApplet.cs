@@ -877,10 +877,10 @@ namespace Welririx.ResourcesManager.Scheduling
 			{
 				// The time range has the form "hh:mm:ss - hh:mm:ss". Only the hour and minute of
 				// each side are copied into the time boxes.
-				string[] sPeriod = sTimeRange.Split('-');
+				string[] arrTimePeriod = sTimeRange.Split('-');
 				string sFrom = GetControlValue("ebFromTime").ToString();
 
-				string[] fromtime = sPeriod[0].Split(':');
+				string[] fromtime = arrTimePeriod[0].Split(':');
 				SetControlValue("ebFromTime", fromtime[0] + ":" + fromtime[1]);
 
 				// With no duration, the end of the window fills the end time. Otherwise the end is
@@ -888,7 +888,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				if (m_Duration == TimeSpan.Zero)
 				{
 					string sTo = GetControlValue("ebToTime").ToString();
-					string[] totime = sPeriod[1].Split(':');
+					string[] totime = arrTimePeriod[1].Split(':');
 					SetControlValue("ebToTime", totime[0] + ":" + totime[1]);
 				}
 				else
@@ -2691,7 +2691,7 @@ namespace Welririx.ResourcesManager.Scheduling
 			// This splits the time range of the group row picked on the table, for example
 			// "08:00:00 - 12:00:00", on '-'. The two halves keep their spaces and seconds and are
 			// passed to the availability call as they are.
-			string[] sPeriod = m_Avail_TimePeriod.Split('-');
+			string[] arrTimePeriod = m_Avail_TimePeriod.Split('-');
 			foreach (IPoolEmployee emp in oPool.PoolEmployees)
 			{
 				bKeep = true;
@@ -2712,7 +2712,7 @@ namespace Welririx.ResourcesManager.Scheduling
 				// Availability is read only for employees who pass the job-class filter.
 				if (bKeep)
 				{
-					result = emp.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], !m_UseNonWorkHours, ref htPartialTime);
+					result = emp.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], !m_UseNonWorkHours, ref htPartialTime);
 					if (result.IsSuccess && htPartialTime.Count > 0)
 					{
 						result += AddTimeToPoolResDataTable(dataTable, emp.Employee.EmployeeID, emp.Employee.EmployeeID, emp.OrderOfAssignment, htPartialTime, CheckDate);
@@ -2734,11 +2734,11 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htFleetTime = new Hashtable();
 			// The search is limited to the time range of the row picked on the group table, split
 			// on '-', instead of the start and end times typed on the info page.
-			string[] sPeriod = m_Avail_TimePeriod.Split('-');
+			string[] arrTimePeriod = m_Avail_TimePeriod.Split('-');
 
 			foreach (IPoolFleetEquipment Feq in oPool.PoolFleetEquipments)
 			{
-				result = Feq.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], ref htFleetTime);
+				result = Feq.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htFleetTime);
 				if (result.IsSuccess && htFleetTime.Count > 0)
 				{
 					result += AddTimeToPoolResDataTable(dataTable, Feq.Asset.ID, Feq.Asset.AssetKey.ToString(), Feq.OrderOfAssignment, htFleetTime, CheckDate);
@@ -2755,11 +2755,11 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htPlantTime = new Hashtable();
 			// Like the fleet version, this searches only the selected row's time window on the
 			// chosen day.
-			string[] sPeriod = m_Avail_TimePeriod.Split('-');
+			string[] arrTimePeriod = m_Avail_TimePeriod.Split('-');
 
 			foreach (IPoolPlantEquipment Peq in oPool.PoolPlantEquipments)
 			{
-				result = Peq.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], ref htPlantTime);
+				result = Peq.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htPlantTime);
 				if (result.IsSuccess && htPlantTime.Count > 0)
 				{
 					result += AddTimeToPoolResDataTable(dataTable, Peq.Asset.ID, Peq.Asset.AssetKey.ToString(), Peq.OrderOfAssignment, htPlantTime, CheckDate);
@@ -2776,11 +2776,11 @@ namespace Welririx.ResourcesManager.Scheduling
 			Hashtable htVehTime = new Hashtable();
 			// Like the fleet version, this searches only the selected row's time window on the
 			// chosen day.
-			string[] sPeriod = m_Avail_TimePeriod.Split('-');
+			string[] arrTimePeriod = m_Avail_TimePeriod.Split('-');
 
 			foreach (IPoolVehicle Veh in oPool.PoolVehicles)
 			{
-				result = Veh.GetResourceAvailability(CheckDate, sPeriod[0], sPeriod[1], ref htVehTime);
+				result = Veh.GetResourceAvailability(CheckDate, arrTimePeriod[0], arrTimePeriod[1], ref htVehTime);
 				if (result.IsSuccess && htVehTime.Count > 0)
 				{
 					result += AddTimeToPoolResDataTable(dataTable, Veh.Asset.ID, Veh.Asset.AssetKey.ToString(), Veh.OrderOfAssignment, htVehTime, CheckDate);
@@ -2848,9 +2848,9 @@ namespace Welririx.ResourcesManager.Scheduling
 				// The viewer window is the chosen day limited to the selected row's range,
 				// "hh:mm:ss - hh:mm:ss". For example, "08:00:00 - 12:30:00" gives 08:00 to 12:30.
 				// Only the hour and minute are used.
-				string[] sPeriod = m_Avail_TimePeriod.Split('-');
-				string[] FromTime = sPeriod[0].Split(':');
-				string[] ToTime = sPeriod[1].Split(':');
+				string[] arrTimePeriod = m_Avail_TimePeriod.Split('-');
+				string[] FromTime = arrTimePeriod[0].Split(':');
+				string[] ToTime = arrTimePeriod[1].Split(':');
 				DateTime dtFromTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(FromTime[0]), Converter.CastToInt(FromTime[1]), 0);
 				DateTime dtToTime = new DateTime(m_Avail_Date.Year, m_Avail_Date.Month, m_Avail_Date.Day, Converter.CastToInt(ToTime[0]), Converter.CastToInt(ToTime[1]), 0);
 				scheduleViewer.BeginTime = dtFromTime;
